@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Retina.Core.Repository.Commands
+{
+    public class ResumeScanCommand : BaseCommand
+    {
+        public ResumeScanCommand(string messageId,
+            string groupId) : base(messageId, groupId) { }
+
+        public override CommandStatusCode Execute()
+        {
+            int result = -1;
+            try
+            {
+               
+                result = pelsaTro.Retina.Interop.RpcClient.RetRpcWrapper.ResumeScan(Marshal.StringToHGlobalAnsi(this._groupID));
+            }
+            catch (Exception ex)
+            {
+
+            }
+            return (CommandStatusCode)result;
+        }
+    }
+}

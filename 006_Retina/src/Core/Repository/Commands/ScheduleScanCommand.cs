@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Retina.Core.Repository.Commands
+{
+    public class ScheduleScanCommand : BaseCommand
+    {
+        public ScheduleScanCommand(string messageId,
+            string groupId) : base(messageId, groupId) { }
+
+        public override CommandStatusCode Execute()
+        {
+            int result = -1;
+            try
+            {
+                result = pelsaTro.Retina.Interop.RpcClient.RetRpcWrapper.StartScan(Marshal.StringToHGlobalAnsi(this._groupID));
+            }
+            catch (Exception ex)
+            {
+
+            }
+            return (CommandStatusCode)result;
+        }
+    }
+}

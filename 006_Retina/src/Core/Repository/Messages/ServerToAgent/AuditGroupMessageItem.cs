@@ -1,0 +1,17 @@
+using System.Xml.Linq;
+using Retina.Service.CoreManager.CentralPolicy.Messages;
+
+namespace Retina.Core.Repository.Messages.ServerToAgent
+{
+    public class AuditGroupMessageItem : MessageItem
+    {
+        public AuditGroupMessageItem(XElement itemElement) : base(itemElement)
+        {
+        }
+
+        public virtual MessageProcessStatusCode Process()
+        {
+           return MessageProcessStatusCode.Success; 
+        }
+    }
+}

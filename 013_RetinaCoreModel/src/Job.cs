@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Retina.Core.Model
+{
+    /// <summary>
+    /// There are no comments for Job in the schema.
+    /// </summary>
+    [DataContract]
+    public class Job
+    {
+
+        #region Primitive Properties
+    	/// <summary>
+        /// There are no comments for Property ID in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual System.Guid ID
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property StartDateTime in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.DateTime> StartDateTime
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property StopDateTime in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.DateTime> StopDateTime
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobSource in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual System.String JobSource
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobName in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual System.String JobName
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobInstance in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.Guid> JobInstance
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property RTD in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual System.String RTD
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property RTDSetting in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual System.String RTDSetting
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobStatus in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.Int16> JobStatus
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobStatusComment in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual System.String JobStatusComment
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobTotalIP in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.Int32> JobTotalIP
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobCompletedIP in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.Int32> JobCompletedIP
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property JobFoundIP in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.Int32> JobFoundIP
+    	{
+            get; set;
+    	}
+    
+    	/// <summary>
+        /// There are no comments for Property LastUpdated in the schema.
+        /// </summary>
+    	[DataMember]
+    	public virtual Nullable<System.DateTime> LastUpdated
+    	{
+            get; set;
+    	}
+
+        #endregion
+        #region Navigation Properties
+
+        public virtual ICollection<JobStatusHistory> JobStatusHistories
+        {
+            get
+            {
+                if (_jobStatusHistories == null)
+                {
+                    var newCollection = new FixupCollection<JobStatusHistory>();
+                    newCollection.CollectionChanged += FixupJobStatusHistories;
+                    _jobStatusHistories = newCollection;
+                }
+                return _jobStatusHistories;
+            }
+            set
+            {
+                if (!ReferenceEquals(_jobStatusHistories, value))
+                {
+                    var previousValue = _jobStatusHistories as FixupCollection<JobStatusHistory>;
+                    if (previousValue != null)
+                    {
+                        previousValue.CollectionChanged -= FixupJobStatusHistories;
+                    }
+                    _jobStatusHistories = value;
+                    var newValue = value as FixupCollection<JobStatusHistory>;
+                    if (newValue != null)
+                    {
+                        newValue.CollectionChanged += FixupJobStatusHistories;
+                    }
+                }
+            }
+        }
+        private ICollection<JobStatusHistory> _jobStatusHistories;
+
+        #endregion
+        #region Association Fixup
+    
+        private void FixupJobStatusHistories(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            if (e.NewItems != null)
+            {
+                foreach (JobStatusHistory item in e.NewItems)
+                {
+                    item.JobStatu = this;
+                }
+            }
+            if (e.OldItems != null)
+            {
+                foreach (JobStatusHistory item in e.OldItems)
+                {
+                    if (ReferenceEquals(item.JobStatu, this))
+                    {
+                        item.JobStatu = null;
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,7 @@
+using System.Xml.Serialization;
+using OvalEnum = Oval5.OvalEnum;
+
+namespace Oval5
+{
+    public class fileauditedpermissions_testType : oval_testType { }
+}

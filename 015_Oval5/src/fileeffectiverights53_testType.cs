@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Serialization;
+
+using OvalEnum = Oval5.Enumerations;
+using Oval5.variables;
+
+namespace Oval5
+{
+    [XmlType]
+    [Serializable]
+    public class fileeffectiverights53_testType : oval_testType
+    {
+        
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Xml.Serialization;
+
+using OvalEnum = Oval5.Enumerations;
+
+namespace Oval5
+{
+	[XmlType]
+    [Serializable]
+	public class interface_test : oval_testType
+	{
+    }
+}

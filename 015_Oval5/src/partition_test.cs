@@ -1,0 +1,16 @@
+using System;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Common;
+using Oval5.Items;
+using Common.Target;
+using pelsaTro.Common;
+
+namespace Oval5
+{
+    [Serializable]
+    [XmlType]
+    public class partition_test : oval_testType
+    {
+    } //partition_test.
+} //Oval5 namespace.

@@ -1,0 +1,6 @@
+namespace Oval5
+{
+    public class registry_behaviors : behaviortype
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Xml.Serialization;
+
+namespace Oval5
+{
+	public class regkeyauditedpermissions_stateType : registry_stateType 
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Oval5
+{
+    public class regkeyauditedpermissions_testType : oval_testType
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using CETypes;
+using OVALFramework;
+using System.Xml.Serialization;
+
+namespace Oval5
+{
+	[XmlType()]
+	[Serializable]
+	public class sccs_test : oval_testType
+	{
+		public sccs_test()
+		{
+		}
+	}
+}

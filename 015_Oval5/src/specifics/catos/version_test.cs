@@ -1,0 +1,8 @@
+using pelsaTro.Common.Log;
+
+namespace Oval5.specifics.catos
+{
+    public class version_test : oval_testType
+    {
+    }
+}

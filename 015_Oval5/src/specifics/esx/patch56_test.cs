@@ -1,0 +1,11 @@
+using System;
+using pelsaTro.Common.Log;
+
+namespace Oval5.specifics.esx
+{
+    [Serializable()]
+    [System.Xml.Serialization.XmlTypeAttribute()]
+    public class patch56_test : oval_testType
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+using Common;
+
+namespace Oval5
+{
+	[Serializable()]
+	[System.Xml.Serialization.XmlTypeAttribute()]
+	public class uname_test:oval_testType
+	{
+	}
+}

@@ -1,0 +1,38 @@
+using System.Xml.Serialization;
+using Oval5.variables.LocalVariable.ComponentGroupTypes;
+
+namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
+{
+    public class SubstringFunctionType : FunctionGroup
+    {
+        int _substring_start;
+        int _substring_length;
+
+        #region XML Properties
+        [XmlAttribute(DataType = "int")]
+        public int substring_start { get { return _substring_start; } set { _substring_start = value; } }
+        [XmlAttribute(DataType = "int")]
+        public int substring_length { get { return _substring_length; } set { _substring_length = value; } }
+        #endregion
+
+        public override string GetVariableValue(Common.Target.Target t)
+        {
+            return "";
+        }
+
+        public override ComponentValue ComputeValue(Common.Target.Target t)
+        {
+            ComponentValue returns = new ComponentValue();
+            ComponentValue val;
+            foreach (ComponentGroup component in this.lvComponents)
+            {
+                val = component.ComputeValue(t);
+                foreach (string i in val.Values)
+                {
+                    returns.Values.Add(i.Substring(_substring_start, _substring_length));
+                }
+            }
+            return returns;
+        }
+    }
+}

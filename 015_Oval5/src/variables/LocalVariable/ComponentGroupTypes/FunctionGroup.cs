@@ -1,0 +1,6 @@
+namespace Oval5.variables.LocalVariable.ComponentGroupTypes
+{
+    public abstract class FunctionGroup : ComponentGroup
+    {
+    }
+}
