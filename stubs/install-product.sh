@@ -1,0 +1,39 @@
+#!/bin/bash
+# Stand-in for the product installer (a Windows setup program, not in the tree).
+# Lays out a product folder and writes the paths that the parts read under
+# HKLM\SOFTWARE\pelsaTro\Retina\5.0\Paths into Mono's file-backed registry.
+#   usage: MONO_REGISTRY_PATH=<dir> stubs/install-product.sh <product folder>
+# Mono's registry value names are case-sensitive: each spelling that a part reads is written.
+# `data` points at the repository's data folder, which ships the product's data files.
+set -e
+: "${MONO_REGISTRY_PATH:?set MONO_REGISTRY_PATH to the Mono registry folder}"
+PRODUCT=$(mkdir -p "$1" && cd "$1" && pwd)
+DATA=$(cd "$(dirname "$0")/../data" && pwd)
+for d in Scanner Logs Logs/Exceptions Jobs Requests ScanRequests Config Groups Scans Scans/xccdf Temp Reports/Temp/xccdf; do
+	mkdir -p "$PRODUCT/$d"
+done
+
+xml_escape() { sed -e 's/&/\&amp;/g' -e 's/</\&lt;/g' -e 's/>/\&gt;/g' <<<"$1"; }
+# write_values <key path under LocalMachine> name=value ...
+write_values() {
+	local dir="$MONO_REGISTRY_PATH/LocalMachine/$(tr 'A-Z\\' 'a-z/' <<<"$1")"
+	shift
+	mkdir -p "$dir"
+	{
+		echo "<values>"
+		for pair in "$@"; do
+			echo "<value name=\"${pair%%=*}\""
+			echo "type=\"string\">$(xml_escape "${pair#*=}")</value>"
+		done
+		echo "</values>"
+	} > "$dir/values.xml"
+}
+
+write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
+	"root=$PRODUCT/" "Root=$PRODUCT/" \
+	"output=$PRODUCT/Scans/" "Output=$PRODUCT/Scans/" "scan=$PRODUCT/Scans/" \
+	"data=$DATA/" "Data=$DATA/" \
+	"Logs=$PRODUCT/Logs/" "logs=$PRODUCT/Logs/" \
+	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
+	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/"
+echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"

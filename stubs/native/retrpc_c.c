@@ -1,0 +1,44 @@
+/*
+ * Stand-in for the scanner engine's RPC client library retrpc_c.dll (a Windows host, not
+ * served). It does no engine work: each call returns the value of RETRPC_RESULT (0, success,
+ * when unset) and appends one line "function(arguments) -> result" to the log file named by
+ * RETRPC_LOG (retrpc_c.log in the current folder when unset), so a run shows what reached it.
+ * Programs reach it through a Mono <dllmap> (with <dllentry> for decorated names).
+ */
+#include <stdio.h>
+#include <stdlib.h>
+#include <stdarg.h>
+
+static int answer(const char *fn, const char *fmt, ...)
+{
+	const char *res = getenv("RETRPC_RESULT");
+	const char *path = getenv("RETRPC_LOG");
+	int rc = res ? atoi(res) : 0;
+	FILE *f = fopen(path ? path : "retrpc_c.log", "a");
+	if (f) {
+		va_list ap;
+		fprintf(f, "%s(", fn);
+		va_start(ap, fmt);
+		vfprintf(f, fmt, ap);
+		va_end(ap);
+		fprintf(f, ") -> %d\n", rc);
+		fclose(f);
+	}
+	return rc;
+}
+
+#define S(p) ((p) ? (const char *)(p) : "")
+
+int RetStartScan_t(const char *scan) { return answer("RetStartScan_t", "%s", S(scan)); }
+int RetStopScan_t(const char *scan) { return answer("RetStopScan_t", "%s", S(scan)); }
+int RetPauseScan_t(const char *scan) { return answer("RetPauseScan_t", "%s", S(scan)); }
+int RetUnPauseScan_t(const char *scan) { return answer("RetUnPauseScan_t", "%s", S(scan)); }
+int RetStopSchedule_t(const char *scan) { return answer("RetStopSchedule_t", "%s", S(scan)); }
+int RetModifySchedule_t(const char *scan) { return answer("RetModifySchedule_t", "%s", S(scan)); }
+int RetConfig_t(void) { return answer("RetConfig_t", ""); }
+int RetDelCredentials_t(const char *user) { return answer("RetDelCredentials_t", "%s", S(user)); }
+int RetSetCredentials_t(void *cred) { return answer("RetSetCredentials_t", "%p", cred); }
+int RetClean_t(unsigned int flags) { return answer("RetClean_t", "%u", flags); }
+int RetGetJobStatus_t(const char *scan) { return answer("RetGetJobStatus_t", "%s", S(scan)); }
+int RetGetEngineStatus_t(void) { return answer("RetGetEngineStatus_t", ""); }
+int RetGetJobEntryByIndex(int index, char **scan) { return answer("RetGetJobEntryByIndex", "%d", index); }
