@@ -70,8 +70,10 @@ namespace BenchmarkReports.Reports
                         eachTarget.ID = Guid.NewGuid().ToString();
                         eachTarget.JobID = jobID;
                         eachTarget.IPAddress = ipAddress.InnerText;
-                        eachTarget.Status = (BenchmarkTarget.ScanStatus)Enum.Parse(typeof(BenchmarkTarget.ScanStatus), statusDetail.InnerText, true);
-                        _targetIPs.Add(ipAddress.InnerText, eachTarget);
+                        // the engine writes "Success" or an error reason; only a scanned host has results to report
+                        eachTarget.Status = statusDetail.InnerText == "Success" ? BenchmarkTarget.ScanStatus.success : BenchmarkTarget.ScanStatus.error;
+                        if (eachTarget.Status == BenchmarkTarget.ScanStatus.success)
+                            _targetIPs.Add(ipAddress.InnerText, eachTarget);
                     }
                 }
 
