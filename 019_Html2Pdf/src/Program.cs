@@ -19,7 +19,7 @@ namespace Html2Pdf
             
             bool ret = ConvertHtml2Pdf(args[0], args[1]);
             if(ret) { Environment.ExitCode = 1; } 
-            
+            else
             Environment.ExitCode = 0;
         }
 
