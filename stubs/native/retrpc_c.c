@@ -8,6 +8,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <stdarg.h>
+#include <unistd.h>
 
 static int answer(const char *fn, const char *fmt, ...)
 {
@@ -42,3 +43,20 @@ int RetClean_t(unsigned int flags) { return answer("RetClean_t", "%u", flags); }
 int RetGetJobStatus_t(const char *scan) { return answer("RetGetJobStatus_t", "%s", S(scan)); }
 int RetGetEngineStatus_t(void) { return answer("RetGetEngineStatus_t", ""); }
 int RetGetJobEntryByIndex(int index, char **scan) { return answer("RetGetJobEntryByIndex", "%d", index); }
+
+/* RetHelper's calls: a message to the engine's server, the scan account's logon token, and
+ * whether the scan request's window is open (0 go on, 1 pause, 2 abort). The stand-in's token
+ * names the account that this process runs as. */
+unsigned int RetExtServerMessage(const char *ip, const char *job, const char *msg)
+{
+	return answer("RetExtServerMessage", "%s|%s|%s", S(ip), S(job), S(msg));
+}
+
+static char user_token[32];
+void *RetGetUserToken(void)
+{
+	snprintf(user_token, sizeof user_token, "uid %u", (unsigned)getuid());
+	return answer("RetGetUserToken", "") == 0 ? user_token : NULL;
+}
+
+int RetIsValidScanWindow(const char *scanRequest) { return answer("RetIsValidScanWindow", "%s", S(scanRequest)); }

@@ -74,7 +74,7 @@ namespace pelsaTro.Common
 
         public static void CheckForPausedScan()
         {
-            if (ScanStatus != RetHelper.RetHelper.ScanWindowAction.ContinueScan)
+            if (ScanStatus != RetHelper.RetHelper.ScanWindowAction.Continue)
             {
                 throw new ScanPausedException(ScanStatus);
             }
@@ -99,14 +99,14 @@ namespace pelsaTro.Common
                         ScanStatus = currentStatus;
                         switch (ScanStatus)
                         {
-                            case RetHelper.RetHelper.ScanWindowAction.ContinueScan:
+                            case RetHelper.RetHelper.ScanWindowAction.Continue:
                                 JobLog.Status = "Running";
                                 xccdfJobLog.AddJobLog(JobLog);
                                 RetHelper.RetHelper.ExtServerMessage("", ScanRequestDoc.rsr.job + ":" + JobLog.InstanceID,"REFRESH");
                                 Log.writeline(Log.LogArea.LogEngine, TraceLevel.Info, "Scan window is now valid.");
                                 StatusChangedEvent.Set();
                                 break;
-                            case RetHelper.RetHelper.ScanWindowAction.PauseScan:
+                            case RetHelper.RetHelper.ScanWindowAction.Pause:
                                 JobLog.Status = "BlackoutPause";
                                 xccdfJobLog.AddJobLog(JobLog);
                                 RetHelper.RetHelper.ExtServerMessage("", ScanRequestDoc.rsr.job + ":" + JobLog.InstanceID, "Scan is paused during restrict window.");
@@ -114,7 +114,7 @@ namespace pelsaTro.Common
                                 Log.writeline(Log.LogArea.LogEngine, TraceLevel.Info, "Scan window is not currently valid.");
                                 StatusChangedEvent.Reset();
                                 break;
-                            case RetHelper.RetHelper.ScanWindowAction.AbortScan:
+                            case RetHelper.RetHelper.ScanWindowAction.Abort:
                                 Log.writeline(Log.LogArea.LogEngine, TraceLevel.Info, "Scan window is aborting.");
                                 StatusChangedEvent.Set();
                                 break;

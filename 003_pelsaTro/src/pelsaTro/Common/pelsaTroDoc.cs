@@ -7,6 +7,7 @@ namespace pelsaTro.Common
 {
     public enum AddressEnum
     {
+        unSet = 0,
 
         [StringValue("single")]
         single=1,

@@ -1,4 +1,3 @@
-using pelsaTro.Common.Native32;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

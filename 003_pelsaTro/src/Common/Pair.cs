@@ -1,0 +1,18 @@
+namespace Common
+{
+    public class Pair<T1, T2>
+    {
+        public T1 First;
+        public T2 Second;
+
+        public Pair()
+        {
+        }
+
+        public Pair(T1 first, T2 second)
+        {
+            First = first;
+            Second = second;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Euler.Flog
+{
+    public enum LoggedLevel
+    {
+        Warning,
+        Error,
+        Critical
+    }
+}
