@@ -171,14 +171,14 @@ namespace pelsaTro.Common.Helper
                 for (int index = 0; index < entriesread; index++)
                 {
                     localGroupUserData[index] = (LOCALGROUP_USERS_INFO_0)Marshal.PtrToStructure(current, typeof(LOCALGROUP_USERS_INFO_0));
-                    current = (IntPtr)(current.ToInt32() + Marshal.SizeOf(typeof(LOCALGROUP_USERS_INFO_0)));
+                    current = (IntPtr)(current.ToInt64() + Marshal.SizeOf(typeof(LOCALGROUP_USERS_INFO_0)));
                     localGroups[index] = new NTAccount(localGroupUserData[index].name);
                 } 
                 NetApiBufferFree(buffer);
                 localGroups[entriesread] = new NTAccount("Everyone");
            
             }else if(System.Environment.OSVersion.Version >= new Version(5,2) &&
-                    trustee.Sid == GetWellKnownUserAccount(WellKnownSidType.NetworkServiceSid))
+                    trustee.Sid == new SecurityIdentifier(WellKnownSidType.NetworkServiceSid, null))
             {
                 localGroups = new NTAccount[] { new NTAccount("Everyone") };
             }
@@ -231,7 +231,7 @@ namespace pelsaTro.Common.Helper
                             user = t.GetTargetUser(sid);
                             if (user == null)
                             {
-                                user = new User(tmp.usri1_name, (tmp.usri1_flags & 0x2) != 0, domain, sid);
+                                user = new User(tmp.usri1_name, (tmp.usri1_flags & 0x2) == 0, domain, sid);
                                 users.Add(user);
                             }
                         }
@@ -241,13 +241,13 @@ namespace pelsaTro.Common.Helper
                             user = t.GetTargetUser(tmp.usri1_name);
                             if (user == null)
                             {
-                                user = new User(tmp.usri1_name, (tmp.usri1_flags & 0x2) != 0, null, null);
+                                user = new User(tmp.usri1_name, (tmp.usri1_flags & 0x2) == 0, null, null);
                                 users.Add(user);
                             }
                         }
                        
                         Log.writeline(Log.LogArea.LogEngine, TraceLevel.Info, "\tUser:" + user.Name);
-                        next = (IntPtr)(next.ToInt32() + Marshal.SizeOf(typeof(USER_INFO_1)));
+                        next = (IntPtr)(next.ToInt64() + Marshal.SizeOf(typeof(USER_INFO_1)));
                     }
                     NetApiBufferFree(entriesPtr);
                 }
@@ -431,7 +431,7 @@ namespace pelsaTro.Common.Helper
                             }
                         }
                         Log.writeline(Log.LogArea.LogEngine, TraceLevel.Info, "\tGroup:" + ug.Name);
-                        next = (IntPtr)(next.ToInt32() + Marshal.SizeOf(typeof(LOCALGROUP_USERS_INFO_0)));
+                        next = (IntPtr)(next.ToInt64() + Marshal.SizeOf(typeof(LOCALGROUP_USERS_INFO_0)));
                     }
                 }
                 else
@@ -493,7 +493,7 @@ namespace pelsaTro.Common.Helper
                                 ugs.Add(ug);
                             }
                         }
-                        next = (IntPtr)(next.ToInt32() + Marshal.SizeOf(typeof(GROUP_INFO_0)));
+                        next = (IntPtr)(next.ToInt64() + Marshal.SizeOf(typeof(GROUP_INFO_0)));
                     }
                 }
                 else
@@ -544,7 +544,7 @@ namespace pelsaTro.Common.Helper
                         for (int index = 0; index < entriesread; index++)
                         {
                             GROUP_USERS_INFO_0 groupUsersSlot = (GROUP_USERS_INFO_0)Marshal.PtrToStructure(current, typeof(GROUP_USERS_INFO_0));
-                            current = (IntPtr)(current.ToInt32() + Marshal.SizeOf(typeof(GROUP_USERS_INFO_0)));
+                            current = (IntPtr)(current.ToInt64() + Marshal.SizeOf(typeof(GROUP_USERS_INFO_0)));
                             User user = t.GetTargetUser(groupUsersSlot.grui0_name);
                             if (user != null)
                             {
@@ -608,7 +608,7 @@ namespace pelsaTro.Common.Helper
                         for (int index = 0; index < entriesread; index++)
                         {
                             LOCALGROUP_MEMBERS_INFO_1 localGroupMemberSlot = (LOCALGROUP_MEMBERS_INFO_1)Marshal.PtrToStructure(current, typeof(LOCALGROUP_MEMBERS_INFO_1));
-                            current = (IntPtr)(current.ToInt32() + Marshal.SizeOf(typeof(LOCALGROUP_MEMBERS_INFO_1)));
+                            current = (IntPtr)(current.ToInt64() + Marshal.SizeOf(typeof(LOCALGROUP_MEMBERS_INFO_1)));
                             User user = t.GetTargetUser(localGroupMemberSlot.lgrmi2_name);
                             Log.writeline(Log.LogArea.LogEngine, TraceLevel.Info, String.Format("ExpandLocalGroupMembers({0}): Getting existing Member User{1}", group.Name, localGroupMemberSlot.lgrmi2_name));
                             if (user != null)
