@@ -2,7 +2,10 @@
 # Stand-in for the product installer (a Windows setup program, not in the tree).
 # Lays out a product folder and writes the paths that the parts read under
 # HKLM\SOFTWARE\pelsaTro\Retina\5.0\Paths into Mono's file-backed registry.
-#   usage: MONO_REGISTRY_PATH=<dir> stubs/install-product.sh <product folder>
+#   usage: MONO_REGISTRY_PATH=<dir> stubs/install-product.sh <product folder> [<credential id> <user> <password>]
+# With a credential, it is stored as the product stores one: LSA private data "_<id>" holding
+# \x07user:password\x07 (in the LSA stand-in's file, see stubs/native/advapi32_lsa.c), and
+# <product>/credentials.xml names it as the default credential.
 # Mono's registry value names are case-sensitive: each spelling that a part reads is written.
 # `data` points at the repository's data folder, which ships the product's data files.
 set -e
@@ -36,4 +39,15 @@ write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
 	"Logs=$PRODUCT/Logs/" "logs=$PRODUCT/Logs/" \
 	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
 	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/"
+
+# hex of the UTF-16LE bytes of $1, as the LSA stand-in keeps key names and data
+utf16_hex() { printf '%s' "$1" | iconv -f UTF-8 -t UTF-16LE | od -An -v -tx1 | tr -d ' \n'; }
+if [ $# -ge 4 ]; then
+	SECRETS="${LSA_SECRETS:-$MONO_REGISTRY_PATH/lsa-secrets}"
+	KEY=$(utf16_hex "_$2")
+	touch "$SECRETS"
+	{ grep -v "^$KEY " "$SECRETS" || true; echo "$KEY $(utf16_hex $'\a'"$3:$4"$'\a')"; } > "$SECRETS.new"
+	mv "$SECRETS.new" "$SECRETS"
+	printf '<credentials>\n<credential id="%s" default="1" />\n</credentials>\n' "$(xml_escape "$2")" > "$PRODUCT/credentials.xml"
+fi
 echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"

@@ -8,7 +8,21 @@ dotnet build Security.slnx -nologo -v q -clp:ErrorsOnly
 
 WORK=$(mktemp -d /tmp/security-tests.XXXXXX)
 export MONO_REGISTRY_PATH="$WORK/registry" MONO_IOMAP=all RETRPC_LOG="$WORK/retrpc_c.log"
-bash stubs/install-product.sh "$WORK/product" >/dev/null
+bash stubs/install-product.sh "$WORK/product" scan1 scanuser "pw:1" >/dev/null
+
+# Debian's sshd on 127.0.0.1 (a free port, keys made now) for the SSH tests; stopped at exit.
+SSHD="$WORK/sshd"
+mkdir -p "$SSHD" /run/sshd
+ssh-keygen -q -t ed25519 -N '' -f "$SSHD/host_key"
+ssh-keygen -q -t rsa -b 2048 -m PEM -N '' -f "$SSHD/client_key"
+cp "$SSHD/client_key.pub" "$SSHD/authorized_keys"
+export SSH_TEST_HOST=127.0.0.1 SSH_TEST_USER=$(id -un) SSH_TEST_KEY="$SSHD/client_key"
+export SSH_TEST_PORT=$(python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])')
+printf '%s\n' "ListenAddress 127.0.0.1" "Port $SSH_TEST_PORT" "HostKey $SSHD/host_key" \
+	"AuthorizedKeysFile $SSHD/authorized_keys" "PidFile $SSHD/sshd.pid" "PasswordAuthentication yes" \
+	"KbdInteractiveAuthentication no" "UsePAM no" "StrictModes no" > "$SSHD/sshd_config"
+/usr/sbin/sshd -f "$SSHD/sshd_config" -E "$SSHD/sshd.log"
+trap 'kill $(cat "$SSHD/sshd.pid" 2>/dev/null) 2>/dev/null' EXIT
 
 RUNNER=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 set +e

@@ -68,7 +68,7 @@ namespace pelsaTro.Common
         {
             try
             {
-                string status_path = RetinaDetails.RetinaPath + "scans\\xccdf\\" + guid;
+                string status_path = RetinaDetails.RetinaPath + "Scans\\xccdf\\" + guid;
                 if (!Directory.Exists(status_path))
                 {
                     Directory.CreateDirectory(status_path);
