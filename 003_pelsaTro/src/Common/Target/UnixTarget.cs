@@ -130,7 +130,8 @@ namespace Common.Target
         {
             UNKNOWN,
             LINUX,
-            SOLARIS
+            SOLARIS,
+            RHAT_FEDORA
         }
         #endregion
     }
