@@ -10,6 +10,11 @@ namespace pelsaTro.Common
 
         private XMLFreeze() { }
 
+        public static bool Freeze(string Filename, object objtofreeze)
+        {
+            return Freeze(Filename, objtofreeze, null, null);
+        }
+
         public static bool Freeze(string Filename, object objtofreeze, XmlSerializerNamespaces namespaces, string defaultNamespace)
         {
             TextWriter writer = null;
