@@ -76,6 +76,18 @@ namespace Security.Tests
 			Assert.Equal("Running", doc.SelectSingleNode(string.Format("xccdfJobLog/jobLogItem[InstanceID = '{0}']/Status", other.InstanceID)).InnerText);
 		}
 
+		[Fact]
+		public void LogWritesTheEngineLogThatDiagnosticsCollect()
+		{
+			Log.Init();
+			string text = "XCCDF Engine Start " + Guid.NewGuid();
+			Log.writeline(Log.SEV.DEBUG, Log.EVT.Scan, text);
+			string[] files = Directory.GetFiles(Product.Path("Logs"), "*_XCCDFEngine.log");
+			Assert.Single(files);
+			using (StreamReader reader = new StreamReader(new FileStream(files[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+				Assert.Contains(text, reader.ReadToEnd());
+		}
+
 		private static SSH Connect(string password, string key)
 		{
 			return new SSH(Environment.GetEnvironmentVariable("SSH_TEST_HOST"), int.Parse(Environment.GetEnvironmentVariable("SSH_TEST_PORT")),
