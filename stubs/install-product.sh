@@ -35,5 +35,6 @@ write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
 	"data=$DATA/" "Data=$DATA/" \
 	"Logs=$PRODUCT/Logs/" "logs=$PRODUCT/Logs/" \
 	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
-	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/"
+	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/" \
+	"BasePath=$PRODUCT/"
 echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"

@@ -154,7 +154,8 @@ namespace pelsaTro.Retina.Core
         Output,
         Requests,
         Root,
-        ScanRequests
+        ScanRequests,
+        BasePath
     }
 
     public enum eGroupFile

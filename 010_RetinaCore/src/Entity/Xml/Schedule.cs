@@ -3,10 +3,8 @@ using Retina.Core.Utilities;
 using Retina.Core.Logging;
 using Retina.Core.Data.Xml;
 using Retina.Core.Schedule;
-using Retina.Core.ScheduleIntervals;
 using Retina.Core.enums;
 using Retina.Core.DataStore.XML;
-using Retina.Core.DataStore.Sql;
 using Retina.Core.ReportTypes;
 
 namespace Retina.Core.Entity.Xml

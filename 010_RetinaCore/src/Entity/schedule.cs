@@ -1,0 +1,11 @@
+namespace Retina.Core.Entity
+{
+    /// <summary>
+    /// Root of the engine's schedule.xml, as read by XMLFreeze.Thaw; its content is read as XML
+    /// (AgentInformation.ScheduleDocument).
+    /// </summary>
+    [System.Serializable]
+    public class schedule
+    {
+    }
+}
