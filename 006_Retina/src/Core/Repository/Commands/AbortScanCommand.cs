@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using pelsaTro.Retina.Interop.RpcClient;   
+using RetinaConfigHelper;   
 
 namespace Retina.Core.Repository.Commands
 {

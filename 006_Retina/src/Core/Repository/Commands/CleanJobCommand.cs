@@ -1,5 +1,5 @@
 using System;
-using pelsaTro.Retina.Interop.RpcClient;   
+using RetinaConfigHelper;   
 
 namespace Retina.Core.Repository.Commands
 {

@@ -16,7 +16,7 @@ namespace Retina.Core.Repository.Commands
             int result = -1;
             try
             {
-                result = pelsaTro.Retina.Interop.RpcClient.RetRpcWrapper.StopScan(Marshal.StringToHGlobalAnsi(this._groupID));
+                result = RetinaConfigHelper.RetRpcWrapper.StopScan(Marshal.StringToHGlobalAnsi(this._groupID));
             }
             catch (Exception ex)
             {

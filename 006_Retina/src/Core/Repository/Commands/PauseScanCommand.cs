@@ -16,7 +16,7 @@ namespace Retina.Core.Repository.Commands
 
             try
             {
-                result = pelsaTro.Retina.Interop.RpcClient.RetRpcWrapper.PauseScan(Marshal.StringToHGlobalAnsi(this._groupID));
+                result = RetinaConfigHelper.RetRpcWrapper.PauseScan(Marshal.StringToHGlobalAnsi(this._groupID));
             
             }
             catch (Exception ex)

@@ -14,7 +14,7 @@ namespace Retina.Core.Repository.Commands
             try
             {
                
-                result = pelsaTro.Retina.Interop.RpcClient.RetRpcWrapper.ResumeScan(Marshal.StringToHGlobalAnsi(this._groupID));
+                result = RetinaConfigHelper.RetRpcWrapper.ResumeScan(Marshal.StringToHGlobalAnsi(this._groupID));
             }
             catch (Exception ex)
             {

@@ -13,7 +13,7 @@ namespace Retina.Core.Repository.Commands
             int result = -1;
             try
             {
-                result = pelsaTro.Retina.Interop.RpcClient.RetRpcWrapper.StartScan(Marshal.StringToHGlobalAnsi(this._groupID));
+                result = RetinaConfigHelper.RetRpcWrapper.StartScan(Marshal.StringToHGlobalAnsi(this._groupID));
             }
             catch (Exception ex)
             {

@@ -9,7 +9,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent
         {
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             return MessageProcessStatusCode.Success; 
         }

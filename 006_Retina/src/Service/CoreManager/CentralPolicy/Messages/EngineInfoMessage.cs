@@ -12,7 +12,7 @@ namespace Retina.Service.CoreManager.CentralPolicy.Messages
             _type = "EngineInfo";
         }
 
-        public void Load()
+        public override void Load()
         {
             //Workgroup
 

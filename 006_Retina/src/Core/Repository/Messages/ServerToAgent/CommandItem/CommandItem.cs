@@ -31,7 +31,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
             _groupId = (itemElement.Element("GroupID") == null) ? "" : itemElement.Element("GroupID").Value;
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new DeleteActiveScanCommand(this._id, _groupId);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);
@@ -51,7 +51,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
 
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new DeleteScheduledScanCommand(this._id, _groupId);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);
@@ -67,7 +67,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
         {
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new GetEngineStateCommand(this._id);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);            
@@ -86,7 +86,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
             _groupId = (itemElement.Element("GroupID") == null) ? "" : itemElement.Element("GroupID").Value;
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new PauseScanCommand(this._id, _groupId);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);
@@ -102,7 +102,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
         {
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new ResetEngineCommand(this._id);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);            
@@ -121,7 +121,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
             _groupId = (itemElement.Element("GroupID") == null) ? "" : itemElement.Element("GroupID").Value;
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new ResumeScanCommand(this._id, _groupId);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);
@@ -140,7 +140,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
             _groupId = (itemElement.Element("GroupID") == null) ? "" : itemElement.Element("GroupID").Value;
         }
 
-        public virtual MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new ScheduleScanCommand(this._id, _groupId);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);            
@@ -160,7 +160,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
             _groupId = (itemElement.Element("GroupID") == null) ? "" : itemElement.Element("GroupID").Value; 
         }
 
-        public MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new AbortScanCommand(this._id, _groupId);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);
@@ -184,7 +184,7 @@ namespace Retina.Core.Repository.Messages.ServerToAgent.CommandItem
             }
         }
 
-        public MessageProcessStatusCode Process()
+        public override MessageProcessStatusCode Process()
         {
             BaseCommand cmd = new CleanJobFilesCommand(this._id, _flags);
             AgentInformation.GetAgentInformation().CommandQueue.Enqueue(cmd);
