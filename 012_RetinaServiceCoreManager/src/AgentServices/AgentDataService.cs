@@ -4,7 +4,6 @@ using System.Linq;
 using Retina.Core.Model;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.Objects.SqlClient;
 using System.Data.Objects;
 using Retina.Service.CoreManager.CentralPolicy;
 

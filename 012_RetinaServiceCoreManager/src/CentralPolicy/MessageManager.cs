@@ -8,7 +8,6 @@ using Retina.Service.CoreManager.CentralPolicy.Messages;
 using Retina.Core.Repository;
 using Retina.Core.Repository.Messages.AgentToServer;
 using Retina.Core.Repository.Messages.ServerToAgent;
-using System.Data.Objects.SqlClient;
 using System.Data;
 using Retina.Service.CoreManager.PolicyServiceReference;
 using Retina.Core.Logging;

@@ -1,4 +1,3 @@
-using Retina.Core.IO;
 
 namespace Retina.Service.CoreManager.Monitors
 {

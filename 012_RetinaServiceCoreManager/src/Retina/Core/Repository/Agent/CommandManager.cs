@@ -2,7 +2,6 @@ using Retina.Core.Repository;
 using Retina.Core.Model;
 using Retina.Core.Repository.Commands;
 using Retina.Service.CoreManager.CentralPolicy;
-using Retina.Core.Model.Configuration;
 using Retina.Service.CoreManager;
 
 namespace Retina.Core.Repository.Agent
