@@ -2,6 +2,7 @@ using System.Threading;
 using Retina.Service.CoreManager.CentralPolicy;
 using Retina.Core.Logging;
 using System;
+using System.Linq;
 using System.ServiceProcess;
 using Retina.Core.Repository;
 using Retina.Service.CoreManager.AgentServices;
@@ -45,8 +46,12 @@ namespace Retina.Service.CoreManager
             startDataServiceHost();
             startEngineInfo();
             startGetLatestItem();
+            startCommandQueue();
             var commandMgr = new CommandManager();
             _commandThread = new System.Threading.Thread(new ThreadStart(commandMgr.RunCommands));
+            // RunCommands never returns: a background thread lets the process end after OnStop.
+            _commandThread.IsBackground = true;
+            _commandThread.Start();
         }
 
 
@@ -56,6 +61,7 @@ namespace Retina.Service.CoreManager
             stopDataServiceHost();
             stopEngineInfo();
             stopGetLatestItem();
+            stopCommandQueue();
         }
 
         /// <summary>
@@ -127,6 +133,21 @@ namespace Retina.Service.CoreManager
             getlatestItemTimer.Start();
         }
 
+        /// <summary>
+        /// Sends the queued job messages to the central policy server every minute.
+        /// </summary>
+        private void startCommandQueue()
+        {
+            commandQueueTimer.Elapsed += new ScheduledEventHandler(CommandQueueTimer_Elapsed);
+            commandQueueTimer.AddEvent(new SimpleInterval(DateTime.Now, TimeSpan.FromMinutes(1)));
+            commandQueueTimer.Start();
+        }
+
+        private void stopCommandQueue()
+        {
+            commandQueueTimer.Stop();
+        }
+
         private void stopGetLatestItem()
         {
             getlatestItemTimer.Stop();
@@ -148,6 +169,15 @@ namespace Retina.Service.CoreManager
         private void GetLatestItemTimer_Elapsed(object sender, ScheduledEventArgs e)
         {
             CentralPolicyManager.GetLatestItems(); 
+        }
+
+        private void CommandQueueTimer_Elapsed(object sender, ScheduledEventArgs e)
+        {
+            var messageMgr = new MessageManager();
+            foreach (var jobId in messageMgr.GetEngineMessages().Where(m => m.JobID != null).Select(m => (Guid)m.JobID).Distinct().ToList())
+            {
+                messageMgr.SendJobMessages(jobId);
+            }
         }
 
     }

@@ -50,7 +50,7 @@ namespace Retina.Service.CoreManager.CentralPolicy
                     CreateDate = DateTime.Now,
                     Status = (int)MessageStatus.unsent,
                     Message = scanProgressMessage.ToXElement().ToString(),
-                    MessageType = (byte)MessageManager.MessageType.ScanPolicyStatus,
+                    MessageType = (byte)MessageManager.MessageType.ScanProgress,
                     Priority = (byte)MessagePriority.Default,
                     JobID = _job.JobInstance
                 };
@@ -84,7 +84,7 @@ namespace Retina.Service.CoreManager.CentralPolicy
                         CreateDate = DateTime.Now,
                         Status = (int)MessageStatus.unsent,
                         Message = scanProgressMessage.ToXElement().ToString(),
-                        MessageType = (byte)MessageManager.MessageType.ScanPolicyStatus,
+                        MessageType = (byte)MessageManager.MessageType.ScanProgress,
                         Priority = (byte)MessagePriority.Default,
                         JobID = currentJob.JobInstance
                     };
@@ -151,7 +151,7 @@ namespace Retina.Service.CoreManager.CentralPolicy
                     {
                         queuedMessage.Exception += System.Environment.NewLine;
                     }
-                    queuedMessage.Attempts += 1;
+                    queuedMessage.Attempts = (byte)((queuedMessage.Attempts ?? 0) + 1);
                     queuedMessage.Exception += exception;
                 }
 
@@ -207,8 +207,8 @@ namespace Retina.Service.CoreManager.CentralPolicy
         }
 
         /// <summary>
-        /// Only the stored MessageType is read. Ping, Ack or an undefined byte leave msg null and
-        /// yield an empty list.
+        /// The stored MessageType gives the message class, the stored Message its id and fields.
+        /// Ping, Ack or an undefined byte leave msg null and yield an empty list.
         /// </summary>
         private List<Message> buildMessage(CPMessageQueue messageQueue)
         {
@@ -238,6 +238,8 @@ namespace Retina.Service.CoreManager.CentralPolicy
                     break;
                 case MessageManager.MessageType.ScanPolicyStatus:
                     msg = new Retina.Core.Repository.Messages.AgentToServer.ScanPolicyStatusMessage();
+                    msg.Load();
+                    msgs.Add(msg);
                     break;
                 case MessageManager.MessageType.ScanProgress:
                     msg = new Retina.Core.Repository.Messages.AgentToServer.ScanProgressMessage();
@@ -246,10 +248,15 @@ namespace Retina.Service.CoreManager.CentralPolicy
                     break;
             }
             
-            if (msg != null)
+            // The queued row's message keeps its id and fields.
+            if (msg != null && !String.IsNullOrEmpty(messageQueue.Message))
             { 
-                msg.Load();
-                msgs.Add(msg);
+                XElement stored = XElement.Parse(messageQueue.Message);
+                msg.MessageId = (string)stored.Attribute("id") ?? msg.MessageId;
+                foreach (XElement field in stored.Elements("field"))
+                {
+                    msg.Fields.Add(new SimpleMessageField((string)field.Attribute("name"), field.Value));
+                }
             }
 
             return msgs;

@@ -3,6 +3,7 @@ using Retina.Core.Model;
 using Retina.Core.Repository.Commands;
 using Retina.Service.CoreManager.CentralPolicy;
 using Retina.Service.CoreManager;
+using Retina.Core.Repository.Messages.ServerToAgent;
 
 namespace Retina.Core.Repository.Agent
 {
@@ -31,9 +32,23 @@ namespace Retina.Core.Repository.Agent
             }
         }
 
+        /// <summary>
+        /// Runs the command on the engine and sends its result to the central policy server; a
+        /// failed send is logged and the loop goes on.
+        /// </summary>
         public void executeCommand(BaseCommand command)
         { 
-
+            CommandStatusCode status = command.Execute();
+            var messages = new Retina.Service.CoreManager.CentralPolicy.Messages.CPMessages();
+            messages.Messages.Add(new CommandResultMessage(command.CommandMessageId, status));
+            try
+            {
+                _messageManager.SendMessages(messages);
+            }
+            catch (System.Exception ex)
+            {
+                Retina.Core.Logging.Log.LogError(this.GetType().ToString(), "executeCommand", new object[] { command.CommandMessageId }, ex);
+            }
         }
 
     }
