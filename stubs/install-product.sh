@@ -37,4 +37,6 @@ write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
 	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
 	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/" \
 	"BasePath=$PRODUCT/"
+# the installed product's version (read by the core management service)
+write_values 'SOFTWARE\pelsaTro\Retina' "Version=5.0.0"
 echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"

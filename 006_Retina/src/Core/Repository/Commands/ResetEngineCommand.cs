@@ -23,6 +23,7 @@ namespace Retina.Core.Repository.Commands
                 process.Start();
                 string consoleOutput = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
+                result = process.ExitCode;
 
             }
             catch (Exception ex)
