@@ -38,7 +38,10 @@ write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
 	"data=$DATA/" "Data=$DATA/" \
 	"Logs=$PRODUCT/Logs/" "logs=$PRODUCT/Logs/" \
 	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
-	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/"
+	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/" \
+	"BasePath=$PRODUCT/"
+# the installed product's version (read by the core management service)
+write_values 'SOFTWARE\pelsaTro\Retina' "Version=5.0.0"
 
 # hex of the UTF-16LE bytes of $1, as the LSA stand-in keeps key names and data
 utf16_hex() { printf '%s' "$1" | iconv -f UTF-8 -t UTF-16LE | od -An -v -tx1 | tr -d ' \n'; }
