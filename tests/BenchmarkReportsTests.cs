@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -33,14 +34,18 @@ namespace Security.Tests
 			return id;
 		}
 
+		/// <summary>Runs the program in its own process: its System.Web calls swap Mono's configuration system for the whole AppDomain.</summary>
 		static string Run(params string[] args)
 		{
-			StringWriter console = new StringWriter();
-			TextWriter saved = System.Console.Out;
-			System.Console.SetOut(console);
-			try { typeof(BenchmarkReports.Reports.BaseReport).Assembly.EntryPoint.Invoke(null, new object[] { args }); }
-			finally { System.Console.SetOut(saved); }
-			return console.ToString();
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + typeof(BenchmarkReports.Reports.BaseReport).Assembly.Location + "\" " + string.Join(" ", args));
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			using (Process program = Process.Start(start))
+			{
+				string output = program.StandardOutput.ReadToEnd();
+				program.WaitForExit();
+				return output;
+			}
 		}
 
 		[Theory]
