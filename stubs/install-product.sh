@@ -36,4 +36,9 @@ write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
 	"Logs=$PRODUCT/Logs/" "logs=$PRODUCT/Logs/" \
 	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
 	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/"
+# The scanner engine's Windows service, registered stopped with the service control manager
+# stand-in (stubs/ServiceController.cs: one state file per service in $SCM_STATE_PATH).
+SERVICES=${SCM_STATE_PATH:-${TMPDIR:-/tmp}/services}
+mkdir -p "$SERVICES"
+echo Stopped > "$SERVICES/RetinaEngine"
 echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"
