@@ -36,6 +36,12 @@ write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
 	"Logs=$PRODUCT/Logs/" "logs=$PRODUCT/Logs/" \
 	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
 	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/"
+# The machine is a Windows machine with the .NET Framework 3.5 installed (a prerequisite that
+# RetinaConfig checks): its setup key as that framework's installer leaves it.
+NDP="$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/net framework setup/ndp/v3.5"
+mkdir -p "$NDP"
+printf '<values>\n<value name="Install" type="int">1</value>\n<value name="SP" type="int">1</value>\n<value name="Version" type="string">3.5.30729.4926</value>\n</values>\n' > "$NDP/values.xml"
+
 # The scanner engine's Windows service, registered stopped with the service control manager
 # stand-in (stubs/ServiceController.cs: one state file per service in $SCM_STATE_PATH).
 SERVICES=${SCM_STATE_PATH:-${TMPDIR:-/tmp}/services}

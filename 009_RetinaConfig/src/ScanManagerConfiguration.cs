@@ -6,12 +6,13 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel.Configuration;
 using System.ServiceProcess;
 
 namespace Retina.Config
 {
-    internal class ScanManagerConfiguration
+    internal partial class ScanManagerConfiguration
     {
         #region Constants
 
