@@ -18,19 +18,16 @@ namespace Retina.Config
         [Flags]
         public enum InitFlag : uint
         {
-            HTTP_INITIALIZE_SERVER = 1,
             HTTP_INITIALIZE_CONFIG = 2,
         }
 
         public enum HTTP_SERVICE_CONFIG_ID
         {
-            HttpServiceConfigIPListenList = 0,
             HttpServiceConfigSSLCertInfo = 1,
         }
 
         public enum HTTP_SERVICE_CONFIG_QUERY_TYPE
         {
-            HttpServiceConfigQueryExact = 0,
             HttpServiceConfigQueryNext = 1,
         }
 
