@@ -53,4 +53,15 @@ if [ $# -ge 4 ]; then
 	mv "$SECRETS.new" "$SECRETS"
 	printf '<credentials>\n<credential id="%s" default="1" />\n</credentials>\n' "$(xml_escape "$2")" > "$PRODUCT/credentials.xml"
 fi
+# The machine is a Windows machine with the .NET Framework 3.5 installed (a prerequisite that
+# RetinaConfig checks): its setup key as that framework's installer leaves it.
+NDP="$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/net framework setup/ndp/v3.5"
+mkdir -p "$NDP"
+printf '<values>\n<value name="Install" type="int">1</value>\n<value name="SP" type="int">1</value>\n<value name="Version" type="string">3.5.30729.4926</value>\n</values>\n' > "$NDP/values.xml"
+
+# The scanner engine's Windows service, registered stopped with the service control manager
+# stand-in (stubs/ServiceController.cs: one state file per service in $SCM_STATE_PATH).
+SERVICES=${SCM_STATE_PATH:-${TMPDIR:-/tmp}/services}
+mkdir -p "$SERVICES"
+echo Stopped > "$SERVICES/RetinaEngine"
 echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"

@@ -8,6 +8,13 @@ dotnet build Security.slnx -nologo -v q -clp:ErrorsOnly
 
 WORK=$(mktemp -d /tmp/security-tests.XXXXXX)
 export MONO_REGISTRY_PATH="$WORK/registry" MONO_IOMAP=all RETRPC_LOG="$WORK/retrpc_c.log"
+export SCM_STATE_PATH="$WORK/services"
+# a display for the WinForms parts (002's message boxes), stopped at the end
+exec 3>"$WORK/display"
+Xvfb -displayfd 3 -screen 0 1024x768x24 >/dev/null 2>&1 &
+XVFB=$!
+for i in $(seq 50); do [ -s "$WORK/display" ] && break; sleep 0.1; done
+export DISPLAY=:$(cat "$WORK/display")
 bash stubs/install-product.sh "$WORK/product" scan1 scanuser "pw:1" >/dev/null
 
 # Debian's sshd on 127.0.0.1 (a free port, keys made now) for the SSH tests; stopped at exit.
@@ -22,7 +29,7 @@ printf '%s\n' "ListenAddress 127.0.0.1" "Port $SSH_TEST_PORT" "HostKey $SSHD/hos
 	"AuthorizedKeysFile $SSHD/authorized_keys" "PidFile $SSHD/sshd.pid" "PasswordAuthentication yes" \
 	"KbdInteractiveAuthentication no" "UsePAM no" "StrictModes no" > "$SSHD/sshd_config"
 /usr/sbin/sshd -f "$SSHD/sshd_config" -E "$SSHD/sshd.log"
-trap 'kill $(cat "$SSHD/sshd.pid" 2>/dev/null) 2>/dev/null' EXIT
+trap 'kill $XVFB; kill $(cat "$SSHD/sshd.pid" 2>/dev/null) 2>/dev/null' EXIT
 
 RUNNER=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 set +e
