@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 
 using Oval5.Results;
 

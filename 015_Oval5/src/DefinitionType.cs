@@ -1,8 +1,8 @@
 using System;
 using System.Xml.Serialization;
 
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using Oval5.Results;
 using pelsaTro.Common;
 

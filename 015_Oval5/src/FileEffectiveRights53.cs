@@ -10,7 +10,7 @@ using System.Xml.Serialization;
 using pelsaTro.Common;
 using pelsaTro.Common.Helper;
 using RetHelper;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
 using Oval5.variables;
 

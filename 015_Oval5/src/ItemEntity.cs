@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Oval5.Items;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 namespace Oval5
 {

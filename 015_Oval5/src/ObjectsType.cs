@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Oval5.independent;
-using Oval5.@unix;
 using Oval5.specifics.catos;
 using Oval5.specifics.independent;
 using Oval5.specifics.esx;
@@ -38,7 +36,7 @@ namespace Oval5
         [System.Xml.Serialization.XmlElementAttribute("metabase_object", typeof(metabase_objectType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [System.Xml.Serialization.XmlElementAttribute("passwordpolicy_object", typeof(passwordpolicy_objectType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [System.Xml.Serialization.XmlElementAttribute("port_object", typeof(port_objectType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
-        [System.Xml.Serialization.XmlElementAttribute("process_object", typeof(process_object), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
+        [System.Xml.Serialization.XmlElementAttribute("process_object", typeof(process_objectType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [System.Xml.Serialization.XmlElementAttribute("process58_object", typeof(process58_object), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [System.Xml.Serialization.XmlElementAttribute("registry_object", typeof(registry_objectType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [System.Xml.Serialization.XmlElementAttribute("regkeyauditedpermissions_object", typeof(regkeyauditedpermissions_objectType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]

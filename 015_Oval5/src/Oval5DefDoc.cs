@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using pelsaTro.Common;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 namespace Oval5
 {

@@ -2,8 +2,8 @@ using System;
 using System.Xml.Serialization;
 
 using pelsaTro.Common;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 using Oval5.Results;
 

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using pelsaTro.Common;
 using System.Management;
-using Common.Target;
+using global::Common.Target;
 using Microsoft.Win32;
 using Oval5.Items;
 

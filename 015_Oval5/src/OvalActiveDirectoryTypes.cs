@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using pelsaTro.Common;
 using System.Management;
 using System.Xml;
-using Common.Target;
+using global::Common.Target;
 using Microsoft.Win32;
 using Oval5.Items;
 

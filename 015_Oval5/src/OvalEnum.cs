@@ -10,6 +10,9 @@ namespace Oval5
         }
         public enum Check
         {
+            NOT_SET = 0,
+            UNDEFINED = 0,
+            Unknown = 0,
             [StringValue("all")]
             ALL_CHECK = 1,
             [StringValue("at least one")]
@@ -23,6 +26,8 @@ namespace Oval5
         }
         public enum CheckExistence
         {
+            NOT_SET = 0,
+            Unknown = 0,
             [StringValue("all_exist")]
             ALL_EXIST = 1,
             [StringValue("any_exist")]
@@ -36,6 +41,7 @@ namespace Oval5
         }
         public enum Content
         {
+            NONE = 0,
             [StringValue("thin")]
             THIN = 1,
             [StringValue("full")]
@@ -43,6 +49,8 @@ namespace Oval5
         }
         public enum Datatype
         {
+            NIL = 0,
+            UNKNOWN_DATATYPE = 0,
             [StringValue("string")]
             STRING_TYPE = 1,
             [StringValue("int")]
@@ -83,6 +91,7 @@ namespace Oval5
         }
         public enum Flag
         {
+            NOT_SET = 0,
             [StringValue("error")]
             ERROR_FLAG = 1,
             [StringValue("complete")]
@@ -98,6 +107,7 @@ namespace Oval5
         }
         public enum Level
         {
+            NOT_SET = 0,
             [StringValue("debug")]
             DEBUG_LEVEL = 1,
             [StringValue("error")]
@@ -120,6 +130,8 @@ namespace Oval5
         }
         public enum Operation
         {
+            NONE = 0,
+            UNKNOWN_OPERATION = 0,
             [StringValue("equals")]
             EQUALS_OPERATION = 1,
             [StringValue("not equal")]
@@ -149,6 +161,8 @@ namespace Oval5
         }
         public enum Operator
         {
+            NONE = 0,
+            UNKNOWN_OPERATOR = 0,
             [StringValue("AND")]
             AND_OPERATOR = 1,
             [StringValue("OR")]
@@ -160,6 +174,8 @@ namespace Oval5
         }
         public enum ResultEnumeration
         {
+            NONE = 0,
+            NOT_SET = 0,
             [StringValue("true")]
             TRUE_RESULT = 1,
             [StringValue("false")]
@@ -186,6 +202,7 @@ namespace Oval5
         }
         public enum SetOperator
         {
+            NONE = 0,
             [StringValue("COMPLEMENT")]
             COMPLEMENT_SET_OPERATOR = 1,
             [StringValue("INTERSECTION")]
@@ -193,5 +210,31 @@ namespace Oval5
             [StringValue("UNION")]
             UNION_SET_OPERATOR = 3,
         }
+        /// <summary>
+        /// Codes for DefinitionReturn.MessageCode; 1: the message is in MessageString.
+        /// </summary>
+        public static class MessageCodeEnumeration
+        {
+            public const int OVAL_E_NOT_YET_IMPLEMENTED = 1;
+        }
+    }
+
+    public static class OvalEnumExtensions
+    {
+        /// <summary>
+        /// The [StringValue] text of an OvalEnum member.
+        /// </summary>
+        public static string GetStringValue(this System.Enum value)
+        {
+            return StringEnum.GetStringValue(value);
+        }
+    }
+
+    /// <summary>
+    /// Message codes for DefinitionReturn.MessageCode; 1: the message is in MessageString.
+    /// </summary>
+    public static class MSG
+    {
+        public const int SCRIPT_INVALID = 1;
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Common.Target;
-using OvalEnum;
+using global::Common.Target;
+using static Oval5.OvalEnum;
 using RetHelper;
 using pelsaTro.Common;
 
@@ -76,7 +76,7 @@ namespace Oval5
 			return OvalEnum.Flag.COMPLETE_FLAG;
 		}
 
-		public static Dictionary<string, ItemEntity> ProcessSet(SetType setType, Common.Target.Target t, DefinitionReturn dr)
+		public static Dictionary<string, ItemEntity> ProcessSet(SetType setType, global::Common.Target.Target t, DefinitionReturn dr)
 		{   
 			Dictionary<string, ItemEntity> collectedItemsFromFilters = new Dictionary<string, ItemEntity>();
 			Dictionary<string, ItemEntity> collectedSet1 = null;

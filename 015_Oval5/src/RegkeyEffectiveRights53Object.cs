@@ -53,7 +53,7 @@ namespace Oval5
             return "regkeyeffectiverights_object:" + id;
         }
 
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             OvalEnum.Flag flag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
 
@@ -148,9 +148,9 @@ namespace Oval5
             }
         }
 
-        private List<Trustee> GetTrustees(Common.Target.Target t)
+        private List<Trustee> GetTrustees(global::Common.Target.Target t)
         {
-            Common.Target.WindowsTarget target = (Common.Target.WindowsTarget)t;
+            global::Common.Target.WindowsTarget target = (global::Common.Target.WindowsTarget)t;
             List<Trustee> trustees = new List<Trustee>();
             if (String.IsNullOrEmpty(trustee_name.text))
             {
@@ -208,7 +208,7 @@ namespace Oval5
             return trustees;
         }
 
-        private RegistryKey getRegistryKey(Common.Target.Target t)
+        private RegistryKey getRegistryKey(global::Common.Target.Target t)
         {
             RegistryKey registryKey = null;
 
@@ -256,7 +256,7 @@ namespace Oval5
             return registryKey;
         }
 
-        private void getRegistryKeyRights(Common.Target.Target t, RegistryKey registryKey, Trustee trustee)
+        private void getRegistryKeyRights(global::Common.Target.Target t, RegistryKey registryKey, Trustee trustee)
         {
             string sRet = String.Format("{0}\\{1}:{2}", _hive.text, _key.text, trustee.Sid);
             if (collectedItems.ContainsKey(sRet))   // Make sure we haven't already added this key to the collected info
@@ -373,7 +373,7 @@ namespace Oval5
        
 
 
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             OvalEnum.Flag flag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
 
@@ -385,7 +385,7 @@ namespace Oval5
                 resolveGroup = _behaviors.resolve_group;
             }
 
-            Common.Target.WindowsTarget target = (Common.Target.WindowsTarget)t;
+            global::Common.Target.WindowsTarget target = (global::Common.Target.WindowsTarget)t;
             try
             {
                 if (!t.local) RetinaDetails.iu.Impersonate();
@@ -469,7 +469,7 @@ namespace Oval5
             }
         }
 
-        private List<Trustee> GetTrustees(Common.Target.WindowsTarget t)
+        private List<Trustee> GetTrustees(global::Common.Target.WindowsTarget t)
         {
             List<Trustee> trustees = new List<Trustee>();
             if (String.IsNullOrEmpty(trustee_sid.text))
@@ -529,7 +529,7 @@ namespace Oval5
             return trustees;
         }
 
-        private RegistryKey getRegistryKey(Common.Target.Target t)
+        private RegistryKey getRegistryKey(global::Common.Target.Target t)
         {
             RegistryKey registryKey = null;
 
@@ -577,7 +577,7 @@ namespace Oval5
             return registryKey;
         }
 
-        private void getRegistryKeyRights(Common.Target.Target t, RegistryKey registryKey, Trustee trustee)
+        private void getRegistryKeyRights(global::Common.Target.Target t, RegistryKey registryKey, Trustee trustee)
         {
             string sRet = String.Format("{0}\\{1}:{2}", _hive.text, _key.text, trustee.Sid);
             if (collectedItems.ContainsKey(sRet))   // Make sure we haven't already added this key to the collected info

@@ -62,7 +62,7 @@ namespace Oval5 {
         [XmlElement("user_test", typeof(user_testType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("volume_test", typeof(volume_testType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("wmi_test", typeof(wmi_testType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
-        [XmlElement("process_test", typeof(process_test), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
+        [XmlElement("process_test", typeof(process_testType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("process58_test", typeof(process58_test), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("service_test", typeof(service_test), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("family_test", typeof(family_testType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#independent")]

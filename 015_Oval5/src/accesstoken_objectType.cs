@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using pelsaTro.Common;
-using pelsaTro.Common.RetinaDetails;
+using static pelsaTro.Common.RetinaDetails;
 using pelsaTro.Common.Helper;
-using Common.Target;
+using global::Common.Target;
 using ItemEntityBoolType = Oval5.Items.EntityItemBoolType;
 using ItemEntityIntType = Oval5.Items.EntityItemIntType;
 using ItemEntityStringType = Oval5.Items.EntityItemStringType;
-using ItemEntityRecordType = Oval5.Items.EntityItemRecordType;
-using Oval5.Helper;
+
 
 namespace Oval5
 {

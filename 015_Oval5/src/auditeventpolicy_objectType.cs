@@ -1,9 +1,10 @@
+using global::Common.Target;
 using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using pelsaTro.Common;
 using Oval5.Items;
-using pelsaTro.Common.RetinaDetails;
+using static pelsaTro.Common.RetinaDetails;
 using OvalEnum = Oval5.OvalEnum;
 
 // ReSharper disable once CheckNamespace
@@ -17,7 +18,7 @@ namespace Oval5
         {
             return "auditeventpolicy_item:" + id;
         }
-        protected override OvalEnum.Flag DoCollect(Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             var returnFlag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
             auditeventpolicy_itemType collectedItem = new auditeventpolicy_itemType(t.GetNextItemId(), "", OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.EXISTS_STATUS);
@@ -32,7 +33,7 @@ namespace Oval5
                 else
                 {
                     iu.Impersonate();
-                    lsapolicy = new pelsaTro.Common.Helper.LSAPolicy(Helper.Net32Helper.GetServer(t));
+                    lsapolicy = new pelsaTro.Common.Helper.LSAPolicy(pelsaTro.Common.Helper.Net32Helper.GetServer(t));
                 }
                 var peoVals = lsapolicy.QueryAuditInformationPolicy();
                 if (peoVals.Length != Enum.GetNames(typeof(pelsaTro.Common.Helper.LSAPolicy.PEOenum)).Length)

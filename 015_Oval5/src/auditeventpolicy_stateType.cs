@@ -1,3 +1,4 @@
+using global::Common.Target;
 using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
@@ -13,7 +14,7 @@ namespace Oval5
     [Serializable]
     public class auditeventpolicy_stateType : oval_stateType
     {
-        public override OvalEnum.ResultEnumeration Compare(Target.Target t, ItemEntity item)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
         {
             auditeventpolicy_itemType systemItem = (auditeventpolicy_itemType)item;
             OvalEnum.ResultEnumeration retVal = OvalEnum.ResultEnumeration.TRUE_RESULT;

@@ -6,15 +6,13 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
-using Common.Oval.Inteface;
+using global::Common.Oval.Inteface;
 using pelsaTro.Common.Helper;
-using OvalEnum;
+using static Oval5.OvalEnum;
 using Oval5.Common;
 using System.Diagnostics;
 using Log = pelsaTro.Common.Log;
-using Common.Target;
-using Oval5.Common.StructuralCompare;
-using Oval5.ValueTypes;
+using global::Common.Target;
 
 namespace Oval5
 {

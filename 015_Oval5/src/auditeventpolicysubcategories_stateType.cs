@@ -1,6 +1,6 @@
 using System;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using Log=pelsaTro.Common.Log;
 
 namespace Oval5 {

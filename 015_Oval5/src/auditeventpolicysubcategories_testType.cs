@@ -5,14 +5,12 @@ using Oval5.Items;
 using System;
 using System.Xml;
 using System.Xml.Serialization;
-using Common.Oval.Inteface;
+using global::Common.Oval.Inteface;
 using pelsaTro.Common.Helper;
-using OvalEnum;
+using static Oval5.OvalEnum;
 using Oval5.Common;
 using Log = pelsaTro.Common.Log;
-using Common.Target;
-using Oval5.Common.StructuralCompare;
-using Oval5.ValueTypes;
+using global::Common.Target;
 
 namespace Oval5
 {

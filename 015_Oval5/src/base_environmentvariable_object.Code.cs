@@ -1,7 +1,6 @@
 using pelsaTro.Common;
 
 using Oval5.Behaviors.FileBehaviors;
-using Oval5.common_Behaviors;
 using Oval5.Items;
 using Oval5.specifics.independent.environmentvariable;
 using Oval5.specifics.independent;

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Management;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common.Helper;
 using Oval5.Items;
 

@@ -5,7 +5,7 @@ using System.Security.Principal;
 
 using Oval5;
 using Oval5.Items;
-using Common.Target;
+using global::Common.Target;
 
 
 namespace Oval5

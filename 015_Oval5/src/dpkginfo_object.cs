@@ -20,7 +20,7 @@ namespace Oval5
             return "dpkginfo_item:" + id;
         }
 
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             string procCmd;
             OvalEnum.Flag flag = OvalEnum.Flag.NOT_COLLECTED_FLAG;   
@@ -28,7 +28,7 @@ namespace Oval5
             string text = null;
             UInt32 retVal = 0;
             char[] splitArray = new char[] { ' ' };
-            Common.Target.UnixTarget unixTarget = (Common.Target.UnixTarget)t;
+            global::Common.Target.UnixTarget unixTarget = (global::Common.Target.UnixTarget)t;
 
             try
             {

@@ -8,8 +8,7 @@ using Oval5.Items;
 
 
 using Oval5.specifics.independent.environmentvariable;
-using Oval5.common_Behaviors;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5
 {

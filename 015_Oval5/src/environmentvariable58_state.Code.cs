@@ -69,7 +69,7 @@ namespace Oval5
         /// <summary>
         /// Compares this state with the referenced item.
         /// </summary>
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
         {
             // Stays TRUE when name, value and pid are all unset, since each unset entity is
             // skipped.

@@ -12,10 +12,8 @@ using System.Globalization;
 
 
 using Oval5.specifics.independent.environmentvariable;
-using Oval5.common_Behaviors;
 using pelsaTro.Common.Helper;
-using Common.Target;
-using Oval5.common_Datatypes;
+using global::Common.Target;
 using Oval5.Utility;
 namespace Oval5
 {

@@ -54,7 +54,7 @@ namespace Oval5
         /// <summary>
         /// Compares this state with the referenced item.
         /// </summary>
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
         {
             // Stays TRUE when neither name nor value is set.
             OvalEnum.ResultEnumeration oRes = OvalEnum.ResultEnumeration.TRUE_RESULT;

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5
 {

@@ -6,10 +6,10 @@ using System.Management;
 using System.Security.Principal;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 using pelsaTro.Common.Helper;
-using pelsaTro.Common.RetinaDetails;
+using static pelsaTro.Common.RetinaDetails;
 using Oval5.Items;
 using OvalEnum = Oval5.OvalEnum;
 
@@ -85,7 +85,7 @@ namespace Oval5
             return retVal;
         }
 
-        protected override OvalEnum.Flag DoCollect(Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             OvalEnum.Flag returnFlag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
             if (t.TargetCache.ContainsKey(getItemId()))
@@ -261,7 +261,7 @@ namespace Oval5
             }
         }
 
-        private static string GetOwner(Target.Target t, FileInfo fi)
+        private static string GetOwner(global::Common.Target.Target t, FileInfo fi)
         {
             string retVal = null;
             WindowsTarget wt = (WindowsTarget)t;

@@ -1,8 +1,9 @@
+using global::Common.Target;
 using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using pelsaTro.Common.RetinaDetails;
+using static pelsaTro.Common.RetinaDetails;
 using Oval5.Items;
 using OvalEnum = Oval5.OvalEnum;
 
@@ -50,7 +51,7 @@ namespace Oval5
         public EntityStateStringType product_version { get; set; }
 
 
-        public override OvalEnum.ResultEnumeration Compare(Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {
             file_itemType fCItem = (file_itemType)collectedItem;
             OvalEnum.ResultEnumeration retVal = OvalEnum.ResultEnumeration.TRUE_RESULT;

@@ -6,10 +6,10 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.IO;
 using pelsaTro.Common;
-using Common.Target;
-using pelsaTro.Common.RetinaDetails;
+using global::Common.Target;
+using static pelsaTro.Common.RetinaDetails;
 
-using OvalEnum = Oval5.Enumerations;
+using OvalEnum = Oval5.OvalEnum;
 using Oval5.Items;
 using Oval5.variables;
 

@@ -1,9 +1,9 @@
 using System;
 using System.Xml.Serialization;
 
-using OvalEnum = Oval5.Enumerations;
+using OvalEnum = Oval5.OvalEnum;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
 
 namespace Oval5

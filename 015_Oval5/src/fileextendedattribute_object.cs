@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using System.Diagnostics;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using pelsaTro.Common;
 using Oval5;
 using Oval5.Common;
@@ -233,12 +233,12 @@ namespace Oval5
             string output = null;
             //We need to post-process the output (to add the leading "<key>="), 
             //so we can't rely on plug-in.
-            if (ut.Flavor == UnixTarget.UnixFlavor.Solaris)
+            if (ut.Flavor == UnixTarget.UnixFlavor.SOLARIS)
             {
                 cmd = "getfattr -n " + ShellQuote(attribute_name.text) + " " + ShellQuote(fullFilePath) +
                            " 2>/dev/null | grep " + ShellQuote("^" + attribute_name.text + "=") + " | sed s/\\\"//g";
             }
-            else if (ut.Flavor == UnixTarget.UnixFlavor.Linux)
+            else if (ut.Flavor == UnixTarget.UnixFlavor.LINUX)
             {
                 cmd = "perl -e 'use File::ExtAttr \":all\"; use IO::File; my $attr = getfattr($ARGV[0], $ARGV[1]); " +
                     "if (defined($attr)) { print $ARGV[1], \"=\", $attr, \"\\n\"; }' " +

@@ -5,7 +5,6 @@ using System;
 using pelsaTro.Common;
 
 using Oval5.Behaviors.FileBehaviors;
-using Oval5.common_Behaviors;
 using Oval5.Items;
 using Oval5.specifics.independent.filehash;
 using Oval5.Utility;
@@ -18,11 +17,8 @@ using System.Text;
 
 
 using pelsaTro.Common.Helper;
-using Common.Target;
-using Common.IPC;
-using pelsaTro.Common.Win32;
+using global::Common.Target;
 
-using Oval5.common_Datatypes;
 using System.Security.Cryptography;
 
 

@@ -1,8 +1,6 @@
 using System;
-using Common.Target;
-using Common.State;
+using global::Common.Target;
 using pelsaTro.Common;
-using CETypes;
 using Oval5.Items;
 using System.Diagnostics;
 
@@ -98,7 +96,7 @@ namespace Oval5
                 }
             }
 
-            public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+            public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
             {
                 OvalEnum.ResultEnumeration rslt = OvalEnum.ResultEnumeration.TRUE_RESULT;
 

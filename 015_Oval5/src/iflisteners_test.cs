@@ -1,5 +1,5 @@
 using System;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5
 {

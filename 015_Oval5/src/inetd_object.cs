@@ -4,8 +4,8 @@ namespace Oval5
     using Oval5;
     using System.Xml;
     using pelsaTroTrace = pelsaTro.Common.Log;
-    using Common;
-    using Common.Target;
+    using global::Common;
+    using global::Common.Target;
     using System.Diagnostics;
     using System;
     using System.IO;

@@ -2,8 +2,8 @@ namespace Oval5
 {
     using System.Xml.Serialization;
     using Oval5;
-    using Common;
-    using Common.Target;
+    using global::Common;
+    using global::Common.Target;
     using System;
     using System.Diagnostics;
     using pelsaTroTrace = pelsaTro.Common.Log;

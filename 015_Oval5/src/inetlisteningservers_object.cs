@@ -3,8 +3,8 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using System.IO;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using Oval5.Items;
 using pelsaTro.Common;
 

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using Oval5.Items;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5
 {

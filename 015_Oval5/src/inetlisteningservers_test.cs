@@ -1,9 +1,9 @@
 using System;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Common;
+using global::Common;
 using Oval5.Items;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 
 namespace Oval5

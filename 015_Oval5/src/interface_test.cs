@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-using OvalEnum = Oval5.Enumerations;
+using OvalEnum = Oval5.OvalEnum;
 
 namespace Oval5
 {

@@ -6,10 +6,10 @@ namespace Oval5
 {
 	public class isainfo_object : oval_objectType
 	{
-		protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+		protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
 		{
 			OvalEnum.Flag flag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
-			Common.Target.UnixTarget ut = (Common.Target.UnixTarget)t;
+			global::Common.Target.UnixTarget ut = (global::Common.Target.UnixTarget)t;
 			if (this.CollectedItems.Count > 0)
 			{
 				dr.result = OvalEnum.ResultEnumeration.TRUE_RESULT;
@@ -18,7 +18,7 @@ namespace Oval5
 
 			try
 			{
-				if (ut.Flavor != Common.Target.UnixTarget.UnixFlavor.solaris)
+				if (ut.Flavor != global::Common.Target.UnixTarget.UnixFlavor.SOLARIS)
 				{
 					pelsaTro.Common.Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 0,
 						"isainfo_object({0}): target is not solaris.", ut.IP);

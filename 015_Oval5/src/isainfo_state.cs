@@ -17,7 +17,7 @@ namespace Oval5
 		public EntityStateStringType kernel_isa { get { return m_kernel_isa; } set { m_kernel_isa = value; } }
 		public EntityStateStringType application_isa { get { return m_application_isa; } set { m_application_isa = value; } }
 
-		public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+		public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
 		{
 			OvalEnum.ResultEnumeration rc = OvalEnum.ResultEnumeration.TRUE_RESULT;
 			if (item.GetType() != typeof(isainfo_item))
@@ -32,21 +32,21 @@ namespace Oval5
 				if (this.bits != null)
 				{
 					int val = Convert.ToInt32(this.bits.text);
-					rc = IntValueCompare(ii.bits.IntValue, val, this.bits._operation);
+					rc = oval_testType.IntValueCompare(ii.bits.IntValue, val, this.bits._operation);
 					if (rc != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						return rc;
 				}
 				//---
 				if (this.kernel_isa != null)
 				{
-					rc = StringValueCompare(ii.kernel_isa.Value, this.kernel_isa.text, this.kernel_isa._operation);
+					rc = oval_testType.StringValueCompare(ii.kernel_isa.Value, this.kernel_isa.text, this.kernel_isa._operation);
 					if (rc != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						return rc;
 				}
 				//---
 				if (this.application_isa != null)
 				{
-					rc = StringValueCompare(ii.application_isa.Value, this.application_isa.text, this.application_isa._operation);
+					rc = oval_testType.StringValueCompare(ii.application_isa.Value, this.application_isa.text, this.application_isa._operation);
 					if (rc != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						return rc;
 				}

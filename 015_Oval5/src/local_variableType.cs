@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 
 namespace Oval5

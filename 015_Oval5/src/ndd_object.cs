@@ -10,10 +10,10 @@ namespace Oval5
 		public EntityObjectStringType device { get; set; }
 		public EntityObjectStringType parameter { get; set; }
 
-		protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+		protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
 		{
 			OvalEnum.Flag flag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
-			Common.Target.UnixTarget ut = (Common.Target.UnixTarget)t;
+			global::Common.Target.UnixTarget ut = (global::Common.Target.UnixTarget)t;
 
 			if (this.CollectedItems.Count > 0)
 			{
@@ -43,7 +43,7 @@ namespace Oval5
 
 			try
 			{
-				if (ut.Flavor != Common.Target.UnixTarget.UnixFlavor.solaris)
+				if (ut.Flavor != global::Common.Target.UnixTarget.UnixFlavor.SOLARIS)
 				{
 					pelsaTro.Common.Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 0,
 						"ndd_object({0}): target is not solaris.", ut.IP);
@@ -88,7 +88,7 @@ namespace Oval5
 			return "'" + (s ?? "").Replace("'", "'\\''") + "'";
 		}
 
-		private void AddDeviceInstance(Common.Target.UnixTarget ut, int instance)
+		private void AddDeviceInstance(global::Common.Target.UnixTarget ut, int instance)
 		{
 			string c;
 			string c_ret = null;
@@ -146,7 +146,7 @@ namespace Oval5
 		/**
 		 * Gets the instances linked to the specified module name, if any, or NULL otherwise.
 		 */
-		private List<int> GetDeviceInstances(Common.Target.UnixTarget ut)
+		private List<int> GetDeviceInstances(global::Common.Target.UnixTarget ut)
 		{
 			List<int> instances = null;
 

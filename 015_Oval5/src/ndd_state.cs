@@ -17,7 +17,7 @@ namespace Oval5
 		[XmlElement("value")]
 		public EntityStateAnySimpleType value2 { get { return m_value; } set { m_value = value; } }
 
-		public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+		public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
 		{
 			OvalEnum.ResultEnumeration rc = OvalEnum.ResultEnumeration.TRUE_RESULT;
 			if (item.GetType() != typeof(ndd_item))
@@ -31,28 +31,28 @@ namespace Oval5
 
 				if (this.device != null)
 				{
-					rc = StringValueCompare(ni.device.Value, this.device.text, this.device._operation);
+					rc = oval_testType.StringValueCompare(ni.device.Value, this.device.text, this.device._operation);
 					if (rc != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						return rc;
 				}
 				//---
 				if (this.instance != null)
 				{
-					rc = IntValueCompare(ni.instance.IntValue, this.instance.IntValue, this.instance._operation);
+					rc = oval_testType.IntValueCompare(ni.instance.IntValue, this.instance.IntValue, this.instance._operation);
 					if (rc != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						return rc;
 				}
 				//---
 				if (this.parameter != null)
 				{
-					rc = StringValueCompare(ni.parameter.Value, this.parameter.text, this.parameter._operation);
+					rc = oval_testType.StringValueCompare(ni.parameter.Value, this.parameter.text, this.parameter._operation);
 					if (rc != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						return rc;
 				}
 				//---
 				if (this.value2 != null)
 				{
-					rc = StringValueCompare(ni.value2.Value, this.value2.text, this.value2._operation);
+					rc = oval_testType.StringValueCompare(ni.value2.Value, this.value2.text, this.value2._operation);
 					if (rc != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						return rc;
 				}

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Oval5.variables;
-using Common.Target;
+using global::Common.Target;
 using System.Xml;
 using pelsaTro.Common;
 using RetHelper;

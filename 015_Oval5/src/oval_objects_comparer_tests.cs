@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Serialization;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using pelsaTro.Common;
 using Oval5.Items;
 using Oval5.variables;
@@ -100,6 +100,15 @@ namespace Oval5 {
         {
             get { return _possible; }
             set { _possible = value; }
+        }
+        public override List<VariableValueType> GetVariableValues(Target t)
+        {
+            List<VariableValueType> vvs = new List<VariableValueType>();
+            VariableValueType vv = new VariableValueType();
+            vv.variable_id = this.id;
+            vv.Value = GetVariableValue(t);
+            vvs.Add(vv);
+            return vvs;
         }
         // cache the value
         string _myval = "";

@@ -56,7 +56,7 @@ namespace Oval5 {
         [XmlElement("metabase_state", typeof(metabase_stateType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("passwordpolicy_state", typeof(passwordpolicy_stateType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("port_state", typeof(port_stateType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
-        [XmlElement("process_state", typeof(process_state), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
+        [XmlElement("process_state", typeof(process_stateType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("process58_state", typeof(process58_state), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("registry_state", typeof(registry_stateType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
         [XmlElement("regkeyauditedpermissions_state", typeof(regkeyauditedpermissions_stateType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using Common.Target;
-using OvalEnum;
+using global::Common.Target;
+using static Oval5.OvalEnum;
 
 namespace Oval5
 {

@@ -428,7 +428,7 @@ namespace Oval5
                 {
                     if (!set)
                     {
-                        ReferenceType rtr = new ReferenceType();
+                        sc.ReferenceType rtr = new sc.ReferenceType();
                         rtr.item_ref = this.testedItems[itemKey].Id.ToString();
                         sco.reference.Add(rtr);
                     }

@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
 using pelsaTro.Common;
 

@@ -4,8 +4,8 @@ using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 using System.IO;
 
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 using pelsaTro.Common;
 using RetHelper;

@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using Common;
+using global::Common;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5;
 using Oval5.Items;
 using Oval5.specifics.unix.common;

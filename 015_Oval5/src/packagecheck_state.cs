@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
 
 namespace Oval5

@@ -4,13 +4,12 @@ using System.Diagnostics;
 using System.IO;
 using pelsaTro.Common;
 using Oval5.Common;
-using ETech = pelsaTro.Unix.Common.ExceptionTech;
 
-using OvalEnum = Oval5.Enumerations;
+using OvalEnum = Oval5.OvalEnum;
 using Oval5.Items;
 
 using System.Text.RegularExpressions;
-using Common.Target;
+using global::Common.Target;
 
 
 namespace Oval5

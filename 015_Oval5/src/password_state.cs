@@ -3,11 +3,10 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using pelsaTro.Common;
 using Oval5.Common;
-using ETech = pelsaTro.Unix.Common.ExceptionTech;
 
-using OvalEnum = Oval5.Enumerations;
+using OvalEnum = Oval5.OvalEnum;
 using Oval5.Items;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5
 {

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO;
 
-using Common.Target;
+using global::Common.Target;
 
 using pelsaTro.Common;
-using Common;
+using global::Common;
 using RetHelper;
 
 namespace Oval5 {

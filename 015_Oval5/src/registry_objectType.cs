@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
-using Common;
+using global::Common;
 
 using Microsoft.Win32;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 using pelsaTro.Common.Helper;
 

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using System.IO;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
 #endregion
 

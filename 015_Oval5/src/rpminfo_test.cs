@@ -4,7 +4,7 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 
 #endregion
 

@@ -3,9 +3,9 @@
 using System;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
-using ItemEntity = Oval5.Items.ItemEntity;
+using ItemEntity = Oval5.ItemEntity;
 
 #endregion
 

@@ -2,8 +2,7 @@
 using System.Xml;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using Common.Target;
-using Common.Collection;
+using global::Common.Target;
 using Oval5.Items;
 #endregion
 

@@ -4,9 +4,9 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
-using ItemEntity = Oval5.Items.ItemEntity;
+using ItemEntity = Oval5.ItemEntity;
 #endregion
 
 namespace Oval5

@@ -1,17 +1,13 @@
 using System;
-using CETypes;
-using OVALFramework;
 using System.Xml.Serialization;
 using System.IO;
 using System.Diagnostics;
 using System.Collections.Generic;
-using Oval5.Behaviors.RegistryBehaviors;
 using Oval5.FileFinders;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using Oval5.Common;
 using pelsaTro.Common;
-using pelsaTro.Digitalis.Linux;
 using Oval5.Items;
 
 namespace Oval5

@@ -1,10 +1,8 @@
 using System;
-using CETypes;
-using OVALFramework;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using System.Security;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 using Oval5.Items;
 namespace Oval5
@@ -91,52 +89,52 @@ namespace Oval5
 				sccs_item ti = (sccs_item)item;
 				if (filepath != null)
 				{
-					Result = StringValueCompare(ti.filepath.Value, filepath.text, filepath._operation);
+					Result = oval_testType.StringValueCompare(ti.filepath.Value, filepath.text, filepath._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (path != null)
 				{
-					Result = StringValueCompare(ti.path.Value, path.text, path._operation);
+					Result = oval_testType.StringValueCompare(ti.path.Value, path.text, path._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (filename != null)
 				{
-					Result = StringValueCompare(ti.filename.Value, filename.text, filename._operation);
+					Result = oval_testType.StringValueCompare(ti.filename.Value, filename.text, filename._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (module_name != null)
 				{
-					Result = StringValueCompare(ti.module_name.Value, module_name.text, module_name._operation);
+					Result = oval_testType.StringValueCompare(ti.module_name.Value, module_name.text, module_name._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (module_type != null)
 				{
-					Result = StringValueCompare(ti.module_type.Value, module_type.text, module_type._operation);
+					Result = oval_testType.StringValueCompare(ti.module_type.Value, module_type.text, module_type._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (release != null)
 				{
-					Result = StringValueCompare(ti.release.Value, release.text, release._operation);
+					Result = oval_testType.StringValueCompare(ti.release.Value, release.text, release._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (level != null)
 				{
-					Result = StringValueCompare(ti.level.Value, level.text, level._operation);
+					Result = oval_testType.StringValueCompare(ti.level.Value, level.text, level._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (branch != null)
 				{
-					Result = StringValueCompare(ti.branch.Value, branch.text, branch._operation);
+					Result = oval_testType.StringValueCompare(ti.branch.Value, branch.text, branch._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (sequence != null)
 				{
-					Result = StringValueCompare(ti.sequence.Value, sequence.text, sequence._operation);
+					Result = oval_testType.StringValueCompare(ti.sequence.Value, sequence.text, sequence._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 				if (what_string != null)
 				{
-					Result = StringValueCompare(ti.what_string.Value, what_string.text, what_string._operation);
+					Result = oval_testType.StringValueCompare(ti.what_string.Value, what_string.text, what_string._operation);
 					if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
 				}
 			}

@@ -1,6 +1,4 @@
 using System;
-using CETypes;
-using OVALFramework;
 using System.Xml.Serialization;
 
 namespace Oval5

@@ -3,7 +3,7 @@
 using System;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
 #endregion
 

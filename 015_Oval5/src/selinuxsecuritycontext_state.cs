@@ -1,14 +1,12 @@
 using System;
-using Common.Criteria;
-using Common.Criterion;
-using Common.Target;
+using global::Common.Target;
 
 using Oval5.Items;
 using pelsaTro.Common;
 using System.Diagnostics;
 using System.Xml;
 using System.Xml.Serialization;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 
 namespace Oval5 {

@@ -1,7 +1,6 @@
 using System;
-using Common.Criteria;
-using Common.Target;
-using OvalEnum;
+using global::Common.Target;
+using static Oval5.OvalEnum;
 using Oval5.Items;
 
 using pelsaTro.Common;

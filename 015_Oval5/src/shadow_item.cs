@@ -1,13 +1,9 @@
 using System;
-using CETypes;
-using OVALFramework;
 using System.Xml.Serialization;
-using Oval5.Behaviors.RegistryBehaviors;
 using Oval5.FileFinders;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using Oval5.Common;
-using pelsaTro.Digitalis.Linux;
 using Oval5.Items;
 namespace Oval5
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Oval5.Items;
 
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using pelsaTro.Common;
 using pelsaTro.Common.Helper;
 
@@ -33,7 +33,7 @@ namespace Oval5
             set { _behaviors = value; }
         }
 
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             bool include_group = true;
             bool resolve_group = false;
@@ -121,7 +121,7 @@ namespace Oval5
             }
         }
 
-        private void CollectAccountInformation(Common.Target.Target t, Trustee trustee)
+        private void CollectAccountInformation(global::Common.Target.Target t, Trustee trustee)
         {
             if (collectedItems.ContainsKey(trustee.Name))
                 return;

@@ -18,7 +18,7 @@ namespace Oval5
         private EntityStateStringType _trustee_sid;
         private EntityStateStringType _trustee_domain;
 
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {
             if (collectedItem.GetType()!= typeof(sid_itemType))
                 return OvalEnum.ResultEnumeration.ERROR_RESULT;

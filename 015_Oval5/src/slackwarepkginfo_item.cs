@@ -1,6 +1,6 @@
 using System;
 using Oval5.Items;
-using OvalEnum;
+using static Oval5.OvalEnum;
 using System.Xml.Serialization;
 
 namespace Oval5 {

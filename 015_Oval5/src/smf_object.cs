@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 
 using pelsaTro.Common;
-using Common;
-using Common.Target;
-using Common.OCIL;
-using Common.XCCDF;
+using global::Common;
+using global::Common.Target;
 
 using Oval5;
 

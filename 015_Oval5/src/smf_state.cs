@@ -2,10 +2,8 @@ using System;
 using System.Xml.Serialization;
 
 using pelsaTro.Common;
-using Common;
-using Common.Target;
-using Common.OCIL;
-using Common.XCCDF;
+using global::Common;
+using global::Common.Target;
 
 
 

@@ -6,8 +6,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 using pelsaTro.Common;
 
@@ -16,7 +16,6 @@ using Oval5.Common;
 using Oval5.FileFinders;
 using Oval5.Items;
 
-using pelsaTro.RetCom.OVAL;
 
 #endregion
 

@@ -1,8 +1,8 @@
 using System;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 using System.Diagnostics;
 using pelsaTro.Common;

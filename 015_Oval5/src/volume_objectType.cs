@@ -16,7 +16,7 @@ namespace Oval5 {
             set { _rootpath = value; }
         }
 
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr) {
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr) {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(string.Format("{0}:Not Yet Implemented", GetType()));
             dr.MessageCode.Add(3);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 using pelsaTro.Common.Helper;
 using Oval5.Items;
@@ -28,7 +28,7 @@ public class group_objectType : oval_objectType {
 			}
         }
 
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             
             group_itemType item = new group_itemType(t.GetNextItemId(), "", OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.NOT_COLLECTED_STATUS);
@@ -95,7 +95,7 @@ public class group_stateType : oval_stateType {
         /// </summary>
         /// <param name="t">The target to run on.</param>
         /// <param name="collectedItem">The collected item to compare to this state</param>
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {
             group_itemType myItem = (group_itemType)collectedItem;
             OvalEnum.ResultEnumeration eval = OvalEnum.ResultEnumeration.NOT_EVALUATED_RESULT;
@@ -153,7 +153,7 @@ public class interface_objectType : oval_objectType {
 			}
 		}
 		
-		protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+		protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented",this.GetType().ToString()));
@@ -183,7 +183,7 @@ public class interface_stateType : oval_stateType {
 		
 		private EntityStateStringType _addr_type;
 		
-		public override void Compare(Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
+		public override void Compare(global::Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented", this.GetType()));
@@ -271,7 +271,7 @@ public class interface_stateType : oval_stateType {
 			}
         }
 
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {            
             return OvalEnum.ResultEnumeration.UNKNOWN_RESULT;
         }
@@ -294,7 +294,7 @@ public class lockoutpolicy_testType : oval_testType {
 [System.Xml.Serialization.XmlType()]
 public class lockoutpolicy_objectType : oval_objectType
 {
-    protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+    protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
     {
         
         OvalEnum.Flag retVal = OvalEnum.Flag.NOT_COLLECTED_FLAG;
@@ -405,7 +405,7 @@ public class lockoutpolicy_stateType : oval_stateType {
         /// </summary>
         /// <param name="t">The target to run on.</param>
         /// <param name="collectedItem">The collected item to compare to this state</param>
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {
             lockoutpolicy_itemType myItem = (lockoutpolicy_itemType)collectedItem;
             OvalEnum.ResultEnumeration eval = OvalEnum.ResultEnumeration.NOT_EVALUATED_RESULT;
@@ -516,7 +516,7 @@ public class metabase_objectType : oval_objectType {
 			}
 		}
 		
-		protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+		protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented", GetType().ToString()));
@@ -540,7 +540,7 @@ public class metabase_stateType : oval_stateType {
 		
 		private EntityStateStringType _data_type;
 		
-		public override void Compare(Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
+		public override void Compare(global::Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented", this.GetType()));
@@ -599,7 +599,7 @@ public class metabase_stateType : oval_stateType {
 			}
         }
 
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {            
             return OvalEnum.ResultEnumeration.UNKNOWN_RESULT;
         }
@@ -621,7 +621,7 @@ public class passwordpolicy_testType : oval_testType {
 [System.Serializable()]
 [System.Xml.Serialization.XmlType]
 public class passwordpolicy_objectType : oval_objectType {
-    protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+    protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
     {
        
         OvalEnum.Flag retVal = OvalEnum.Flag.NOT_COLLECTED_FLAG;
@@ -736,7 +736,7 @@ public class passwordpolicy_stateType : oval_stateType {
     /// </summary>
     /// <param name="t">The target to run on.</param>
     /// <param name="collectedItem">The collected item to compare to this state</param>
-    public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+    public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
     {
         if (collectedItem.GetType() != typeof(passwordpolicy_itemType))
         {
@@ -953,7 +953,7 @@ public class port_objectType : oval_objectType {
 			}
 		}
 		
-		protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+		protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented", this.GetType().ToString()));
@@ -1015,7 +1015,7 @@ public class port_stateType : oval_stateType {
 			}
 		}
 
-        public override void Compare(Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
+        public override void Compare(global::Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented", this.GetType()));
@@ -1023,7 +1023,7 @@ public class port_stateType : oval_stateType {
             _resultEnumerations.Add(OvalEnum.ResultEnumeration.ERROR_RESULT);
         }
 
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {            
             return OvalEnum.ResultEnumeration.UNKNOWN_RESULT;
         }
@@ -1056,7 +1056,7 @@ public class process_objectType : oval_objectType {
 			}
 		}
 		
-		protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+		protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented", this.GetType().ToString()));
@@ -1082,7 +1082,7 @@ public class process_stateType : oval_stateType {
 		
 		private EntityStateStringType _current_dir;
 
-        public override void Compare(Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
+        public override void Compare(global::Common.Target.Target t, oval_objectType obj, DefinitionReturn dr)
         {
             dr.result = OvalEnum.ResultEnumeration.ERROR_RESULT;
             dr.MessageString.Add(String.Format("{0}:Not Yet Implemented", this.GetType()));
@@ -1150,7 +1150,7 @@ public class process_stateType : oval_stateType {
 			}
 		}
 
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity collectedItem)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity collectedItem)
         {            
             return OvalEnum.ResultEnumeration.UNKNOWN_RESULT;
         }

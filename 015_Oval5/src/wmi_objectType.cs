@@ -37,7 +37,7 @@ namespace Oval5 {
             }
         }
 
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr) {
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr) {
             var retVal = OvalEnum.Flag.NOT_COLLECTED_FLAG;
             try {
                 if (!string.IsNullOrEmpty(this._wql.var_ref)) {

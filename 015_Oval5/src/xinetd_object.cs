@@ -6,10 +6,9 @@ using System.Xml.Serialization;
 
 using System.IO;
 
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
-using Common.Parser;
 
 using Oval5.Items;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 using System.Xml.Serialization;
-using Common;
+using global::Common;
 
 namespace Oval5
 {

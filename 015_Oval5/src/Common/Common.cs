@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Diagnostics;
 
-using Common;
+using global::Common;
 
 namespace Oval5.Common
 {

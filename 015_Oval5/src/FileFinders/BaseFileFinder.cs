@@ -1,6 +1,6 @@
-using Common;
-using Common.Oval.Inteface;
-using Common.Target;
+using global::Common;
+using global::Common.Oval.Inteface;
+using global::Common.Target;
 using Oval5.Behaviors.FileBehaviors;
 using Oval5.variables;
 using System;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5.Results
 {
@@ -48,7 +48,7 @@ namespace Oval5.Results
 		public oval_results()
 		{
 			#region Create generator object
-			generator = new Oval5.Results.GeneratorType();
+			generator = new Oval5.GeneratorType();
 			generator.product_name = "Retina Oval";
 			generator.schema_version = 5.3M;
 			generator.product_version = "1.0";

@@ -19,7 +19,7 @@ namespace Oval5.Results
 		private List<RES_extend_definitionType> _extend_definition = new List<RES_extend_definitionType>();
 
 		public RES_CriteriaType() { }
-		public RES_CriteriaType(Oval5.Definitions.CriteriaType criteria)
+		public RES_CriteriaType(Oval5.CriteriaType criteria)
 		{
 			_operator = criteria._operator;
 			_negate = criteria.negate;

@@ -16,7 +16,7 @@ namespace Oval5.Results
 		public OvalEnum.ResultEnumeration _result = OvalEnum.ResultEnumeration.NOT_EVALUATED_RESULT;
 
 		public RES_CriterionType() { }
-		public RES_CriterionType(Oval5.Definitions.CriterionType criterion) 
+		public RES_CriterionType(Oval5.CriterionType criterion) 
 		{
 			negate = criterion.negate;
 			test_ref = criterion.test_ref;

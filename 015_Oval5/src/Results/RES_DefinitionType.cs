@@ -5,7 +5,7 @@ using pelsaTro.Common;
 
 namespace Oval5.Results
 {
-	public class RES_DefinitionType : Oval5.Definitions.OvalGenericItem
+	public class RES_DefinitionType : Oval5.OvalGenericItem
 	{
 		#region Construction and Building Blocks
 		[XmlAttribute("definition_id", DataType = "ID")]
@@ -25,8 +25,8 @@ namespace Oval5.Results
 		[XmlElement("criteria", typeof(RES_CriteriaType), Namespace = "http://oval.mitre.org/XMLSchema/oval-results-5")]
 		public RES_CriteriaType Criteria { get; set; }
 
-		[XmlElement("notes", typeof(Oval5.Definitions.NotesType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5")]
-		public Oval5.Definitions.NotesType Notes { get; set; }
+		[XmlElement("notes", typeof(Oval5.NotesType), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5")]
+		public Oval5.NotesType Notes { get; set; }
 
 		public RES_DefinitionType() { }
 		public RES_DefinitionType(string id, int version) 

@@ -31,7 +31,7 @@ namespace Oval5.Results
 			}
 		}
 
-		public RES_DefinitionType AddDefinition(Oval5.Definitions.DefinitionType def)
+		public RES_DefinitionType AddDefinition(Oval5.DefinitionType def)
 		{
 			RES_DefinitionType defToReturn;
 			if (!_definitionList.ContainsKey(def.id))

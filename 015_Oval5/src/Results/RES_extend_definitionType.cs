@@ -53,7 +53,7 @@ namespace Oval5.Results
 		/// </summary>
 		/// <param name="source">Contents of a Definition extension</param>
 		/// <returns>Properly typed Results Schema Object</returns>
-		public static RES_extend_definitionType extend_definitionTypeToRES_extend_definitionType(Oval5.Definitions.extend_definitionType source)
+		public static RES_extend_definitionType extend_definitionTypeToRES_extend_definitionType(Oval5.extend_definitionType source)
 		{
 			RES_extend_definitionType result = new RES_extend_definitionType();
 			result.definition_ref = source.definition_ref;

@@ -1,5 +1,5 @@
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using Oval5.Utility;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace Oval5.sc
+namespace Oval5.variables
 {
     [XmlType(Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5")]
     public class VariableValueType

@@ -2,6 +2,7 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using pelsaTro.Common;
 using System.Collections.Generic;
+using Oval5.variables;
 
 namespace Oval5.sc
 {

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Collections.Generic;
 
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5.sc
 {
@@ -42,7 +42,7 @@ namespace Oval5.sc
         //=================
         //  EndXmlElements
         //=================
-        public static sc_sytem_infoType GetSystemInfo(Common.Target.Target t)
+        public static sc_sytem_infoType GetSystemInfo(global::Common.Target.Target t)
         {
             sc_sytem_infoType info = new sc_sytem_infoType();
             info.os_name           = string.Empty;

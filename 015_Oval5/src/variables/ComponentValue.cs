@@ -1,4 +1,4 @@
-using OvalEnum;
+using static Oval5.OvalEnum;
 using System.Collections.Generic;
 
 namespace Oval5.variables

@@ -28,16 +28,16 @@ namespace Oval5.variables
             resolved = true;
         }
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             return "";
         }
-        public override string GetVariableOperator(Common.Target.Target t)
+        public override string GetVariableOperator(global::Common.Target.Target t)
         {
             return null;
         }
 
-        public override List<VariableValueType> GetVariableValues(Common.Target.Target t)
+        public override List<VariableValueType> GetVariableValues(global::Common.Target.Target t)
         {
             return new List<VariableValueType>();
         }

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using OvalEnum;
+using static Oval5.OvalEnum;
 using System.Collections.Generic;
 
 namespace Oval5.variables
@@ -13,9 +13,9 @@ namespace Oval5.variables
         [XmlIgnore]
         public Datatype _datatype;
         private NotesType _notes;
-        public abstract string GetVariableValue(Common.Target.Target t);
-        public abstract string GetVariableOperator(Common.Target.Target t);
-        public abstract List<VariableValueType> GetVariableValues(Common.Target.Target t);
+        public abstract string GetVariableValue(global::Common.Target.Target t);
+        public abstract string GetVariableOperator(global::Common.Target.Target t);
+        public abstract List<VariableValueType> GetVariableValues(global::Common.Target.Target t);
         [XmlIgnore]
         public bool resolved;
         #endregion

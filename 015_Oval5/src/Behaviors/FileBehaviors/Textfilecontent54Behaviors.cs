@@ -1,6 +1,6 @@
 using System;
 
-using Common.Target;
+using global::Common.Target;
 
 using Oval5.Items;
 using System.ComponentModel;

@@ -1,8 +1,8 @@
 using System;
 using System.Xml.Serialization;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 namespace Oval5.specifics.catos
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
-using Common.Target;
-using OvalEnum;
+using global::Common.Target;
+using static Oval5.OvalEnum;
 using System.IO;
 using RetHelper;
 using pelsaTro.Common;

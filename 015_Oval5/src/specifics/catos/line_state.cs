@@ -1,7 +1,8 @@
 using System;
-using Common.Target;
+using global::Common.Target;
+using pelsaTro.Common;
 using Oval5.Items;
-using OvalEnum;
+using static Oval5.OvalEnum;
 using System.Xml.Serialization;
 
 namespace Oval5.specifics.catos
@@ -13,7 +14,7 @@ namespace Oval5.specifics.catos
 		public EntityStateStringType show_subcommand { get; set; }
 		public EntityStateStringType config_line { get; set; }
 
-		public override ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+		public override ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
 		{
 			ResultEnumeration res = ResultEnumeration.TRUE_RESULT;
 			if (item.GetType() != typeof(line_item))

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 
 namespace Oval5.specifics.catos

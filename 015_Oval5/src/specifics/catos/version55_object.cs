@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 
 namespace Oval5.specifics.catos

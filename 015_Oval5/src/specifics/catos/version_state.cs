@@ -1,12 +1,11 @@
 using System;
 
-using Common.Target;
+using global::Common.Target;
 
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 using System.Diagnostics;
 
 using Oval5.Items;
-using Oval5.Items.CiscoIOS;
 
 namespace Oval5.specifics.catos
 {

@@ -1,4 +1,4 @@
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 
 namespace Oval5.specifics.catos
 {

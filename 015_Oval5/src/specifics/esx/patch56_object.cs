@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 
-using Common.Target;
+using global::Common.Target;
 
-using schemaoval.definitions.esx;
 
-using schemaoval.sc.esx;
 
 using OType = Oval5.Items;
-using Oval5.Items.FileTypes;
 using Oval5.Behaviors.FileBehaviors;
-using Oval5.Behaviors.Unix;
 using System.ComponentModel;
 
 namespace Oval5.specifics.esx

@@ -1,7 +1,7 @@
 using System;
 
-using Common.Target;
-using pelsaTro.Common.Log;
+using global::Common.Target;
+using static pelsaTro.Common.Log;
 using System.Diagnostics;
 
 using Oval5.Items;

@@ -1,5 +1,5 @@
 using System;
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 
 namespace Oval5.specifics.esx
 {

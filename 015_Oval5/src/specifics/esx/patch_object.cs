@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Xml.Schema;
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 
-using Common.Target;
+using global::Common.Target;
 
-using schemaoval.definitions.esx;
 
-using schemaoval.sc.esx;
 
 using OType = Oval5.Items;
 

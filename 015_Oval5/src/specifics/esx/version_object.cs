@@ -1,18 +1,14 @@
 using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 
-using Common.Target;
+using global::Common.Target;
 
-using schemaoval.definitions.esx;
 
-using schemaoval.sc.esx;
 
 using OType = Oval5.Items;
-using Oval5.Items.FileTypes;
 using Oval5.Behaviors.FileBehaviors;
-using Oval5.Behaviors.Unix;
 
 namespace Oval5.specifics.esx
 {

@@ -1,8 +1,8 @@
 using System;
 
-using Common.Target;
+using global::Common.Target;
 
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 using System.Diagnostics;
 
 using Oval5.Items;

@@ -1,6 +1,6 @@
 using System;
 using Oval5.Items;
-using OvalEnum = Oval5.OvalEnumeration;
+using OvalEnum = Oval5.OvalEnum;
 
 
 namespace Oval5.specifics.ios {

@@ -5,11 +5,10 @@ using System.Diagnostics;
 using System.IO;
 
 
-using OvalEnum = Oval5.OvalEnumeration;
-using Ssh;
+using OvalEnum = Oval5.OvalEnum;
 using Oval5.Items;
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 
 namespace Oval5.specifics.ios {

@@ -1,10 +1,9 @@
 using System;
 using Oval5.Items;
 
-using Common;
-using Common.Target;
-using DefClass;
-using OvalEnum = Oval5.OvalEnumeration;
+using global::Common;
+using global::Common.Target;
+using OvalEnum = Oval5.OvalEnum;
 
 
 namespace Oval5.specifics.ios {

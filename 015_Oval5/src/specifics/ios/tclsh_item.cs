@@ -1,8 +1,8 @@
 using System;
 
 using Oval5.Items;
-using Common;
-using OvalEnum = Oval5.OvalEnumeration;
+using global::Common;
+using OvalEnum = Oval5.OvalEnum;
 
 
 namespace Oval5.specifics.ios

@@ -2,13 +2,11 @@ using System;
 
 using System.Diagnostics;
 
-using OvalEnum = Oval5.OvalEnumeration;
+using OvalEnum = Oval5.OvalEnum;
 using pelsaTro.Common;
 using Oval5.Items;
-using Common;
-using Common.Target;
-using Common.Target.UnixBased.Linux;
-using Ssh;
+using global::Common;
+using global::Common.Target;
 using System.IO;
 
 

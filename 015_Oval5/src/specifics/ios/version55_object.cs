@@ -7,10 +7,10 @@ namespace Oval5.specifics.ios
 {
     public class version55_object : oval_objectType
     {
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             OvalEnum.Flag f = OvalEnum.Flag.NOT_COLLECTED_FLAG;
-            Common.Target.IOSTarget iosTarget;
+            global::Common.Target.IOSTarget iosTarget;
             string verCmd, text;
             uint retVal;
             int id;
@@ -27,12 +27,12 @@ namespace Oval5.specifics.ios
             int trainIdValue;
             char trainIdChar;
 
-            if (!(t is Common.Target.IOSTarget))
+            if (!(t is global::Common.Target.IOSTarget))
             {
                 Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 0, "version55_object({0}): target is not Cisco IOS.", t.IP);
                 return f;
             }
-            iosTarget = (Common.Target.IOSTarget)t;
+            iosTarget = (global::Common.Target.IOSTarget)t;
 
             if (CollectedItems.Count > 0)
             {

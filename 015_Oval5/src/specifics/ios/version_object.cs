@@ -7,10 +7,10 @@ namespace Oval5.specifics.ios
 {
     public class version_object : oval_objectType
     {
-        protected override OvalEnum.Flag DoCollect(Common.Target.Target t, DefinitionReturn dr)
+        protected override OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr)
         {
             OvalEnum.Flag f = OvalEnum.Flag.NOT_COLLECTED_FLAG;
-            Common.Target.IOSTarget iosTarget;
+            global::Common.Target.IOSTarget iosTarget;
             string verCmd, text;
             uint retVal;
             int id;
@@ -23,12 +23,12 @@ namespace Oval5.specifics.ios
             string[] values;
             string trainId;
 
-            if (!(t is Common.Target.IOSTarget))
+            if (!(t is global::Common.Target.IOSTarget))
             {
                 Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 0, "ios_version_object({0}): target is not Cisco IOS.", t.IP);
                 return f;
             }
-            iosTarget = (Common.Target.IOSTarget)t;
+            iosTarget = (global::Common.Target.IOSTarget)t;
 
             if (CollectedItems.Count > 0)
             {

@@ -1,6 +1,6 @@
 using System;
 using Oval5.Items;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 namespace Oval5.specifics.pix
 {

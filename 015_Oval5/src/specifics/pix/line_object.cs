@@ -1,10 +1,10 @@
 using System;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 using System.Diagnostics;
 using Oval5.Items;
 using System.IO;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 namespace Oval5.specifics.pix
 {

@@ -1,7 +1,7 @@
 using System;
-using OvalEnum;
+using static Oval5.OvalEnum;
 using Oval5.Items;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5.specifics.pix
 {

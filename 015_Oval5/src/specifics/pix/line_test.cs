@@ -1,6 +1,6 @@
 using System;
-using OvalEnum;
-using Common.Target;
+using static Oval5.OvalEnum;
+using global::Common.Target;
 using Oval5.Items;
 
 namespace Oval5.specifics.pix

@@ -16,7 +16,7 @@ namespace Oval5.specifics.pix
 		public EntityStateVersionType pix_minor_release { get { return m_pix_minor_release; } set { m_pix_minor_release = value; } }
 		public EntityStateIntType pix_build { get { return m_pix_build; } set { m_pix_build = value; } }
 
-		public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+		public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
 		{
 			OvalEnum.ResultEnumeration result = OvalEnum.ResultEnumeration.TRUE_RESULT;
 			if (item.GetType() != typeof(version_item))
@@ -31,7 +31,7 @@ namespace Oval5.specifics.pix
 
 				if (this.pix_release != null) // comparing pix_releases
 				{
-					result = StringValueCompare(pix.pix_release.Value, this.pix_release.text, this.pix_release._operation);
+					result = oval_testType.StringValueCompare(pix.pix_release.Value, this.pix_release.text, this.pix_release._operation);
 					if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
 					{
 						return result;
@@ -40,7 +40,7 @@ namespace Oval5.specifics.pix
 				//---
 				if (this.pix_major_release != null)
 				{
-					result = StringValueCompare(pix.pix_major_release.Value, this.pix_major_release.text, this.pix_major_release._operation);
+					result = oval_testType.StringValueCompare(pix.pix_major_release.Value, this.pix_major_release.text, this.pix_major_release._operation);
 					if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
 					{
 						return result;
@@ -49,7 +49,7 @@ namespace Oval5.specifics.pix
 				//---
 				if (this.pix_minor_release != null)
 				{
-					result = StringValueCompare(pix.pix_minor_release.Value, this.pix_minor_release.text, this.pix_minor_release._operation);
+					result = oval_testType.StringValueCompare(pix.pix_minor_release.Value, this.pix_minor_release.text, this.pix_minor_release._operation);
 					if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
 					{
 						return result;
@@ -58,7 +58,7 @@ namespace Oval5.specifics.pix
 				//---
 				if (this.pix_build != null)
 				{
-					result = IntValueCompare(pix.pix_build.IntValue, this.pix_build.IntValue, this.pix_build._operation);
+					result = oval_testType.IntValueCompare(pix.pix_build.IntValue, this.pix_build.IntValue, this.pix_build._operation);
 					if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
 					{
 						return result;

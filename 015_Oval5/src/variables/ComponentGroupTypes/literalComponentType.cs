@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 using Oval5.variables.LocalVariable.ComponentGroupTypes;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 namespace Oval5.variables.ComponentGroupTypes
 {
@@ -13,12 +13,12 @@ namespace Oval5.variables.ComponentGroupTypes
         public string text { get { return _text; } set { _text = value; } }
         #endregion
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             return text;
         }
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             ComponentValue result = new ComponentValue();
             result.eFlag = Flag.COMPLETE_FLAG;

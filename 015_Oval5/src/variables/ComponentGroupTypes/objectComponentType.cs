@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Oval5;
 using Oval5.variables.LocalVariable.ComponentGroupTypes;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 namespace Oval5.variables.ComponentGroupTypes
 {
@@ -17,7 +17,7 @@ namespace Oval5.variables.ComponentGroupTypes
         public string record_field { get; set; }
         #endregion
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             oval_objectType objOval = Oval5DefDoc.GetOvalObject(t, object_ref);
             if (objOval == null)
@@ -64,7 +64,7 @@ namespace Oval5.variables.ComponentGroupTypes
             return "";
         }
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             bool foundItemField = false;
             bool foundRecordField = false;

@@ -13,7 +13,7 @@ namespace Oval5.variables.ComponentGroupTypes
         public string var_ref { get { return _var_ref; } set { _var_ref = value; } }
         #endregion
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             string returns = "";
             oval_variableType var = Oval5DefDoc.GetOvalVar(t, var_ref);
@@ -24,7 +24,7 @@ namespace Oval5.variables.ComponentGroupTypes
             return returns;
         }
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             return new ComponentValue();
         }

@@ -35,7 +35,7 @@ namespace Oval5.specifics.independent.filehash
         /// <summary>
         /// Compares this state with the referenced item.
         /// </summary>
-        public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+        public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
         {
             // Stays TRUE when no entity is set, since each unset entity is skipped.
             OvalEnum.ResultEnumeration oRes = OvalEnum.ResultEnumeration.TRUE_RESULT;

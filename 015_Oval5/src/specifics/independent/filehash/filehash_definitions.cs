@@ -3,13 +3,12 @@
 using System;
 using System.Diagnostics;
 
-using Common.Target;
+using global::Common.Target;
 
 using pelsaTro.Common;
 
 using Oval5;
 
-using pelsaTro.RetCom.OVAL;
 
 #endregion
 

@@ -4,7 +4,7 @@ using Oval5.Items;
 
 
 
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 
 

@@ -1,7 +1,6 @@
 #region Using Directives
 
 
-using pelsaTro.RetCom.OVAL;
 
 #endregion
 

@@ -4,9 +4,9 @@ using Diag = System.Diagnostics;
 using System.Linq;
 using System.Xml;
 
-using Common;
-using Common.Target;
-using OvalEnum = Oval5.OvalEnumeration;
+using global::Common;
+using global::Common.Target;
+using OvalEnum = Oval5.OvalEnum;
 using Oval5.Items;
 using Oval5.FileFinders;
 

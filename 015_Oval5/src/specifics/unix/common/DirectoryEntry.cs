@@ -4,7 +4,7 @@ namespace Oval5.specifics.unix.common
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.IO;
-    using Common.Target;
+    using global::Common.Target;
     using pelsaTro.Common;
 
     /// <summary>

@@ -1,8 +1,8 @@
 namespace Oval5.specifics.unix.common
 {
-    using Common;
-    using Common.Oval.Inteface;
-    using Common.Target;
+    using global::Common;
+    using global::Common.Oval.Inteface;
+    using global::Common.Target;
     using pelsaTro.Common;
     using Oval5.Items;
     using System;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using Common.Target;
+using global::Common.Target;
 
 using Oval5.Common;
 using Oval5.Behaviors.FileBehaviors;
-using Oval5.Behaviors.PathBehaviors;
-using Oval5.Behaviors.FilePathBehaviors;
 using Oval5.FileFinders;
 
 namespace Oval5.specifics.unix.common

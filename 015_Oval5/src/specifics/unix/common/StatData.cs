@@ -2,7 +2,7 @@ namespace Oval5.specifics.unix.common
 {
     using System;
     using System.Diagnostics;
-    using Common.Target;
+    using global::Common.Target;
     using pelsaTro.Common;
 
     /// <summary>

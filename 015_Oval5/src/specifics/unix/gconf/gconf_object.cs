@@ -8,8 +8,8 @@ namespace Oval5.specifics.unix.gconf
     using System.IO;
     using System.Collections.Generic;
     using System;
-    using Common;
-    using Common.Target;
+    using global::Common;
+    using global::Common.Target;
 
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#unix")]
     [System.Xml.Serialization.XmlRootAttribute("gconf_object", Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#unix", IsNullable = false)]

@@ -5,8 +5,8 @@ namespace Oval5.specifics.unix.gconf
     using Oval5.Items;
     using pelsaTroTrace = pelsaTro.Common.Log;
     using System.Diagnostics;
-    using Common;
-    using Common.Target;
+    using global::Common;
+    using global::Common.Target;
     using System;
 
     [System.SerializableAttribute()]

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 using pelsaTro.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
 
 namespace Oval5.specifics.unix.process

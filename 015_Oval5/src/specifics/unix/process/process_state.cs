@@ -22,7 +22,7 @@ namespace Oval5.specifics.unix.process
 		public EntityStateStringType start_time { get; set; }
 		public EntityStateStringType tty { get; set; }
 		public EntityStateIntType user_id { get; set; }
-		public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+		public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
 		{
 			OvalEnum.ResultEnumeration rEnum = OvalEnum.ResultEnumeration.TRUE_RESULT;
 			Type itemType = item.GetType();

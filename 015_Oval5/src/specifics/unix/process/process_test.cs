@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-using Common.Target;
+using global::Common.Target;
 using Common.Oval;
 using pelsaTro.Common;
 using Oval5.Items;

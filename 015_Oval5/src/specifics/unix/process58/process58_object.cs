@@ -5,7 +5,6 @@ using System.IO;
 
 using Oval5.Items;
 using pelsaTro.Common;
-using DefinitionReturn = RetHelper.DefinitionReturn;
 
 namespace Oval5.specifics.unix.process58
 {

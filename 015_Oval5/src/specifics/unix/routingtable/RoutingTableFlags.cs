@@ -37,7 +37,7 @@ namespace Oval5.specifics.unix.routingtable
             XRESOLVE
         }
 
-        public static EntityItemRoutingTableFlagsType[] GetFlags(Common.Target.Target t, string value)
+        public static EntityItemRoutingTableFlagsType[] GetFlags(global::Common.Target.Target t, string value)
         {   
             List<EntityItemRoutingTableFlagsType> flags = new List<EntityItemRoutingTableFlagsType>();
             foreach(char c in value)
@@ -54,7 +54,7 @@ namespace Oval5.specifics.unix.routingtable
             return flags.ToArray();
         }
 
-        private static eRoutingTableFlag getFlag(Common.Target.Target t, char value)
+        private static eRoutingTableFlag getFlag(global::Common.Target.Target t, char value)
         {
             eRoutingTableFlag flag = eRoutingTableFlag.UNKNOWN;
             switch (value)
@@ -69,11 +69,11 @@ namespace Oval5.specifics.unix.routingtable
                     flag = eRoutingTableFlag.HOST;
                     break;
                 case 'R':
-                    if (t is Common.Target.UnixTarget)
+                    if (t is global::Common.Target.UnixTarget)
                     {
                         flag = eRoutingTableFlag.REINSTATE;
                     }
-                    else if (t is Common.Target.MacTarget)
+                    else if (t is global::Common.Target.MacTarget)
                     {
                         flag = eRoutingTableFlag.REJECT;
                     }
@@ -90,7 +90,7 @@ namespace Oval5.specifics.unix.routingtable
                     break;
                 case 'C':
                                        
-                    if (t is Common.Target.MacTarget)
+                    if (t is global::Common.Target.MacTarget)
                     {
                         flag = eRoutingTableFlag.CLONING;
                     }
@@ -103,7 +103,7 @@ namespace Oval5.specifics.unix.routingtable
                     flag = eRoutingTableFlag.REJECT;
                     break;
                 case 'm':
-                    if (t is Common.Target.MacTarget)
+                    if (t is global::Common.Target.MacTarget)
                     {
                         flag = eRoutingTableFlag.MULTICAST;
                     }
@@ -113,7 +113,7 @@ namespace Oval5.specifics.unix.routingtable
                     }
                     break;
                 case 'S':
-                    if (t is Common.Target.MacTarget)
+                    if (t is global::Common.Target.MacTarget)
                     {
                         flag = eRoutingTableFlag.STATIC;
                     }
@@ -123,7 +123,7 @@ namespace Oval5.specifics.unix.routingtable
                     }
                     break;
                 case 'B':
-                    if (t is Common.Target.MacTarget)
+                    if (t is global::Common.Target.MacTarget)
                     {
                         flag = eRoutingTableFlag.BLACK_HOLE;
                     }

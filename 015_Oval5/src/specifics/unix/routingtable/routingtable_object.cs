@@ -6,7 +6,7 @@ using System.IO;
 using System.Xml.Serialization;
 
 using Oval5.Items;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 
 namespace Oval5.specifics.unix.routingtable

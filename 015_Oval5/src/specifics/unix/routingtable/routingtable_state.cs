@@ -21,7 +21,7 @@ namespace Oval5.specifics.unix.routingtable
 
 		private EntityStateStringType interface_nameField;
 
-		public override OvalEnum.ResultEnumeration Compare(Common.Target.Target t, ItemEntity item)
+		public override OvalEnum.ResultEnumeration Compare(global::Common.Target.Target t, ItemEntity item)
 		{
 			OvalEnum.ResultEnumeration rEnum = OvalEnum.ResultEnumeration.TRUE_RESULT;
 			Type itemType = item.GetType();

@@ -1,14 +1,11 @@
 using System;
-using CETypes;
-using OVALFramework;
 using System.Xml.Serialization;
 using System.IO;
 using System.Diagnostics;
 using System.Collections.Generic;
 using pelsaTro.Common;
-using pelsaTro.Digitalis.Linux;
 using Oval5.Items;
-using Common.Target;
+using global::Common.Target;
 using System.Text.RegularExpressions;
 using System.Globalization;
 
@@ -34,7 +31,7 @@ namespace Oval5.specifics.unix.runlevel
 			{
 				command = null;
                 int cnt = 0;
-                if (ut.Flavor == UnixTarget.UnixFlavor.RHAT_FEDORA)
+                if (ut.Flavor == UnixTarget.UnixFlavor.LINUX)
                 {
                     command = "/sbin/chkconfig --list | grep \":o[n|f]\"";
                 }

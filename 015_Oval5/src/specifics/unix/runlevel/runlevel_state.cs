@@ -1,13 +1,10 @@
 using System;
-using CETypes;
-using OVALFramework;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using System.Security;
 using pelsaTro.Common;
-using pelsaTro.Digitalis.Linux;
 using Oval5.Items;
-using Common.Target;
+using global::Common.Target;
 
 namespace Oval5.specifics.unix.runlevel
 {
@@ -57,25 +54,25 @@ namespace Oval5.specifics.unix.runlevel
 				runlevel_item ti = (runlevel_item)item;
 				if (runlevel != null)
 				{
-                    Result = StringValueCompare(ti.runlevel.Value, runlevel.text, runlevel._operation);
+                    Result = oval_testType.StringValueCompare(ti.runlevel.Value, runlevel.text, runlevel._operation);
                     if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
                     
 				}
                 if (service_name != null)
                 {
-                    Result = StringValueCompare(ti.service_name.Value, service_name.text, service_name._operation);
+                    Result = oval_testType.StringValueCompare(ti.service_name.Value, service_name.text, service_name._operation);
                     if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
                     
                 }
                 if (kill != null)
                 {
-                    Result = BooleanValueCompare(ti.kill.BoolValue, kill.Value, kill._operation);
+                    Result = oval_testType.BooleanValueCompare(ti.kill.BoolValue, kill.Value, kill._operation);
                     if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
                     
                 }
                 if (start != null)
                 {
-                    Result = BooleanValueCompare(ti.start.BoolValue, start.Value, start._operation);
+                    Result = oval_testType.BooleanValueCompare(ti.start.BoolValue, start.Value, start._operation);
                     if (Result != OvalEnum.ResultEnumeration.TRUE_RESULT) return Result;
                     
                 }

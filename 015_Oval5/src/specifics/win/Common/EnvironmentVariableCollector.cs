@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Management;
-using Common.Oval.Inteface;
+using global::Common.Oval.Inteface;
 using Oval5.Common;
-using Common.Target;
+using global::Common.Target;
 using Oval5.Items;
-using OvalEnum;
+using static Oval5.OvalEnum;
 
 namespace Oval5.specifics.win.Common
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using Common.Target;
+using global::Common.Target;
 using pelsaTro.Common;
 using pelsaTro.Common.Helper;
 using Oval5.Behaviors.FileBehaviors;

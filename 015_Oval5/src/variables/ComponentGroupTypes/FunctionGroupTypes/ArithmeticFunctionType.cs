@@ -23,12 +23,12 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
         }
         #endregion
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             return "";
         }
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             ComponentValue returns = new ComponentValue();
             returns = combineTwoComponentValues(this.lvComponents[0].ComputeValue(t), this.lvComponents[1].ComputeValue(t));

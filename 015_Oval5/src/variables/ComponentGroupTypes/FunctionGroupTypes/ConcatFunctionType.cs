@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 using Oval5.variables.LocalVariable.ComponentGroupTypes;
-using OvalEnum;
+using static Oval5.OvalEnum;
 using System.Collections.Generic;
 using Oval5.Utility;
 
@@ -8,7 +8,7 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
 {
     public class ConcatFunctionType : FunctionGroup
     {
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             string returns = "";
             foreach (ComponentGroup element in this.lvComponents)
@@ -18,12 +18,12 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
             return returns;
         }
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             return processComponents(0, t);
         }
 
-        private ComponentValue processComponents(int index, Common.Target.Target t)
+        private ComponentValue processComponents(int index, global::Common.Target.Target t)
         {
             ComponentValue returns;
             if (index == (this.lvComponents.Count - 1))

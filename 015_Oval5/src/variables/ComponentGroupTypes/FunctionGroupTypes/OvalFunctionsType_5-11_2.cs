@@ -9,6 +9,7 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes {
     /// </summary>
     public enum ArithmeticEnumeration
     {
+        NIL = 0,
         [StringValue("add")]
         add = 1,
         [StringValue("multiply")]
@@ -22,6 +23,7 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes {
     /// </summary>
     public enum DateTimeFormatEnumeration
     {
+        NIL = 0,
         [StringValue("year_month_day")]
         year_month_day = 1,
         [StringValue("month_day_year")]

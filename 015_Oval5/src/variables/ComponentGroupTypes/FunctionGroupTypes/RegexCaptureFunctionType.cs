@@ -13,12 +13,12 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
         public string pattern { get { return _pattern; } set { _pattern = value; } }
         #endregion
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             return "";
         }
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             ComponentValue returns = new ComponentValue();
             ComponentValue val;

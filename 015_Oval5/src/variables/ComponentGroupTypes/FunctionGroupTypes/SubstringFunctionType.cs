@@ -15,12 +15,12 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
         public int substring_length { get { return _substring_length; } set { _substring_length = value; } }
         #endregion
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             return "";
         }
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             ComponentValue returns = new ComponentValue();
             ComponentValue val;

@@ -27,14 +27,14 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
 
         #endregion
 
-        public override string GetVariableValue(Common.Target.Target t)
+        public override string GetVariableValue(global::Common.Target.Target t)
         {
             return "";
         }
 
         #region private class methods
 
-        public override ComponentValue ComputeValue(Common.Target.Target t)
+        public override ComponentValue ComputeValue(global::Common.Target.Target t)
         {
             ComponentValue returns = new ComponentValue();
             List<long> lvDates = new List<long>();

@@ -12,7 +12,7 @@ namespace Oval5.variables.LocalVariable.ComponentGroupTypes
         string resolvedval;
 
  
-        public abstract ComponentValue ComputeValue(Common.Target.Target t);
+        public abstract ComponentValue ComputeValue(global::Common.Target.Target t);
 
         #region XML Properties
 
@@ -41,7 +41,7 @@ namespace Oval5.variables.LocalVariable.ComponentGroupTypes
         }
         #endregion
 
-        public virtual string GetVariableValue(Common.Target.Target t)
+        public virtual string GetVariableValue(global::Common.Target.Target t)
         {
             if (!String.IsNullOrEmpty(resolvedval)) { return resolvedval; }
             foreach (ComponentGroup component in this.lvComponents)
