@@ -174,27 +174,22 @@ namespace Oval5
                     break;
 
                 case OvalEnum.Operator.XOR_OPERATOR:
-                    if (result_true > 0) { if (result_true % 2 > 0) result = OvalEnum.ResultEnumeration.FALSE_RESULT; else result = OvalEnum.ResultEnumeration.TRUE_RESULT; }
-                    else if (result_error > 0) { result = OvalEnum.ResultEnumeration.ERROR_RESULT; }
+                    if (result_error > 0) { result = OvalEnum.ResultEnumeration.ERROR_RESULT; }
                     else if (result_unknown > 0) { result = OvalEnum.ResultEnumeration.UNKNOWN_RESULT; }
                     else if (result_noteval > 0) { result = OvalEnum.ResultEnumeration.NOT_EVALUATED_RESULT; }
-                    else if (result_true % 2 > 0) { result = OvalEnum.ResultEnumeration.FALSE_RESULT; }
+                    else if (result_true % 2 > 0) { result = OvalEnum.ResultEnumeration.TRUE_RESULT; }
+                    else if (result_true > 0 || result_false > 0) { result = OvalEnum.ResultEnumeration.FALSE_RESULT; }
                     else if (result_notapplic > 0) { result = OvalEnum.ResultEnumeration.NOT_APPLICABLE_RESULT; }
                     else { result = OvalEnum.ResultEnumeration.UNKNOWN_RESULT; }
                     break;
 
                 case OvalEnum.Operator.ONE:
-                    if (result_false > 0) { result = OvalEnum.ResultEnumeration.FALSE_RESULT; }
+                    if (result_true > 1) { result = OvalEnum.ResultEnumeration.FALSE_RESULT; }
                     else if (result_error > 0) { result = OvalEnum.ResultEnumeration.ERROR_RESULT; }
                     else if (result_unknown > 0) { result = OvalEnum.ResultEnumeration.UNKNOWN_RESULT; }
                     else if (result_noteval > 0) { result = OvalEnum.ResultEnumeration.NOT_EVALUATED_RESULT; }
-                    else if (result_true > 0)
-                    {
-                        if (result_true == 1)
-                            result = OvalEnum.ResultEnumeration.TRUE_RESULT;
-                        else
-                            result = OvalEnum.ResultEnumeration.ERROR_RESULT;
-                    }
+                    else if (result_true == 1) { result = OvalEnum.ResultEnumeration.TRUE_RESULT; }
+                    else if (result_false > 0) { result = OvalEnum.ResultEnumeration.FALSE_RESULT; }
                     else if (result_notapplic > 0) { result = OvalEnum.ResultEnumeration.NOT_APPLICABLE_RESULT; }
                     else { result = OvalEnum.ResultEnumeration.UNKNOWN_RESULT; }
                     break;

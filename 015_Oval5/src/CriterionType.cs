@@ -74,9 +74,11 @@ namespace Oval5
             if (dr != null)
                 return dr;
 
-            dr = test.Process(t);
-            if (_negate)
-                dr.result = negateResult(dr.result);
+            // the test keeps its own result (other criteria may share the test): negate a copy
+            DefinitionReturn testDr = test.Process(t);
+            dr = new DefinitionReturn(_negate ? negateResult(testDr.result) : testDr.result);
+            dr.MessageCode = testDr.MessageCode;
+            dr.MessageString = testDr.MessageString;
 
             return dr;
         }

@@ -275,7 +275,7 @@ namespace Oval5
                     }
 
                     interfaceName = items[1].Substring(0, items[1].Length - 1);
-                    OvalEnum.ResultEnumeration equalResult = oval_testType.StringValueCompare(interface_name.text, interfaceName, interface_name._operation);
+                    OvalEnum.ResultEnumeration equalResult = oval_testType.StringValueCompare(interfaceName, interface_name.text, interface_name._operation);
                     if (equalResult != OvalEnum.ResultEnumeration.TRUE_RESULT)
                     {
                         continue;

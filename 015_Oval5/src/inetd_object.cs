@@ -86,11 +86,11 @@ namespace Oval5
                     if (fields.Length < 6)
                         continue;
 
-                    rt = oval_testType.StringValueCompare(this.service_name.text, fields[0], this.service_name._operation);
+                    rt = oval_testType.StringValueCompare(fields[0], this.service_name.text, this.service_name._operation);
                     if (rt != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         continue;
 
-                    rt = oval_testType.StringValueCompare(this.protocol.text, fields[2], this.protocol._operation);
+                    rt = oval_testType.StringValueCompare(fields[2], this.protocol.text, this.protocol._operation);
                     if (rt != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         continue;
                

@@ -142,7 +142,7 @@ namespace Oval5
                         r = OvalEnum.ResultEnumeration.TRUE_RESULT;
                     }
                     else
-                        r = oval_testType.StringValueCompare(ifname.text, if_name, ifname._operation);
+                        r = oval_testType.StringValueCompare(if_name, ifname.text, ifname._operation);
 
                     if (r == OvalEnum.ResultEnumeration.TRUE_RESULT)
                     {
@@ -227,7 +227,7 @@ namespace Oval5
                             continue;
                     }
                     else
-                        if (OvalEnum.ResultEnumeration.TRUE_RESULT != oval_testType.StringValueCompare(ifname.text, if_name, ifname._operation))
+                        if (OvalEnum.ResultEnumeration.TRUE_RESULT != oval_testType.StringValueCompare(if_name, ifname.text, ifname._operation))
                             continue;
 
                     if_data.name = if_name;

@@ -67,7 +67,7 @@ namespace Oval5
                     }
                     else
                     {
-                        pkginstRes = oval_testType.StringValueCompare(pkginst.text, line, pkginst._operation);
+                        pkginstRes = oval_testType.StringValueCompare(line, pkginst.text, pkginst._operation);
                     }
                     if (pkginstRes != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         continue;

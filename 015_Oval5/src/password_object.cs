@@ -76,7 +76,7 @@ namespace Oval5
                         r = OvalEnum.ResultEnumeration.TRUE_RESULT;
                     }
                     else
-                        r = oval_testType.StringValueCompare(username.text, tokens[0], username._operation);
+                        r = oval_testType.StringValueCompare(tokens[0], username.text, username._operation);
 
                     if (r == OvalEnum.ResultEnumeration.TRUE_RESULT)
                     {

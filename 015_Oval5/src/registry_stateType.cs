@@ -27,16 +27,16 @@ namespace Oval5
             OvalEnum.ResultEnumeration itemres = OvalEnum.ResultEnumeration.UNKNOWN_RESULT;
             if (this.hive != null)
             {
-                itemres= oval_testType.StringValueCompare(this.hive.text, collected_object.hive, this.hive._operation);
+                itemres= oval_testType.StringValueCompare(collected_object.hive, this.hive.text, this.hive._operation);
             }
             if (this.key != null)
             {
-                itemres = oval_testType.StringValueCompare(this.key.text, collected_object.key, this.key._operation);
+                itemres = oval_testType.StringValueCompare(collected_object.key, this.key.text, this.key._operation);
             }
 
             if (this.type != null)
             {
-                itemres = oval_testType.StringValueCompare(this.type.text, collected_object.type, this.type._operation);
+                itemres = oval_testType.StringValueCompare(collected_object.type, this.type.text, this.type._operation);
             }
 
             if (this.value != null)

@@ -114,7 +114,7 @@ namespace Oval5
 
                     OvalEnum.ResultEnumeration OperationResult;
                     // A null name entity throws here, and the whole collection ends as ERROR.
-                    OperationResult = oval_testType.StringValueCompare(name.text, rpm_Package[pgpoffset], name._operation);
+                    OperationResult = oval_testType.StringValueCompare(rpm_Package[pgpoffset], name.text, name._operation);
 
                     if (OperationResult != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         continue;

@@ -295,7 +295,7 @@ namespace Oval5
                         List<string> results0 = new List<string>();
                         if (BaseFileFinder.ReportFilePathDoesNotExist(filepath, results0))
                         {
-                            List<string> results1 = null;
+                            List<string> results1 = new List<string>();
                             foreach (string pathstring in results0)
                             {
                                 int id = t.GetNextItemId();
@@ -447,7 +447,7 @@ namespace Oval5
                             tempItem.path = new EntityItemStringType(path);
                             tempItem.filename = new EntityItemStringType(filename);
                             tempItem.pattern = new EntityItemStringType(pattern.text);
-                            tempItem.instance = new EntityItemIntType(i);
+                            tempItem.instance = new EntityItemIntType(i + 1); // instances count from 1, as the filter below
                         }
                         foreach (Capture c in m.Groups[j].Captures)
                         {
@@ -514,7 +514,7 @@ namespace Oval5
                         tempItem.path = new EntityItemStringType(path);
                         tempItem.filename = new EntityItemStringType(filename);
                         tempItem.pattern = new EntityItemStringType(pattern.text);
-                        tempItem.instance = new EntityItemIntType(i);
+                        tempItem.instance = new EntityItemIntType(i + 1); // instances count from 1, as the filter below
                     }
                     foreach (Capture c in m.Groups[j].Captures)
                     {

@@ -144,7 +144,7 @@ namespace Oval5
                         }
                         else
                         {
-                            service_match = oval_testType.StringValueCompare(this.service_name.text, words[1], this.service_name._operation);
+                            service_match = oval_testType.StringValueCompare(words[1], this.service_name.text, this.service_name._operation);
                         }
 
                         // we have a match
@@ -358,7 +358,7 @@ namespace Oval5
                 }
                 else
                 {
-                    if (oval_testType.StringValueCompare(this.protocol.text,protocolName,this.protocol._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
+                    if (oval_testType.StringValueCompare(protocolName,this.protocol.text,this.protocol._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
                     {
                         matchedProtocol = protocolName;
                         break;

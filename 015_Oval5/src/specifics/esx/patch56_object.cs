@@ -127,7 +127,7 @@ namespace Oval5.specifics.esx
                     }
                     else
                     {
-                        result = oval_testType.StringValueCompare(this.patch_name.text, s, this.patch_name._operation);
+                        result = oval_testType.StringValueCompare(s, this.patch_name.text, this.patch_name._operation);
                     }
 
                     /* Esx 6.0: non-superseding is the new rule by default */

@@ -122,7 +122,7 @@ namespace Oval5.specifics.esx
                             }
                             else
                             {
-                                result = oval_testType.StringValueCompare(this.patch_number.text, patchNumber, this.patch_number._operation);
+                                result = oval_testType.StringValueCompare(patchNumber, this.patch_number.text, this.patch_number._operation);
                             }
 
                             /* Esx 6.0: non-superseding is the new rule by default */

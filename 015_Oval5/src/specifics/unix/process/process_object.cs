@@ -80,7 +80,7 @@ namespace Oval5.specifics.unix.process
 						continue;
 					}
 
-					OvalEnum.ResultEnumeration compareResult = oval_testType.StringValueCompare(command.text, pid_info[0], command._operation);
+					OvalEnum.ResultEnumeration compareResult = oval_testType.StringValueCompare(pid_info[0], command.text, command._operation);
 					if (compareResult != OvalEnum.ResultEnumeration.TRUE_RESULT)
 					{
 						continue;

@@ -211,7 +211,7 @@ namespace Oval5.specifics.unix.process58
 						continue;
 
 					// test command
-					OvalEnum.ResultEnumeration r = oval_testType.StringValueCompare(this.command_line.text, data[0], this.command_line._operation);
+					OvalEnum.ResultEnumeration r = oval_testType.StringValueCompare(data[0], this.command_line.text, this.command_line._operation);
 					if (r != OvalEnum.ResultEnumeration.TRUE_RESULT)
 						continue;
 
@@ -234,7 +234,7 @@ namespace Oval5.specifics.unix.process58
 					// test pid
 					if (this.pid != null)
 					{
-						r = oval_testType.IntValueCompare(this.pid.IntValue, pidNum, this.pid._operation);
+						r = oval_testType.IntValueCompare(pidNum, this.pid.IntValue, this.pid._operation);
 						if (r != OvalEnum.ResultEnumeration.TRUE_RESULT)
 							continue;
 					}
