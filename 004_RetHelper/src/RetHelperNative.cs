@@ -36,9 +36,9 @@ namespace RetHelper
         /// <summary>
         /// Runs the calling thread as the scan account whose token the engine handed over.
         /// </summary>
-        public unsafe void Impersonate()
+        public unsafe bool Impersonate()
         {
-            ImpersonateLoggedOnUser((IntPtr)token);
+            return ImpersonateLoggedOnUser((IntPtr)token);
         }
 
         public void Revert()

@@ -219,17 +219,6 @@ namespace Oval5
         }
     }
 
-    public static class OvalEnumExtensions
-    {
-        /// <summary>
-        /// The [StringValue] text of an OvalEnum member.
-        /// </summary>
-        public static string GetStringValue(this System.Enum value)
-        {
-            return StringEnum.GetStringValue(value);
-        }
-    }
-
     /// <summary>
     /// Message codes for DefinitionReturn.MessageCode; 1: the message is in MessageString.
     /// </summary>

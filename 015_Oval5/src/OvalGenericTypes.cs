@@ -64,7 +64,7 @@ namespace Oval5
 		protected abstract OvalEnum.Flag DoCollect(Target t, DefinitionReturn dr);
 		public OvalEnum.Flag Collect(Target t, DefinitionReturn dr)
 		{
-			if (ScanMonitor.ScanStatus == RetHelper.RetHelper.ScanWindowAction.RUN)
+			if (ScanMonitor.ScanStatus == RetHelper.RetHelper.ScanWindowAction.Continue)
 				return DoCollect(t, dr);
 			else
 				throw new ScanPausedException(ScanMonitor.ScanStatus);

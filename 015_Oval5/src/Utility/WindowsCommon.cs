@@ -48,7 +48,7 @@ namespace Oval5.Utility
             }
             catch (Exception e)
             {
-                pelsaTro.Common.Log.writeline(pelsaTro.Common.LogLevel.Error, 1, string.Format("Exception trying to get locally logged on user. {0}", e.Message));
+                pelsaTro.Common.Log.writeline(pelsaTro.Common.Log.LogArea.OVAL, pelsaTro.Common.Log.LogLevel.Error, string.Format("Exception trying to get locally logged on user. {0}", e.Message));
             }
             return username;
         }

@@ -31,7 +31,7 @@ namespace Oval5.specifics.unix.runlevel
 			{
 				command = null;
                 int cnt = 0;
-                if (ut.Flavor == UnixTarget.UnixFlavor.LINUX)
+                if (ut.Flavor == UnixTarget.UnixFlavor.RHAT_FEDORA)
                 {
                     command = "/sbin/chkconfig --list | grep \":o[n|f]\"";
                 }
