@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Common.Target;
+using Oval5;
+using pelsaTro.Common.Helper;
+using Xunit;
+
+namespace Security.Tests
+{
+	public class Oval5Tests
+	{
+		private const string Def = "http://oval.mitre.org/XMLSchema/oval-definitions-5";
+		private static readonly XNamespace Res = "http://oval.mitre.org/XMLSchema/oval-results-5";
+		private static readonly XNamespace Ind = "http://oval.mitre.org/XMLSchema/oval-definitions-5#independent";
+
+		// family tests need no session: tst:t is true on a Unix target, tst:f false
+		private const string FamilyTests =
+			"<tests><ind:family_test id='oval:t:tst:t' version='1' check='all'><ind:object object_ref='oval:t:obj:fam'/><ind:state state_ref='oval:t:ste:unix'/></ind:family_test>" +
+			"<ind:family_test id='oval:t:tst:f' version='1' check='all'><ind:object object_ref='oval:t:obj:fam'/><ind:state state_ref='oval:t:ste:win'/></ind:family_test>{0}</tests>" +
+			"<objects><ind:family_object id='oval:t:obj:fam' version='1'/>{1}</objects>" +
+			"<states><ind:family_state id='oval:t:ste:unix' version='1'><ind:family>unix</ind:family></ind:family_state>" +
+			"<ind:family_state id='oval:t:ste:win' version='1'><ind:family>windows</ind:family></ind:family_state>{2}</states>";
+
+		private static string Definition(string id, string criteria)
+		{
+			return "<definition id='" + id + "' version='1' class='compliance'><metadata><title>" + id + "</title><description/></metadata>" + criteria + "</definition>";
+		}
+
+		private static string Criterion(string test, bool negate = false)
+		{
+			return "<criterion test_ref='oval:t:tst:" + test + "'" + (negate ? " negate='true'" : "") + "/>";
+		}
+
+		private static string Document(string definitions, string body)
+		{
+			return "<oval_definitions xmlns='" + Def + "' xmlns:oval='http://oval.mitre.org/XMLSchema/oval-common-5' xmlns:ind='" + Ind +
+				"' xmlns:unix='" + Def + "#unix'><generator><oval:schema_version>5.10</oval:schema_version><oval:timestamp>2026-12-13T12:00:00</oval:timestamp></generator>" +
+				"<definitions>" + definitions + "</definitions>" + body + "</oval_definitions>";
+		}
+
+		private static UnixTarget NewTarget(bool ssh)
+		{
+			UnixTarget t = new UnixTarget();
+			t.IP = "127.0.0.1";
+			if (ssh)
+			{
+				t.SSH_Session = new SSH(Environment.GetEnvironmentVariable("SSH_TEST_HOST"), int.Parse(Environment.GetEnvironmentVariable("SSH_TEST_PORT")),
+					Environment.GetEnvironmentVariable("SSH_TEST_USER"), null, Environment.GetEnvironmentVariable("SSH_TEST_KEY"));
+			}
+			t.FileFinder = new Oval5.specifics.unix.common.FileFinder(t);
+			return t;
+		}
+
+		/// <summary>
+		/// Loads the definitions, processes each one for the target and saves the results document;
+		/// returns the saved results.
+		/// </summary>
+		private static XDocument Evaluate(UnixTarget t, string folder, string definitions)
+		{
+			string defFile = Path.Combine(folder, "definitions.xml");
+			string resFile = Path.Combine(folder, "results.xml");
+			File.WriteAllText(defFile, definitions);
+			Oval5DefDoc doc = new Oval5DefDoc(defFile);
+			t.oval_CurrentDoc = doc;
+			Assert.True(doc.load(t));
+			Oval5ResDoc res = new Oval5ResDoc(resFile);
+			res.Create();
+			res.o_res.results.SystemList.Add(t.IP, new Oval5.Results.SystemType());
+			t.oval_CurrentResultsDoc = res;
+			foreach (DefinitionType d in doc.o_def.definitions.DefinitionList)
+				Oval5DefDoc.process_definition(t, d.id);
+			Assert.True(res.Save());
+			t.Dispose();
+			return XDocument.Load(resFile);
+		}
+
+		private static string Result(XDocument results, string definitionId)
+		{
+			return results.Descendants(Res + "definition").Single(d => (string)d.Attribute("definition_id") == definitionId).Attribute("result").Value;
+		}
+
+		[Fact]
+		public void DefinitionsEvaluatedOnAUnixTargetOverSshAreWrittenToTheResults()
+		{
+			string folder = Product.NewFolder("oval");
+			File.WriteAllText(Path.Combine(folder, "app.conf"), "name=demo\nport=8080\ndebug=off\n");
+			string defs = Document(
+				Definition("oval:t:def:1", "<criteria operator='AND'>" + Criterion("t") + Criterion("uname") + "</criteria>") +
+				Definition("oval:t:def:2", "<criteria operator='AND'>" + Criterion("port") + Criterion("debug", true) + "</criteria>") +
+				Definition("oval:t:def:3", "<criteria operator='OR'>" + Criterion("missing") + Criterion("f") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<unix:uname_test id='oval:t:tst:uname' version='1' check='all'><unix:object object_ref='oval:t:obj:uname'/><unix:state state_ref='oval:t:ste:linux'/></unix:uname_test>" +
+					"<ind:textfilecontent54_test id='oval:t:tst:port' version='1' check='all'><ind:object object_ref='oval:t:obj:port'/><ind:state state_ref='oval:t:ste:8080'/></ind:textfilecontent54_test>" +
+					"<ind:textfilecontent54_test id='oval:t:tst:debug' version='1' check='all'><ind:object object_ref='oval:t:obj:debug'/><ind:state state_ref='oval:t:ste:on'/></ind:textfilecontent54_test>" +
+					"<ind:textfilecontent54_test id='oval:t:tst:missing' version='1' check='all' check_existence='at_least_one_exists'><ind:object object_ref='oval:t:obj:missing'/></ind:textfilecontent54_test>",
+					"<unix:uname_object id='oval:t:obj:uname' version='1'/>" +
+					"<ind:textfilecontent54_object id='oval:t:obj:port' version='1'><ind:filepath var_ref='oval:t:var:conf'/><ind:pattern operation='pattern match'>^port=(\\d+)$</ind:pattern><ind:instance datatype='int'>1</ind:instance></ind:textfilecontent54_object>" +
+					"<ind:textfilecontent54_object id='oval:t:obj:debug' version='1'><ind:filepath>" + folder + "/app.conf</ind:filepath><ind:pattern operation='pattern match'>^debug=(\\w+)$</ind:pattern><ind:instance datatype='int'>1</ind:instance></ind:textfilecontent54_object>" +
+					"<ind:textfilecontent54_object id='oval:t:obj:missing' version='1'><ind:filepath>" + folder + "/missing.conf</ind:filepath><ind:pattern operation='pattern match'>.</ind:pattern><ind:instance datatype='int'>1</ind:instance></ind:textfilecontent54_object>",
+					"<unix:uname_state id='oval:t:ste:linux' version='1'><unix:os_name>Linux</unix:os_name></unix:uname_state>" +
+					"<ind:textfilecontent54_state id='oval:t:ste:8080' version='1'><ind:subexpression>8080</ind:subexpression></ind:textfilecontent54_state>" +
+					"<ind:textfilecontent54_state id='oval:t:ste:on' version='1'><ind:subexpression>on</ind:subexpression></ind:textfilecontent54_state>") +
+				"<variables><local_variable id='oval:t:var:conf' version='1' datatype='string' comment='folder and name'><concat>" +
+				"<literal_component>" + folder + "/</literal_component><literal_component>app.conf</literal_component></concat></local_variable></variables>");
+
+			XDocument results = Evaluate(NewTarget(true), folder, defs);
+
+			Assert.Equal("true", Result(results, "oval:t:def:1"));
+			Assert.Equal("true", Result(results, "oval:t:def:2"));
+			Assert.Equal("false", Result(results, "oval:t:def:3"));
+			// the missing file is reported as not existing, not as an error
+			Assert.Contains(results.Descendants().Where(e => e.Name.LocalName == "filepath"),
+				e => e.Value == folder + "/missing.conf" && (string)e.Attribute("status") == "does not exist");
+		}
+
+		[Theory]
+		[InlineData("AND", "true", "false", "false")]
+		[InlineData("OR", "true", "false", "true")]
+		[InlineData("XOR", "true", "false", "true")]
+		[InlineData("XOR", "true", "true", "false")]
+		[InlineData("ONE", "true", "false", "true")]
+		[InlineData("ONE", "true", "true", "false")]
+		public void CriteriaOperatorsCombineTheirChildrenByTheOvalTables(string op, string first, string second, string expected)
+		{
+			string folder = Product.NewFolder("oval");
+			string defs = Document(
+				Definition("oval:t:def:op", "<criteria operator='" + op + "'>" + Criterion(first.Substring(0, 1)) + Criterion(second.Substring(0, 1)) + "</criteria>"),
+				string.Format(FamilyTests, "", "", ""));
+
+			Assert.Equal(expected, Result(Evaluate(NewTarget(false), folder, defs), "oval:t:def:op"));
+		}
+
+		[Fact]
+		public void NegationTurnsTheCriterionOrCriteriaResultAndLeavesTheSharedTestAlone()
+		{
+			string folder = Product.NewFolder("oval");
+			string defs = Document(
+				Definition("oval:t:def:neg", "<criteria>" + Criterion("t", true) + "</criteria>") +
+				Definition("oval:t:def:same", "<criteria>" + Criterion("t") + "</criteria>") +
+				Definition("oval:t:def:tree", "<criteria operator='OR' negate='true'>" + Criterion("f") + Criterion("t", true) + "</criteria>"),
+				string.Format(FamilyTests, "", "", ""));
+
+			XDocument results = Evaluate(NewTarget(false), folder, defs);
+
+			Assert.Equal("false", Result(results, "oval:t:def:neg"));
+			Assert.Equal("true", Result(results, "oval:t:def:same"));
+			Assert.Equal("true", Result(results, "oval:t:def:tree"));
+		}
+
+		[Fact]
+		public void TextfilecontentInstanceCountsMatchesFromOne()
+		{
+			string folder = Product.NewFolder("oval");
+			File.WriteAllText(Path.Combine(folder, "users.conf"), "user=ann\nuser=bob\nuser=cy\n");
+			string defs = Document(
+				Definition("oval:t:def:second", "<criteria>" + Criterion("second") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<ind:textfilecontent54_test id='oval:t:tst:second' version='1' check='all'><ind:object object_ref='oval:t:obj:second'/><ind:state state_ref='oval:t:ste:bob'/></ind:textfilecontent54_test>",
+					"<ind:textfilecontent54_object id='oval:t:obj:second' version='1'><ind:filepath>" + folder + "/users.conf</ind:filepath><ind:pattern operation='pattern match'>^user=(\\w+)$</ind:pattern><ind:instance datatype='int'>2</ind:instance></ind:textfilecontent54_object>",
+					"<ind:textfilecontent54_state id='oval:t:ste:bob' version='1'><ind:instance datatype='int'>2</ind:instance><ind:subexpression>bob</ind:subexpression></ind:textfilecontent54_state>"));
+
+			XDocument results = Evaluate(NewTarget(true), folder, defs);
+
+			Assert.Equal("true", Result(results, "oval:t:def:second"));
+			XElement item = Assert.Single(results.Descendants().Where(e => e.Name.LocalName == "textfilecontent54_item"));
+			Assert.Equal("2", item.Elements().Single(e => e.Name.LocalName == "instance").Value);
+			Assert.Equal("user=bob", item.Elements().Single(e => e.Name.LocalName == "text").Value);
+		}
+
+		[Fact]
+		public void StatePatternMatchTakesTheStateTextAsTheRegexOverTheCollectedValue()
+		{
+			string folder = Product.NewFolder("oval");
+			string defs = Document(
+				Definition("oval:t:def:match", "<criteria>" + Criterion("match") + "</criteria>") +
+				Definition("oval:t:def:nomatch", "<criteria>" + Criterion("nomatch") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<ind:family_test id='oval:t:tst:match' version='1' check='all'><ind:object object_ref='oval:t:obj:fam'/><ind:state state_ref='oval:t:ste:u'/></ind:family_test>" +
+					"<ind:family_test id='oval:t:tst:nomatch' version='1' check='all'><ind:object object_ref='oval:t:obj:fam'/><ind:state state_ref='oval:t:ste:w'/></ind:family_test>",
+					"",
+					"<ind:family_state id='oval:t:ste:u' version='1'><ind:family operation='pattern match'>^u.i</ind:family></ind:family_state>" +
+					"<ind:family_state id='oval:t:ste:w' version='1'><ind:family operation='pattern match'>^win</ind:family></ind:family_state>"));
+
+			XDocument results = Evaluate(NewTarget(false), folder, defs);
+
+			Assert.Equal("true", Result(results, "oval:t:def:match"));
+			Assert.Equal("false", Result(results, "oval:t:def:nomatch"));
+		}
+	}
+}
