@@ -26,7 +26,7 @@ namespace Oval5
 			try
 			{
 				string output;
-				string command = "for f in /sys/fs/selinux/booleans/*; do [ -f \"$f\" ] && echo \"${f##*/} $(cat \"$f\")\"; done";
+				string command = "for f in /sys/fs/selinux/booleans/*; do [ -f \"$f\" ] && echo \"${f##*/} $(cat \"$f\")\"; done; true";
 				uint retval = ut.SSH_Session.DoCommand(command, ut.SSH_Session.CommandMode, out output);
 				if (0 != retval)
 				{
@@ -51,6 +51,12 @@ namespace Oval5
 					item.name = new EntityItemStringType(f[0]);
 					item.current_status = new EntityItemBoolType(f[1] == "1");
 					item.pending_status = new EntityItemBoolType(f[2] == "1");
+					collectedItems.Add(item.Id.ToString(), item);
+				}
+				if (collectedItems.Count == 0)
+				{
+					// nothing matched: one item that does not exist, as the other collectors report it
+					selinuxboolean_item item = new selinuxboolean_item(t.GetNextItemId(), string.Empty, OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.DOES_NOT_EXIST_STATUS);
 					collectedItems.Add(item.Id.ToString(), item);
 				}
 				dr.result = OvalEnum.ResultEnumeration.TRUE_RESULT;

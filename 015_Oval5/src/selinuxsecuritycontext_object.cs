@@ -83,6 +83,12 @@ namespace Oval5
 						collectedItems.Add(item.Id.ToString(), item);
 					}
 				}
+				if (collectedItems.Count == 0)
+				{
+					// nothing matched: one item that does not exist, as the other collectors report it
+					selinuxsecuritycontext_item item = new selinuxsecuritycontext_item(t.GetNextItemId(), string.Empty, OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.DOES_NOT_EXIST_STATUS);
+					collectedItems.Add(item.Id.ToString(), item);
+				}
 				dr.result = OvalEnum.ResultEnumeration.TRUE_RESULT;
 				flag = OvalEnum.Flag.COMPLETE_FLAG;
 			}

@@ -59,6 +59,12 @@ namespace Oval5
 					item.encrypt_method = new EntityItemEncryptMethodType(EncryptMethod(f[1]));
 					collectedItems.Add(item.Id.ToString(), item);
 				}
+				if (collectedItems.Count == 0)
+				{
+					// nothing matched: one item that does not exist, as the other collectors report it
+					shadow_item item = new shadow_item(t.GetNextItemId(), string.Empty, OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.DOES_NOT_EXIST_STATUS);
+					collectedItems.Add(item.Id.ToString(), item);
+				}
 				dr.result = OvalEnum.ResultEnumeration.TRUE_RESULT;
 				flag = OvalEnum.Flag.COMPLETE_FLAG;
 			}

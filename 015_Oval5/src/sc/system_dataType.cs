@@ -69,7 +69,7 @@ namespace Oval5.sc
         [XmlElement(ElementName = "routingtable_item", Type = typeof(Oval5.specifics.unix.routingtable.routingtable_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#unix")]
         [XmlElement(ElementName = "runlevel_item", Type = typeof(Oval5.specifics.unix.runlevel.runlevel_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#unix")]
         [XmlElement(ElementName = "sccs_item", Type = typeof(sccs_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#unix")]
-        [XmlElement(ElementName = "shadow_item", Type = typeof(shadow_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-definitions-5#unix")]
+        [XmlElement(ElementName = "shadow_item", Type = typeof(shadow_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#unix")]
         [XmlElement(ElementName = "sysctl_item", Type = typeof(Oval5.specifics.unix.sysctl.sysctl_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#unix")]
         [XmlElement(ElementName = "xinetd_item", Type = typeof(xinetd_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#unix")]
 
