@@ -4,13 +4,12 @@ using System.Diagnostics;
 using System.IO;
 using pelsaTro.Common;
 using Oval5.Common;
-using ETech = pelsaTro.Unix.Common.ExceptionTech;
 
-using OvalEnum = Oval5.Enumerations;
+using OvalEnum = Oval5.OvalEnum;
 using Oval5.Items;
 
 using System.Text.RegularExpressions;
-using Common.Target;
+using global::Common.Target;
 
 
 namespace Oval5
@@ -77,7 +76,7 @@ namespace Oval5
                         r = OvalEnum.ResultEnumeration.TRUE_RESULT;
                     }
                     else
-                        r = oval_testType.StringValueCompare(username.text, tokens[0], username._operation);
+                        r = oval_testType.StringValueCompare(tokens[0], username.text, username._operation);
 
                     if (r == OvalEnum.ResultEnumeration.TRUE_RESULT)
                     {

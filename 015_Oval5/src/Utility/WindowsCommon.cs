@@ -1,5 +1,5 @@
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 using Oval5.Utility;
 using System;
 using System.Collections.Generic;
@@ -48,7 +48,7 @@ namespace Oval5.Utility
             }
             catch (Exception e)
             {
-                pelsaTro.Common.Log.writeline(pelsaTro.Common.LogLevel.Error, 1, string.Format("Exception trying to get locally logged on user. {0}", e.Message));
+                pelsaTro.Common.Log.writeline(pelsaTro.Common.Log.LogArea.OVAL, pelsaTro.Common.Log.LogLevel.Error, string.Format("Exception trying to get locally logged on user. {0}", e.Message));
             }
             return username;
         }

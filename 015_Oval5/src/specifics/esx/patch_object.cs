@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Xml.Schema;
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 
-using Common.Target;
+using global::Common.Target;
 
-using schemaoval.definitions.esx;
 
-using schemaoval.sc.esx;
 
 using OType = Oval5.Items;
 
@@ -124,7 +122,7 @@ namespace Oval5.specifics.esx
                             }
                             else
                             {
-                                result = oval_testType.StringValueCompare(this.patch_number.text, patchNumber, this.patch_number._operation);
+                                result = oval_testType.StringValueCompare(patchNumber, this.patch_number.text, this.patch_number._operation);
                             }
 
                             /* Esx 6.0: non-superseding is the new rule by default */
