@@ -18,6 +18,7 @@ namespace PackageDiagnostics
         private string m_sJobsFolder;
         private string m_sScanFolder;
         private string m_sScanRequestFolder;
+        private string m_sXccdfScanFolder;
 
         private bool m_bIncludeDumps;
         private bool m_bIncludeEngineLogs;
@@ -27,6 +28,7 @@ namespace PackageDiagnostics
         private bool m_bIncludeRTDFile;
         private bool m_bIncludeJobFiles;
         private bool m_bProcessAllJobs;
+        private bool m_bIncludeXccdfFiles;
 
         private bool m_IncludeREMFile;
         private bool m_IncludeJobStatusFile;
@@ -96,6 +98,9 @@ namespace PackageDiagnostics
                 m_sScanFolder += "\\";
             }
 
+            // The XCCDF engine writes its scans and xccdf-jobs.xml under Output\xccdf\.
+            m_sXccdfScanFolder = m_sScanFolder + "xccdf\\";
+
             // The temp folder is always Root\Temp\ and is not read from the registry.
             m_sOutputTempFolder = m_sRootFolder + "Temp\\";
 
@@ -117,6 +122,7 @@ namespace PackageDiagnostics
             m_IncludeJobStatusFile = true;
             m_IncludeRetBrainFile = true;
             m_IncludeRegistryKeys = true;
+            m_bIncludeXccdfFiles = true;
 
             // Only this option is off by default. Note that running Init again resets any values
             // that were set earlier.
@@ -266,6 +272,18 @@ namespace PackageDiagnostics
             }
         }
 
+        public bool IncludeXccdfFiles
+        {
+            get
+            {
+                return m_bIncludeXccdfFiles;
+            }
+            set
+            {
+                m_bIncludeXccdfFiles = value;
+            }
+        }
+
         public bool ProcessAllJobs
         {
             get
@@ -335,6 +353,14 @@ namespace PackageDiagnostics
             get
             {
                 return m_sScanFolder;
+            }
+        }
+
+        public string XccdfScanFolder
+        {
+            get
+            {
+                return m_sXccdfScanFolder;
             }
         }
 

@@ -1,15 +1,15 @@
 using System;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace PackageDiagnostics
 {
     public enum PackageCreationMode
     {
-        SingleJobFromRetina = 1,
-        AllJobsFromRetina = 2,
-        StandAloneAllJobs = 3
+        OneJob = 1,
+        AllJobs = 2,
+        GUI = 3
     }
 
     public class ZipManager
