@@ -42,6 +42,11 @@ namespace System.Data.OleDb
             DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
             builder.ConnectionString = m_sConnectionString;
             string sFile = (string)builder["Data Source"];
+            // MONO_IOMAP maps backslashes for managed code only; the driver gets a native path.
+            if (IO.Path.DirectorySeparatorChar == '/')
+            {
+                sFile = sFile.Replace('\\', '/');
+            }
             if (!IO.File.Exists(sFile))
             {
                 throw new IO.FileNotFoundException("Could not find file '" + sFile + "'.", sFile);

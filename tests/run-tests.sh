@@ -8,6 +8,13 @@ dotnet build Security.slnx -nologo -v q -clp:ErrorsOnly
 
 WORK=$(mktemp -d /tmp/security-tests.XXXXXX)
 export MONO_REGISTRY_PATH="$WORK/registry" MONO_IOMAP=all RETRPC_LOG="$WORK/retrpc_c.log"
+# a display for the WinForms parts (016's forms), stopped at the end
+exec 3>"$WORK/display"
+Xvfb -displayfd 3 -screen 0 1024x768x24 >/dev/null 2>&1 &
+XVFB=$!
+trap 'kill $XVFB' EXIT
+for i in $(seq 50); do [ -s "$WORK/display" ] && break; sleep 0.1; done
+export DISPLAY=:$(cat "$WORK/display")
 bash stubs/install-product.sh "$WORK/product" >/dev/null
 
 RUNNER=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
