@@ -9,7 +9,7 @@ dotnet build Security.slnx -nologo -v q -clp:ErrorsOnly
 WORK=$(mktemp -d /tmp/security-tests.XXXXXX)
 export MONO_REGISTRY_PATH="$WORK/registry" MONO_IOMAP=all RETRPC_LOG="$WORK/retrpc_c.log"
 export SCM_STATE_PATH="$WORK/services"
-# a display for the WinForms parts (002's message boxes), stopped at the end
+# a display for the WinForms parts (002's message boxes, 016's forms), stopped at the end
 exec 3>"$WORK/display"
 Xvfb -displayfd 3 -screen 0 1024x768x24 >/dev/null 2>&1 &
 XVFB=$!
