@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using pelsaTro.Common;
-using pelsaTro.Common.Target;
+using Common.Target;
 using Oval5;
 using xccdf.cpe;
 
@@ -148,7 +148,7 @@ namespace xccdf
 
 				DefinitionReturn defResult = processDefinition(t, cpeOval, check.Value);
 
-				if (defResult.result == Oval5.OvalEnum.ResultEnumeration.pass)
+				if (defResult.result == Oval5.OvalEnum.ResultEnumeration.TRUE_RESULT)
 				{
 					t.CPEResults.Add(cpeName, true);
 					return true;
@@ -204,7 +204,7 @@ namespace xccdf
 						resDoc.o_res.results.SystemList.Add(t.IP, systemResults);
 					}
 
-					Oval5.Results.RES_DefinitionType dResults = systemResults.Definitions.AddDefinition(d);
+					Oval5.Results.RES_DefinitionType dResults = resDoc.o_res.results.SystemList[t.IP].Definitions.AddDefinition(d);
 
 					t.oval_CurrentDoc = cpeOval;
 					t.oval_CurrentResultsDoc = resDoc;
@@ -221,10 +221,10 @@ namespace xccdf
 			{
 				Log.writeline(3, 5, ex.Message);
 				Log.writeline(3, 5, ex.StackTrace);
-				return new DefinitionReturn(Oval5.OvalEnum.ResultEnumeration.fail);
+				return new DefinitionReturn(Oval5.OvalEnum.ResultEnumeration.FALSE_RESULT);
 			}
 
-			return new DefinitionReturn(Oval5.OvalEnum.ResultEnumeration.notapplicable);
+			return new DefinitionReturn(Oval5.OvalEnum.ResultEnumeration.NOT_APPLICABLE_RESULT);
 		}
 
 		public bool Save()

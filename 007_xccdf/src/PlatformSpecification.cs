@@ -44,7 +44,7 @@ namespace xccdf
         }
 
         [XmlIgnore]
-        public Oval5.OvalEnum.Operator _operator = Oval5.OvalEnum.Operator.AND;
+        public Oval5.OvalEnum.Operator _operator = Oval5.OvalEnum.Operator.AND_OPERATOR;
         [XmlElement("fact-ref", typeof(PSFactref))]
         public List<PSFactref> factref = new List<PSFactref>();
     }

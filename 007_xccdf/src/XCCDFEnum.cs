@@ -14,6 +14,8 @@ namespace xccdf
         /// </summary>
         public enum MsgSevEnum
         {
+            Invalid = 0,
+
             [StringValue("error")]
             ERROR_MSGSEV = 1,
 
@@ -29,6 +31,8 @@ namespace xccdf
         /// </summary>
         public enum Operation
         {
+            Invalid = 0,
+
             [StringValue("equals")]
             EQUALS_OPERATION = 1,
 
@@ -60,7 +64,13 @@ namespace xccdf
             CASE_INSENSITIVE_EQUALS = 10,
 
             [StringValue("case insensitive not equal")]
-            CASE_INSENSITIVE_NOT_EQUALS = 11
+            CASE_INSENSITIVE_NOT_EQUALS = 11,
+
+            [StringValue("AND")]
+            AND = 12,
+
+            [StringValue("OR")]
+            OR = 13
 
         }
 
@@ -69,6 +79,8 @@ namespace xccdf
         /// </summary>
         public enum resultEnum
         {
+            Invalid = 0,
+
             [StringValue("pass")]
             PASS_RESULT = 1,
 
@@ -102,6 +114,8 @@ namespace xccdf
         /// </summary>
         public enum roleEnum
         {
+            Invalid = 0,
+
             [StringValue("full")]
             FULL_ROLE = 1,
 
@@ -117,6 +131,8 @@ namespace xccdf
         /// </summary>
         public enum severityEnum
         {
+            Invalid = 0,
+
             [StringValue("unknown")]
             UNKOWN_SEV = 1,
 
@@ -138,6 +154,8 @@ namespace xccdf
         /// </summary>
         public enum strategyEnum
         {
+            Invalid = 0,
+
             [StringValue("unknown")]
             UNKNOWN_STRATEGY = 1,
 
@@ -171,6 +189,8 @@ namespace xccdf
         /// </summary>
         public enum valType
         {
+            Invalid = 0,
+
             [StringValue("number")]
             NUMBER_VAL = 1,
 

@@ -1,8 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using pelsaTro.Common.Target;
-using pelsaTro.Reporters;
+using Common.Target;
 using xccdf.types;
 
 namespace xccdf
@@ -15,6 +14,11 @@ namespace xccdf
         public void SetFilename(string s)
         {
             _fileName = s;
+        }
+
+        public XccdfDoc(string filename)
+        {
+            _fileName = filename;
         }
 
         public XccdfDoc(string filename, Benchmark benchmark)
@@ -37,6 +41,10 @@ namespace xccdf
             try
             {
                 Log.writeline(4, 3, "Loading XCCDF File : " + _fileName);
+                if (_benchmark == null && !XCCDF_Cache.xccdfbms.ContainsKey(_fileName))
+                {
+                    _benchmark = (Benchmark)XMLFreeze.Thaw(_fileName, typeof(Benchmark));
+                }
                 if (XCCDF_Cache.xccdfbms.ContainsKey(_fileName))
                 {
                     XCCDF_Cache.xccdfbms.TryGetValue(_fileName, out cachedBenchmark);
@@ -238,7 +246,7 @@ namespace xccdf
         {
             try
             {
-                if (XMLFreeze.Freeze(_fileName, _benchmark)) return true;
+                if (XMLFreeze.Freeze(_fileName, _benchmark, null, null)) return true;
             }
             catch (Exception e)
             {

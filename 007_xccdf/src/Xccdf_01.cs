@@ -1021,7 +1021,7 @@ namespace xccdf
     }
     public class messageType
     {
-        protected XCCDFEnum.severityEnum _severity;
+        protected XCCDFEnum.MsgSevEnum _severity;
         protected string _text;
 
         [XmlAttribute(AttributeName = "severity", DataType = "string")]
@@ -1029,14 +1029,14 @@ namespace xccdf
         {
             get
             {
-                if (this._severity == XCCDFEnum.severityEnum.Invalid) return null;
+                if (this._severity == XCCDFEnum.MsgSevEnum.Invalid) return null;
                 return StringEnum.GetStringValue(this._severity);
             }
             set
             {
                 try
                 {
-                    this._severity = (XCCDFEnum.severityEnum)StringEnum.Parse(typeof(XCCDFEnum.severityEnum), value, true);
+                    this._severity = (XCCDFEnum.MsgSevEnum)StringEnum.Parse(typeof(XCCDFEnum.MsgSevEnum), value, true);
                 }
                 catch (Exception e)
                 {

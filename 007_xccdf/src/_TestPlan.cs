@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using xccdf.cpe2;
 using xccdf.types;
 using pelsaTro.Common;
-using pelsaTro.Common.Target;
+using Common.Target;
 using xccdf;
 
 namespace xccdf

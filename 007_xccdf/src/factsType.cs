@@ -26,7 +26,7 @@ namespace xccdf
         {
             get
             {
-                if (_valtype == XCCDFEnum.valType.STRING)
+                if (_valtype == XCCDFEnum.valType.STRING_VAL)
                 { return null; }
                 return _valtype.GetStringValue();
             }

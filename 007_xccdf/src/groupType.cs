@@ -47,7 +47,7 @@ namespace xccdf
             }
         }
 
-        override public decimal Process(pelsaTro.Common.Target.Target t, testResultType tr)
+        override public decimal Process(Common.Target.Target t, testResultType tr)
         {
 
             int amt = 0;

@@ -4,8 +4,7 @@ namespace xccdf
     // elements and/or attributes of the Profile type.
 
     using pelsaTro.Common;
-    using pelsaTro.Common.Target;
-    using SCAPWorkbench2_1_4.DataModel.xccdf.exports;
+    using Common.Target;
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Linq;
@@ -228,7 +227,7 @@ namespace xccdf
             }
         }
 
-        private void ProcessProfileSelects(pelsaTro.Common.Target.Target target)
+        private void ProcessProfileSelects(Common.Target.Target target)
         {
             Log.writeline(4, 4, "\tProfile: Selecting " + this.select.Count.ToString() + " items");
             foreach (profileSelectType selector in this.select)
@@ -273,7 +272,7 @@ namespace xccdf
             }
         }
 
-        public void Process(pelsaTro.Common.Target.Target target)
+        public void Process(Common.Target.Target target)
         {
             ProcessProfileSelects(target);
             ProcessProfileSetValues();

@@ -126,7 +126,7 @@ namespace xccdf
         {
             get
             {
-                if (_result == XCCDFEnum.resultEnum.EMPTY_R)
+                if (_result == XCCDFEnum.resultEnum.Invalid)
                 { return null; }
                 return _result.GetStringValue();
             }

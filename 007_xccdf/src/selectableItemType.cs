@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using pelsaTro.Common;
-using pelsaTro.Common.Target;
+using Common.Target;
 
 namespace xccdf
 {
@@ -158,7 +158,7 @@ namespace xccdf
             return true;
         }
 
-        public bool checkPlatform(pelsaTro.Common.Target.Target target)
+        public bool checkPlatform(Common.Target.Target target)
         {
             bool result = false;
             if (target.cpe_dictionary != null)
@@ -176,7 +176,7 @@ namespace xccdf
             return result;
         }
 
-        public bool checkPlatformOld(pelsaTro.Common.Target.Target target)
+        public bool checkPlatformOld(Common.Target.Target target)
         {
             XccdfDoc doc = (XccdfDoc)target.xccdf_doc;
             Oval5.sc.sc_sytem_infoType systemInfo = (Oval5.sc.sc_sytem_infoType)target.systemInfo;
