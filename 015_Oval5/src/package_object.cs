@@ -4,8 +4,8 @@ using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 using System.IO;
 
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 using pelsaTro.Common;
 using RetHelper;
@@ -67,7 +67,7 @@ namespace Oval5
                     }
                     else
                     {
-                        pkginstRes = oval_testType.StringValueCompare(pkginst.text, line, pkginst._operation);
+                        pkginstRes = oval_testType.StringValueCompare(line, pkginst.text, pkginst._operation);
                     }
                     if (pkginstRes != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         continue;

@@ -6,8 +6,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 
-using Common;
-using Common.Target;
+using global::Common;
+using global::Common.Target;
 
 using pelsaTro.Common;
 
@@ -16,7 +16,6 @@ using Oval5.Common;
 using Oval5.FileFinders;
 using Oval5.Items;
 
-using pelsaTro.RetCom.OVAL;
 
 #endregion
 
@@ -296,7 +295,7 @@ namespace Oval5
                         List<string> results0 = new List<string>();
                         if (BaseFileFinder.ReportFilePathDoesNotExist(filepath, results0))
                         {
-                            List<string> results1 = null;
+                            List<string> results1 = new List<string>();
                             foreach (string pathstring in results0)
                             {
                                 int id = t.GetNextItemId();
@@ -448,7 +447,7 @@ namespace Oval5
                             tempItem.path = new EntityItemStringType(path);
                             tempItem.filename = new EntityItemStringType(filename);
                             tempItem.pattern = new EntityItemStringType(pattern.text);
-                            tempItem.instance = new EntityItemIntType(i);
+                            tempItem.instance = new EntityItemIntType(i + 1); // instances count from 1, as the filter below
                         }
                         foreach (Capture c in m.Groups[j].Captures)
                         {
@@ -515,7 +514,7 @@ namespace Oval5
                         tempItem.path = new EntityItemStringType(path);
                         tempItem.filename = new EntityItemStringType(filename);
                         tempItem.pattern = new EntityItemStringType(pattern.text);
-                        tempItem.instance = new EntityItemIntType(i);
+                        tempItem.instance = new EntityItemIntType(i + 1); // instances count from 1, as the filter below
                     }
                     foreach (Capture c in m.Groups[j].Captures)
                     {

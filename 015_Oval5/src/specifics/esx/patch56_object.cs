@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using pelsaTro.Common.Log;
+using static pelsaTro.Common.Log;
 
-using Common.Target;
+using global::Common.Target;
 
-using schemaoval.definitions.esx;
 
-using schemaoval.sc.esx;
 
 using OType = Oval5.Items;
-using Oval5.Items.FileTypes;
 using Oval5.Behaviors.FileBehaviors;
-using Oval5.Behaviors.Unix;
 using System.ComponentModel;
 
 namespace Oval5.specifics.esx
@@ -131,7 +127,7 @@ namespace Oval5.specifics.esx
                     }
                     else
                     {
-                        result = oval_testType.StringValueCompare(this.patch_name.text, s, this.patch_name._operation);
+                        result = oval_testType.StringValueCompare(s, this.patch_name.text, this.patch_name._operation);
                     }
 
                     /* Esx 6.0: non-superseding is the new rule by default */
