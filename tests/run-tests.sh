@@ -23,6 +23,9 @@ printf '%s\n' "ListenAddress 127.0.0.1" "Port $SSH_TEST_PORT" "HostKey $SSHD/hos
 	"KbdInteractiveAuthentication no" "UsePAM no" "StrictModes no" > "$SSHD/sshd_config"
 /usr/sbin/sshd -f "$SSHD/sshd_config" -E "$SSHD/sshd.log"
 trap 'kill $(cat "$SSHD/sshd.pid" 2>/dev/null) 2>/dev/null' EXIT
+# The default credential (scan1: scanuser, pw:1) signs in to that sshd: a local account for the engine's scans.
+id scanuser >/dev/null 2>&1 || useradd -M -s /bin/sh scanuser
+echo 'scanuser:pw:1' | chpasswd
 
 RUNNER=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 set +e

@@ -5,6 +5,7 @@ namespace xccdf_main
 	using System.Net;
 	using System.Net.NetworkInformation;
 	using System.Net.Sockets;
+	using Microsoft.Win32;
 
 	using pelsaTro.Common;
 	using pelsaTro.Common.Helper;
@@ -66,9 +67,10 @@ namespace xccdf_main
 				}
 				else{
 					UnixTarget ut = new UnixTarget();
+					int port = SSHPort();
 					foreach(global::Common.Credential cred in rsrdoc.rsr.Credentials.Values){
 						try{
-							ut.SSH_Session = new SSH(IP, cred.UserName, cred.Password);
+							ut.SSH_Session = new SSH(IP, port, cred.UserName, cred.Password, null);
 							ut.Username = cred.UserName;
 							ut.Password = cred.Password;
 							break;
@@ -108,6 +110,19 @@ namespace xccdf_main
 				return null;
 			}
 			return t;
+		}
+
+		/// <summary>
+		/// The port of the targets' SSH servers: HKLM\SOFTWARE\pelsaTro\Retina\5.0 value SSHPort,
+		/// else 22.
+		/// </summary>
+		static int SSHPort()
+		{
+			using(RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\pelsaTro\Retina\5.0"))
+			{
+				object port = key == null ? null : key.GetValue("SSHPort");
+				return port == null ? 22 : Convert.ToInt32(port);
+			}
 		}
 
 		static bool IsWindows()
