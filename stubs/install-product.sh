@@ -50,4 +50,9 @@ if [ $# -ge 4 ]; then
 	mv "$SECRETS.new" "$SECRETS"
 	printf '<credentials>\n<credential id="%s" default="1" />\n</credentials>\n' "$(xml_escape "$2")" > "$PRODUCT/credentials.xml"
 fi
+# With SSH_PORT set, the targets' SSH servers are reached on that port (value SSHPort, read by
+# xccdf_main; 22 when it is not set).
+if [ -n "$SSH_PORT" ]; then
+	write_values 'SOFTWARE\pelsaTro\Retina\5.0' "SSHPort=$SSH_PORT"
+fi
 echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"
