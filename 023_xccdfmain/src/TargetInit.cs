@@ -68,6 +68,7 @@ namespace xccdf_main
 				else{
 					UnixTarget ut = new UnixTarget();
 					int port = SSHPort();
+					StatusLog.TSEnum reason = StatusLog.TSEnum.TS_ERR_IPC;
 					foreach(global::Common.Credential cred in rsrdoc.rsr.Credentials.Values){
 						try{
 							ut.SSH_Session = new SSH(IP, port, cred.UserName, cred.Password, null);
@@ -76,11 +77,14 @@ namespace xccdf_main
 							break;
 						}catch(Exception e){
 							err = "Error Making SSH connection: " + e.Message;
+							// the host answered but took none of the credentials
+							if(e is Renci.SshNet.Common.SshAuthenticationException)
+								reason = StatusLog.TSEnum.TS_ERR_CREDENTIALS;
 							Log.writeline(1, 1, "TargetInit: " + IP + " " + err);
 						}
 					}
 					if(ut.SSH_Session == null){
-						StatusLog.sAddTargetStatus(IP, StatusLog.TSEnum.TS_ERR_IPC, err);
+						StatusLog.sAddTargetStatus(IP, reason, err);
 						return null;
 					}
 					t = ut;
