@@ -246,7 +246,7 @@ namespace xccdf
         {
             try
             {
-                if (XMLFreeze.Freeze(_fileName, _benchmark, null, null)) return true;
+                if (XMLFreeze.Freeze(_fileName, _benchmark)) return true;
             }
             catch (Exception e)
             {
