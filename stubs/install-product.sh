@@ -64,4 +64,10 @@ printf '<values>\n<value name="Install" type="int">1</value>\n<value name="SP" t
 SERVICES=${SCM_STATE_PATH:-${TMPDIR:-/tmp}/services}
 mkdir -p "$SERVICES"
 echo Stopped > "$SERVICES/RetinaEngine"
+
+# With SSH_PORT set, the targets' SSH servers are reached on that port (value SSHPort, read by
+# xccdf_main; 22 when it is not set).
+if [ -n "$SSH_PORT" ]; then
+	write_values 'SOFTWARE\pelsaTro\Retina\5.0' "SSHPort=$SSH_PORT"
+fi
 echo "product folder $PRODUCT, registry $MONO_REGISTRY_PATH"
