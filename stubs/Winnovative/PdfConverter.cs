@@ -14,9 +14,6 @@ namespace Winnovative.WnvHtmlConvert
 {
 	public enum PdfFontType
 	{
-		Helvetica,
-		TimesRoman,
-		Courier,
 		Verdana
 	}
 
@@ -37,7 +34,7 @@ namespace Winnovative.WnvHtmlConvert
 	{
 		public string FooterText = "";
 		public float FooterHeight = 40;
-		public PdfFontType FooterTextFontType = PdfFontType.Helvetica;
+		public PdfFontType FooterTextFontType;
 		public bool DrawFooterLine;
 		public Color PageNumberTextColor = Color.Black;
 		public float PageNumberTextFontSize = 10;

@@ -104,8 +104,7 @@ namespace Winnovative.WnvHtmlConvert.PdfDocument
 			string html = doc.TempFile(".html");
 			// UTF-16 with its byte order mark, as the strings made by XslCompiledTransform into a
 			// StringWriter say in their meta charset.
-			File.WriteAllText(html, element.BaseUrl == null ? element.Html
-				: "<base href=\"" + element.BaseUrl + "\">" + element.Html, Encoding.Unicode);
+			File.WriteAllText(html, element.Html, Encoding.Unicode);
 			Place(html, element.X, element.Y);
 		}
 
@@ -132,14 +131,13 @@ namespace Winnovative.WnvHtmlConvert.PdfDocument
 	public class HtmlToPdfElement
 	{
 		internal readonly float X, Y;
-		internal readonly string Html, BaseUrl;
+		internal readonly string Html;
 
 		public HtmlToPdfElement(float x, float y, string htmlString, string baseUrl)
 		{
 			X = x;
 			Y = y;
 			Html = htmlString;
-			BaseUrl = baseUrl;
 		}
 	}
 
