@@ -106,25 +106,19 @@ namespace System.Data.OleDb
             {
                 throw new NotSupportedException("Only SELECT commands are handed on to mdbtools: " + CommandText);
             }
-            string sColumns = oSelect.Groups[1].Value.Trim();
-            string[] asNames = null;
-            if (sColumns != "*")
+            string[] asColumns = oSelect.Groups[1].Value.Split(',');
+            string[] asNames = new string[asColumns.Length];
+            for (int i = 0; i < asColumns.Length; i++)
             {
-                string[] asColumns = sColumns.Split(',');
-                asNames = new string[asColumns.Length];
-                for (int i = 0; i < asColumns.Length; i++)
+                Match oColumn = s_oColumn.Match(asColumns[i]);
+                if (!oColumn.Success)
                 {
-                    Match oColumn = s_oColumn.Match(asColumns[i]);
-                    if (!oColumn.Success)
-                    {
-                        throw new NotSupportedException("Column not handed on to mdbtools: " + asColumns[i]);
-                    }
-                    asColumns[i] = oColumn.Groups[1].Value;
-                    asNames[i] = oColumn.Groups[2].Success ? oColumn.Groups[2].Value : asColumns[i];
+                    throw new NotSupportedException("Column not handed on to mdbtools: " + asColumns[i]);
                 }
-                sColumns = String.Join(", ", asColumns);
+                asColumns[i] = oColumn.Groups[1].Value;
+                asNames[i] = oColumn.Groups[2].Success ? oColumn.Groups[2].Value : asColumns[i];
             }
-            string sSql = "select " + sColumns + " from " + BindParameters(oSelect.Groups[2].Value);
+            string sSql = "select " + String.Join(", ", asColumns) + " from " + BindParameters(oSelect.Groups[2].Value);
 
             OdbcCommand oCommand = new OdbcCommand(sSql, Connection.OdbcConnection);
             return new OleDbDataReader(oCommand.ExecuteReader(), asNames);
@@ -197,10 +191,6 @@ namespace System.Data.OleDb
         {
             get
             {
-                if (m_asNames == null)
-                {
-                    return m_oReader.GetValue(m_oReader.GetOrdinal(sName));
-                }
                 for (int i = 0; i < m_asNames.Length; i++)
                 {
                     if (String.Equals(m_asNames[i], sName, StringComparison.OrdinalIgnoreCase))
