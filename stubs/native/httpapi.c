@@ -19,7 +19,6 @@
 #define ERROR_ALREADY_EXISTS 183
 #define ERROR_NO_MORE_ITEMS 259
 #define HttpServiceConfigSSLCertInfo 1
-#define HttpServiceConfigQueryExact 0
 #define HttpServiceConfigQueryNext 1
 #define MAX_BINDINGS 256
 
@@ -162,7 +161,6 @@ uint32_t HttpQueryServiceConfiguration(void *handle, int32_t id, SSL_QUERY *quer
 {
 	int n;
 	unsigned i, need;
-	char key[32];
 	BINDING *b;
 	SSL_SET *set = out;
 	SOCKADDR_IN *a;
@@ -170,14 +168,11 @@ uint32_t HttpQueryServiceConfiguration(void *handle, int32_t id, SSL_QUERY *quer
 	if (id != HttpServiceConfigSSLCertInfo || !query)
 		return ERROR_INVALID_PARAMETER;
 	load();
-	if (query->QueryDesc == HttpServiceConfigQueryNext)
-		n = query->dwToken < (uint32_t)count ? (int)query->dwToken : -1;
-	else if (query->QueryDesc == HttpServiceConfigQueryExact && key_of(query->KeyDesc.pIpPort, key))
-		n = find(key);
-	else
+	if (query->QueryDesc != HttpServiceConfigQueryNext)
 		return ERROR_INVALID_PARAMETER;
-	if (n < 0)
-		return query->QueryDesc == HttpServiceConfigQueryNext ? ERROR_NO_MORE_ITEMS : ERROR_FILE_NOT_FOUND;
+	if (query->dwToken >= (uint32_t)count)
+		return ERROR_NO_MORE_ITEMS;
+	n = query->dwToken;
 	b = &bindings[n];
 	need = sizeof(SSL_SET) + sizeof(SOCKADDR_IN) + b->hashLength + 2 * (strlen(b->store) + 1);
 	if (returnLength)
