@@ -84,8 +84,6 @@ int pelsaTroPKISetStore(const char *name, unsigned int type)
 		strcpy(store, "Trust");
 	else if (!strcasecmp(name, "My"))
 		strcpy(store, "My");
-	else if (!strcasecmp(name, "CA"))
-		strcpy(store, "CA");
 	else
 		strcpy(store, name);
 	return 1;
