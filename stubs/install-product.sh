@@ -36,7 +36,7 @@ write_values 'SOFTWARE\pelsaTro\Retina\5.0\Paths' \
 	"root=$PRODUCT/" "Root=$PRODUCT/" \
 	"output=$PRODUCT/Scans/" "Output=$PRODUCT/Scans/" "scan=$PRODUCT/Scans/" \
 	"data=$DATA/" "Data=$DATA/" \
-	"Logs=$PRODUCT/Logs/" "logs=$PRODUCT/Logs/" \
+	"Logs=$PRODUCT/Logs/" \
 	"Jobs=$PRODUCT/Jobs/" "Requests=$PRODUCT/Requests/" "ScanRequests=$PRODUCT/ScanRequests/" \
 	"Config=$PRODUCT/Config/" "Groups=$PRODUCT/Groups/" \
 	"BasePath=$PRODUCT/"
