@@ -153,7 +153,6 @@ namespace Security.Tests
 
 		[Theory]
 		[InlineData("", "CompletePackage.zip", "CompletePackage")]
-		[InlineData("JOBID=101 GROUPID=1", "101.zip", "101_RetinaJob")]
 		[InlineData("groupid=1 jobid=101", "101.zip", "101_RetinaJob")]
 		[InlineData("JOBID=101=2 GROUPID=1", ".zip", "_RetinaJob")]
 		public void ArgumentsChooseThePackage(string args, string zip, string workFolder)

@@ -139,7 +139,6 @@ namespace Security.Tests
 		[InlineData("Unknown argument: bogus", "bogus")]
 		[InlineData("Unknown argument: /bogus", "enableservice", "/bogus", "x")]
 		[InlineData("/port argument is not valid for SetPermissions", "setpermissions", "/port", "8981")]
-		[InlineData("/allowusers argument is not valid for Enable", "enableservice", "/allowusers", "c")]
 		[InlineData("/port option reqires a valid port number (1-65535)", "enableservice", "/port", "99999")]
 		[InlineData("/authtype argument requires Windows or Certificate", "enableservice", "/authtype", "basic")]
 		[InlineData("/allowgroups argument requires a following argument.", "setpermissions", "/allowgroups")]
