@@ -35,14 +35,9 @@ int RetStopScan_t(const char *scan) { return answer("RetStopScan_t", "%s", S(sca
 int RetPauseScan_t(const char *scan) { return answer("RetPauseScan_t", "%s", S(scan)); }
 int RetUnPauseScan_t(const char *scan) { return answer("RetUnPauseScan_t", "%s", S(scan)); }
 int RetStopSchedule_t(const char *scan) { return answer("RetStopSchedule_t", "%s", S(scan)); }
-int RetModifySchedule_t(const char *scan) { return answer("RetModifySchedule_t", "%s", S(scan)); }
 int RetConfig_t(void) { return answer("RetConfig_t", ""); }
-int RetDelCredentials_t(const char *user) { return answer("RetDelCredentials_t", "%s", S(user)); }
-int RetSetCredentials_t(void *cred) { return answer("RetSetCredentials_t", "%p", cred); }
 int RetClean_t(unsigned int flags) { return answer("RetClean_t", "%u", flags); }
-int RetGetJobStatus_t(const char *scan) { return answer("RetGetJobStatus_t", "%s", S(scan)); }
 int RetGetEngineStatus_t(void) { return answer("RetGetEngineStatus_t", ""); }
-int RetGetJobEntryByIndex(int index, char **scan) { return answer("RetGetJobEntryByIndex", "%d", index); }
 
 /* RetHelper's calls: a message to the engine's server, the scan account's logon token, and
  * whether the scan request's window is open (0 go on, 1 pause, 2 abort). The stand-in's token
