@@ -54,10 +54,8 @@ if [ $# -ge 4 ]; then
 	printf '<credentials>\n<credential id="%s" default="1" />\n</credentials>\n' "$(xml_escape "$2")" > "$PRODUCT/credentials.xml"
 fi
 # The machine is a Windows machine with the .NET Framework 3.5 installed (a prerequisite that
-# RetinaConfig checks): its setup key as that framework's installer leaves it.
-NDP="$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/net framework setup/ndp/v3.5"
-mkdir -p "$NDP"
-printf '<values>\n<value name="Install" type="int">1</value>\n<value name="SP" type="int">1</value>\n<value name="Version" type="string">3.5.30729.4926</value>\n</values>\n' > "$NDP/values.xml"
+# RetinaConfig checks): its setup key, whose presence alone is checked.
+mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/net framework setup/ndp/v3.5"
 
 # The scanner engine's Windows service, registered stopped with the service control manager
 # stand-in (stubs/ServiceController.cs: one state file per service in $SCM_STATE_PATH).
