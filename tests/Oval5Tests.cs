@@ -170,6 +170,21 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void AtLeastOneExistsIsFalseWhenNoLineOfAnExistingFileMatches()
+		{
+			string folder = Product.NewFolder("oval");
+			File.WriteAllText(Path.Combine(folder, "app.conf"), "port=8080\n");
+			string defs = Document(
+				Definition("oval:t:def:none", "<criteria>" + Criterion("none") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<ind:textfilecontent54_test id='oval:t:tst:none' version='1' check='all' check_existence='at_least_one_exists'><ind:object object_ref='oval:t:obj:none'/></ind:textfilecontent54_test>",
+					"<ind:textfilecontent54_object id='oval:t:obj:none' version='1'><ind:filepath>" + folder + "/app.conf</ind:filepath><ind:pattern operation='pattern match'>^user=</ind:pattern><ind:instance datatype='int'>1</ind:instance></ind:textfilecontent54_object>",
+					""));
+
+			Assert.Equal("false", Result(Evaluate(NewTarget(true), folder, defs), "oval:t:def:none"));
+		}
+
+		[Fact]
 		public void StatePatternMatchTakesTheStateTextAsTheRegexOverTheCollectedValue()
 		{
 			string folder = Product.NewFolder("oval");

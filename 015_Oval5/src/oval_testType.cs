@@ -105,7 +105,7 @@ namespace Oval5
                     {
                         status = OvalEnum.ResultEnumeration.TRUE_RESULT;
                     }
-                    else if (((exists == 0) && (no_exist >= 1)) && ((error == 0) && (not_collected == 0)))
+                    else if (((exists == 0) && (no_exist >= 0)) && ((error == 0) && (not_collected == 0)))
                     {
                         status = OvalEnum.ResultEnumeration.FALSE_RESULT;
                     }
