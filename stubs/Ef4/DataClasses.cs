@@ -1,8 +1,6 @@
 // Stand-in for Entity Framework 4's System.Data.Objects.DataClasses (see ObjectContext.cs): the
 // base class, attributes and relationship members that the generated entity classes in 014 use.
-using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 
 namespace System.Data.Objects.DataClasses
 {
@@ -23,15 +21,7 @@ namespace System.Data.Objects.DataClasses
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class EdmRelationshipNavigationPropertyAttribute : Attribute
 	{
-		public EdmRelationshipNavigationPropertyAttribute(string relationshipNamespaceName, string relationshipName, string targetRoleName)
-		{
-			RelationshipNamespaceName = relationshipNamespaceName;
-			RelationshipName = relationshipName;
-			TargetRoleName = targetRoleName;
-		}
-		public string RelationshipNamespaceName { get; private set; }
-		public string RelationshipName { get; private set; }
-		public string TargetRoleName { get; private set; }
+		public EdmRelationshipNavigationPropertyAttribute(string relationshipNamespaceName, string relationshipName, string targetRoleName) { }
 	}
 
 	public interface IEntityWithRelationships
@@ -40,20 +30,12 @@ namespace System.Data.Objects.DataClasses
 	}
 
 	[Serializable]
-	public abstract class StructuralObject : INotifyPropertyChanging, INotifyPropertyChanged
+	public abstract class StructuralObject
 	{
-		public event PropertyChangingEventHandler PropertyChanging;
-		public event PropertyChangedEventHandler PropertyChanged;
+		// Changes are found by comparing values with their snapshot (ObjectStateManager.DetectChanges).
+		protected virtual void ReportPropertyChanging(string property) { }
 
-		protected virtual void ReportPropertyChanging(string property)
-		{
-			if (PropertyChanging != null) PropertyChanging(this, new PropertyChangingEventArgs(property));
-		}
-
-		protected virtual void ReportPropertyChanged(string property)
-		{
-			if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(property));
-		}
+		protected virtual void ReportPropertyChanged(string property) { }
 
 		public static T SetValidValue<T>(T value) where T : struct { return value; }
 		public static T? SetValidValue<T>(T? value) where T : struct { return value; }
@@ -113,18 +95,8 @@ namespace System.Data.Objects.DataClasses
 	}
 
 	[Serializable]
-	public sealed class EntityCollection<T> : ICollection<T> where T : class
+	public sealed class EntityCollection<T> where T : class
 	{
-		readonly List<T> items = new List<T>();
-		public int Count { get { return items.Count; } }
-		public bool IsReadOnly { get { return false; } }
-		public void Add(T item) { items.Add(item); }
-		public void Clear() { items.Clear(); }
-		public bool Contains(T item) { return items.Contains(item); }
-		public void CopyTo(T[] array, int index) { items.CopyTo(array, index); }
-		public bool Remove(T item) { return items.Remove(item); }
-		public IEnumerator<T> GetEnumerator() { return items.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return items.GetEnumerator(); }
 	}
 
 	[Serializable]

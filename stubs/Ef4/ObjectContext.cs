@@ -24,11 +24,10 @@ namespace System.Data
 
 namespace System.Data.EntityClient
 {
-	public sealed class EntityConnection : IDisposable
+	public sealed class EntityConnection
 	{
 		public EntityConnection(string connectionString) { ConnectionString = connectionString; }
-		public string ConnectionString { get; set; }
-		public void Dispose() { }
+		public string ConnectionString { get; private set; }
 	}
 }
 
