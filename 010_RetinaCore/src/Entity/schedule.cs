@@ -4,7 +4,6 @@ namespace Retina.Core.Entity
     /// Root of the engine's schedule.xml, as read by XMLFreeze.Thaw; its content is read as XML
     /// (AgentInformation.ScheduleDocument).
     /// </summary>
-    [System.Serializable]
     public class schedule
     {
     }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
+using Retina.Core.Logging;
 
 namespace Retina.Core.Schedule
 {
@@ -10,19 +11,13 @@ namespace Retina.Core.Schedule
     /// Runs the added jobs at the times their schedules give. Each wake-up runs every event that
     /// fell between the previous wake-up (or Start) and now, then sleeps until the next event.
     /// </summary>
-    public class ScheduleTimerBase : IDisposable
+    public class ScheduleTimerBase
     {
         private readonly TimerJobList _jobs = new TimerJobList();
         private readonly object _lock = new object();
         private Timer _timer;
         private DateTime _lastTime;
         private bool _running;
-
-        /// <summary>
-        /// Raised when a job's method throws; without a handler the error is dropped and the
-        /// timer goes on.
-        /// </summary>
-        public event ExceptionEventHandler Error;
 
         public void AddJob(TimerJob job)
         {
@@ -56,13 +51,6 @@ namespace Retina.Core.Schedule
             }
         }
 
-        public void Dispose()
-        {
-            Stop();
-            if (_timer != null)
-                _timer.Dispose();
-        }
-
         private void scheduleNext()
         {
             DateTime next = _jobs.NextRunTime(_lastTime);
@@ -86,7 +74,7 @@ namespace Retina.Core.Schedule
 
             foreach (TimerJob job in _jobs.Jobs)
             {
-                job.Execute(this, begin, end, Error);
+                job.Execute(this, begin, end);
             }
 
             lock (_lock)
@@ -118,9 +106,10 @@ namespace Retina.Core.Schedule
 
         /// <summary>
         /// Calls the method once for every event from begin up to (not including) end, passing
-        /// the sender and a ScheduledEventArgs with the event's time.
+        /// the sender and a ScheduledEventArgs with the event's time. A method that throws is
+        /// logged and the timer goes on.
         /// </summary>
-        public void Execute(object sender, DateTime begin, DateTime end, ExceptionEventHandler error)
+        public void Execute(object sender, DateTime begin, DateTime end)
         {
             ArrayList events = new ArrayList();
             _schedule.AddEventsInInterval(begin, end, events);
@@ -132,8 +121,7 @@ namespace Retina.Core.Schedule
                 }
                 catch (Exception ex)
                 {
-                    if (error != null)
-                        error(this, new ExceptionEventArgs(eventTime, ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex));
+                    Log.LogError(GetType().ToString(), "Execute", new object[] { eventTime }, ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex);
                 }
             }
         }
