@@ -9,6 +9,8 @@ using Retina.Service.CoreManager.CentralPolicy;
 
 namespace Retina.Service.CoreManager.AgentServices
 {
+    // One object per call, as .NET gives a basicHttp service; Mono's host would keep one for all calls.
+    [System.ServiceModel.ServiceBehavior(InstanceContextMode = System.ServiceModel.InstanceContextMode.PerCall)]
     public partial class AgentDataService : IAgentDataService, ICoreDataService
     {
         public void DoWork()
