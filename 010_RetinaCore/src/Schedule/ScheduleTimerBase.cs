@@ -250,8 +250,6 @@ namespace Retina.Core.Schedule
 
         public SimpleInterval(DateTime StartTime, TimeSpan Interval)
         {
-            if (Interval <= TimeSpan.Zero)
-                throw new ArgumentOutOfRangeException("Interval");
             _startTime = StartTime;
             _interval = Interval;
         }
