@@ -13,10 +13,6 @@ namespace Oval5.specifics.unix.gconf
     [Serializable]
     public class gconf_item : ItemEntity
     {
-        public gconf_item() { }
-        public gconf_item(int id, string value, OvalEnum.Datatype datatype, bool isObjectEntity, OvalEnum.SCStatus status)
-            : base(id, value, datatype, isObjectEntity, status) { }
-
         public EntityItemStringType key { get; set; }
         public EntityItemStringType source { get; set; }
         public EntityItemStringType type { get; set; }
