@@ -19,7 +19,6 @@ typedef struct { uint16_t Length, MaximumLength; uint16_t *Buffer; } LSA_UNICODE
 
 #define STATUS_SUCCESS 0u
 #define STATUS_INVALID_PARAMETER 0xC000000Du
-#define STATUS_ACCESS_DENIED 0xC0000022u
 #define STATUS_OBJECT_NAME_NOT_FOUND 0xC0000034u
 #define RPC_NT_SERVER_UNAVAILABLE 0xC0020017u
 
@@ -83,32 +82,11 @@ unsigned int LsaRetrievePrivateData(void *handle, LSA_UNICODE_STRING *key, LSA_U
 	return STATUS_SUCCESS;
 }
 
-/* Stores the data under the key, replacing what was there; NULL data deletes the key. */
-unsigned int LsaStorePrivateData(void *handle, LSA_UNICODE_STRING *key, LSA_UNICODE_STRING *data)
-{
-	char path[4096], tmp[4200], line[16384];
-	if (handle != &policy || !key) return STATUS_INVALID_PARAMETER;
-	const char *p = store_path(path, sizeof path);
-	snprintf(tmp, sizeof tmp, "%s.new", p);
-	char *name = to_hex(key);
-	size_t len = strlen(name);
-	FILE *in = fopen(p, "r"), *out = fopen(tmp, "w");
-	if (!out) { free(name); if (in) fclose(in); return STATUS_ACCESS_DENIED; }
-	while (in && fgets(line, sizeof line, in))
-		if (!(strncmp(line, name, len) == 0 && line[len] == ' ')) fputs(line, out);
-	if (in) fclose(in);
-	if (data) { char *h = to_hex(data); fprintf(out, "%s %s\n", name, h); free(h); }
-	fclose(out);
-	free(name);
-	return rename(tmp, p) == 0 ? STATUS_SUCCESS : STATUS_ACCESS_DENIED;
-}
-
 int LsaNtStatusToWinError(unsigned int status)
 {
 	switch (status) {
 	case STATUS_SUCCESS: return 0;
 	case STATUS_OBJECT_NAME_NOT_FOUND: return 2;
-	case STATUS_ACCESS_DENIED: return 5;
 	case STATUS_INVALID_PARAMETER: return 87;
 	case RPC_NT_SERVER_UNAVAILABLE: return 1722;
 	default: return 317;
