@@ -13,7 +13,7 @@ namespace pelsaTro.Common.Helper
     /// DoCommand's mode is a set of bits:
     ///   MODE_SUDO (0x01)   run the command through sudo when the account is not root (see CheckForSUDO);
     ///   MODE_STDERR (0x02) append the command's error output to its output;
-    ///   MODE_DEVICE (0x10), MODE_EXEC (0x20) run the command on an exec channel (the plain form);
+    ///   0x10 (a device's command), MODE_EXEC (0x20) run the command on an exec channel (the plain form);
     ///   MODE_SHELL (0x40)  type the text into an interactive shell ("\r" ends each line, as a
     ///                      device's CLI takes it) and read all output until the shell closes.
     /// A command's return is its exit status, so 0 means success; ERR_FAILED means it could not run.
@@ -22,7 +22,6 @@ namespace pelsaTro.Common.Helper
     {
         public const uint MODE_SUDO = 0x01;
         public const uint MODE_STDERR = 0x02;
-        public const uint MODE_DEVICE = 0x10;
         public const uint MODE_EXEC = 0x20;
         public const uint MODE_SHELL = 0x40;
 
@@ -34,11 +33,6 @@ namespace pelsaTro.Common.Helper
         private bool? _isRoot;
         private bool? _haveSudo;
 
-        public SSH(string host, string user, string password)
-            : this(host, 22, user, password, null)
-        {
-        }
-
         /// <summary>
         /// Signs in with the private key file when one is given, and with the password when one is given.
         /// </summary>
@@ -46,7 +40,6 @@ namespace pelsaTro.Common.Helper
         {
             _host = host;
             CommandMode = MODE_EXEC;
-            Timeout = 120;
             List<AuthenticationMethod> methods = new List<AuthenticationMethod>();
             if (!string.IsNullOrEmpty(privateKeyFile))
             {
@@ -75,7 +68,7 @@ namespace pelsaTro.Common.Helper
         public uint CommandMode { get; set; }
 
         /// <summary>Seconds that DoCommand waits for a command.</summary>
-        public int Timeout { get; set; }
+        private const int Timeout = 120;
 
         public uint DoCommand(string cmd, uint mode, out string output)
         {
