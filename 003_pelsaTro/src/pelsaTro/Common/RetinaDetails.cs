@@ -5,8 +5,7 @@ using RetHelper;
 namespace pelsaTro.Common
 {
     /// <summary>
-    /// What one engine run shares: the product folder, the scan account, the status log and the
-    /// credentials loaded for the targets.
+    /// What one engine run shares: the product folder, the scan account and the status log.
     /// </summary>
     public static class RetinaDetails
     {
@@ -39,16 +38,11 @@ namespace pelsaTro.Common
                 }
                 return _retinaPath;
             }
-            set { _retinaPath = value; }
         }
 
         public static ImpersonatedUser iu;
 
         public static StatusLog sl = new StatusLog();
-
-        public static bool haveCreds = false;
-        public static string CredsUsername;
-        public static string CredsPassword;
 
         /// <summary>
         /// Reverses the byte order, turning an address read in network order into a number that
