@@ -70,13 +70,11 @@ namespace Vim25Api
 
     public class DynamicProperty
     {
-        public string name;
         public object val;
     }
 
     public class ObjectContent
     {
-        public ManagedObjectReference obj;
         public DynamicProperty[] propSet;
     }
 
@@ -195,8 +193,7 @@ namespace Vim25Api
                             string name = (string)host.Attribute("name");
                             result.Add(new ObjectContent
                             {
-                                obj = Mor("HostSystem", name),
-                                propSet = new[] { new DynamicProperty { name = "configManager",
+                                propSet = new[] { new DynamicProperty {
                                     val = new HostConfigManager { patchManager = Mor("HostPatchManager", name) } } }
                             });
                         }
@@ -212,7 +209,7 @@ namespace Vim25Api
                                 host.Elements("bulletin").Select(b => new XElement("bulletin", new XElement("id", b.Value))));
                             info.result = new HostPatchManagerResult { xmlResult = response.ToString() };
                         }
-                        result.Add(new ObjectContent { obj = os.obj, propSet = new[] { new DynamicProperty { name = "info", val = info } } });
+                        result.Add(new ObjectContent { propSet = new[] { new DynamicProperty { val = info } } });
                     }
                 }
             }
