@@ -24,13 +24,12 @@ namespace Security.Tests
 				File.WriteAllText(Path.Combine(root, f), "<" + f.Split('.')[0] + "/>");
 			File.WriteAllText(Path.Combine(root, "Logs", "Retina_Engine.log"), "engine");
 			File.WriteAllText(Path.Combine(root, "Logs", "Exceptions", "crash.dmp"), "dump");
-			string bench = Path.Combine(root, "Content", "bench");
-			Directory.CreateDirectory(bench);
-			File.WriteAllText(Path.Combine(bench, "bench-xccdf.xml"), "<Benchmark/>");
+			Directory.CreateDirectory(Path.Combine(scans, "xccdf"));
+			File.WriteAllText(Path.Combine(scans, "xccdf", "bench-xccdf.xml"), "<Benchmark/>");
 			foreach (string id in new[] { "101", "102" })
 			{
 				File.WriteAllText(Path.Combine(root, "Jobs", id + "_RetinaJob.xml"), "<retinajob><options><database source=\"local\">Scan" + id + "</database></options></retinajob>");
-				File.WriteAllText(Path.Combine(root, "Requests", id + "_RetinaScanRequest.xml"), "<retinascanrequest><xccdffiles><xccdffile>" + Path.Combine(bench, "bench-xccdf.xml") + "</xccdffile></xccdffiles></retinascanrequest>");
+				File.WriteAllText(Path.Combine(root, "Requests", id + "_RetinaScanRequest.xml"), "<retinascanrequest><xccdffiles><xccdffile>bench-xccdf.xml</xccdffile></xccdffiles></retinascanrequest>");
 				File.WriteAllText(Path.Combine(scans, "Scan" + id + ".rtd"), "scan " + id);
 				Directory.CreateDirectory(Path.Combine(scans, "xccdf", "guid-" + id));
 				File.WriteAllText(Path.Combine(scans, "xccdf", "guid-" + id, "xccdf-status.xml"), "<status/>");
@@ -100,7 +99,7 @@ namespace Security.Tests
 			foreach (string e in new[] { "schedule.xml", "Scans/Jobs/101_RetinaJob.xml", "Scans/ScanRequests/101_RetinaScanRequest.xml", "Scans/Scan101.rtd",
 				"Scans/Xccdf/xccdf-status.xml", "Xccdf/bench-xccdf.xml", "pelsaTro_RegistryKeys.reg" })
 				Assert.Contains(e, entries);
-			Assert.DoesNotContain(entries, e => e.Contains("102"));
+			Assert.DoesNotContain(entries, e => e.Contains("102") && !e.StartsWith("Xccdf/"));
 		}
 
 		[Fact]

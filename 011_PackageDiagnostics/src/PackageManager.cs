@@ -658,7 +658,7 @@ namespace PackageDiagnostics
                 XmlNode xmlXccdfFileNode = xmlScanRequestFile.SelectSingleNode("/retinascanrequest/xccdffiles/xccdffile");
                 if (xmlXccdfFileNode != null)
                 {
-                    ht.Add("XccdfFolder", Path.GetDirectoryName(xmlXccdfFileNode.InnerText));
+                    ht.Add("XccdfFolder", Path.GetDirectoryName(Path.Combine(_oSettings.XccdfScanFolder, xmlXccdfFileNode.InnerText)));
                 }
             }
         }
