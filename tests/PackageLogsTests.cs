@@ -24,7 +24,6 @@ namespace Security.Tests
 				File.WriteAllText(Path.Combine(root, f), "<" + f.Split('.')[0] + "/>");
 			File.WriteAllText(Path.Combine(root, "Logs", "Retina_Engine.log"), "engine");
 			File.WriteAllText(Path.Combine(root, "Logs", "Exceptions", "crash.dmp"), "dump");
-			Directory.CreateDirectory(Path.Combine(scans, "xccdf"));
 			File.WriteAllText(Path.Combine(scans, "xccdf", "bench-xccdf.xml"), "<Benchmark/>");
 			foreach (string id in new[] { "101", "102" })
 			{
