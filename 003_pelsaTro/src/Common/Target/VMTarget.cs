@@ -356,6 +356,10 @@ namespace Common.Target
 
                 DynamicProperty dp = oc.propSet[0];
                 HostConfigManager configMgr = (HostConfigManager)dp.val;
+                if (null == configMgr || null == configMgr.patchManager)
+                {
+                    continue;
+                }
 
                 // Query the patch manager to get a list of patches.
                 List<string> newPatches = QueryPatchManager(configMgr.patchManager);
