@@ -1,5 +1,6 @@
 using RetHelper;
 
+using System;
 using System.Diagnostics;
 using System.Threading;
 
@@ -37,6 +38,7 @@ namespace pelsaTro.Common
             {
                 if (StatusChangedEvent != null)
                 {
+                    StatusChangedEvent.Set();
                     StatusChangedEvent.Close();
                     StatusChangedEvent = null;
                 }
@@ -69,7 +71,19 @@ namespace pelsaTro.Common
 
         public static bool WaitForContinueStatus()
         {
-            return (StatusChangedEvent == null || StatusChangedEvent.WaitOne());
+            ManualResetEvent statusEvent;
+            lock (lockObject)
+            {
+                statusEvent = StatusChangedEvent;
+            }
+            try
+            {
+                return (statusEvent == null || statusEvent.WaitOne());
+            }
+            catch (ObjectDisposedException)
+            {
+                return true;
+            }
         }
 
         public static void CheckForPausedScan()
