@@ -26,7 +26,16 @@ namespace RetHelper
                 IntPtr pMessage = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(Message);
                 byte* pMessage2 = (byte*)pMessage.ToPointer();
 
-                return (InternalExtServerMessage(pIP2, pJob2, pMessage2));
+                try
+                {
+                    return (InternalExtServerMessage(pIP2, pJob2, pMessage2));
+                }
+                finally
+                {
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(pIP);
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(pJob);
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(pMessage);
+                }
             }
         }
 
