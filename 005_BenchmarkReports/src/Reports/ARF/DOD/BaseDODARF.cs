@@ -70,7 +70,7 @@ namespace BenchmarkReports.Reports.ARF.DOD
 
         protected XmlElement getRoot()
         {
-            XmlElement root = _doc.CreateElement("AssessmentReport");
+            XmlElement root = _doc.CreateElement("AssessmentReport", "http://metadata.dod.mil/mdr/ns/netops/shared_data/assessment_report/0.41");
             XmlAttribute attch = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             attch.Value = string.Format("{0} {1}", "http://metadata.dod.mil/mdr/ns/netops/shared_data/assessment_report/0.41", HttpUtility.UrlPathEncode(ProductPath.GetReportXSD(reportType, xsdFile)));
             root.SetAttributeNode(attch);

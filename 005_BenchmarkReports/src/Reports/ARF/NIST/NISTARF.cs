@@ -51,7 +51,7 @@ namespace BenchmarkReports.Reports.ARF.NIST
 
         protected void initRoot()
         {
-            root = _doc.CreateElement("asset-report-collection");
+            root = _doc.CreateElement("asset-report-collection", "http://scap.nist.gov/schema/asset-reporting-format/1.1");
             XmlAttribute attch = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             attch.Value = string.Format("{0} {1}", "http://scap.nist.gov/schema/asset-reporting-format/1.1", HttpUtility.UrlPathEncode(ProductPath.GetReportXSD(reportType,xsdFile)));
             root.SetAttributeNode(attch);
