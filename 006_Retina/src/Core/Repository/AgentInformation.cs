@@ -209,7 +209,10 @@ namespace Retina.Core.Repository
                 Version = (string)key.GetValue("Version");
             }
 
-            _version = new System.Version(Version);
+            if (!string.IsNullOrEmpty(Version))
+            {
+                _version = new System.Version(Version);
+            }
         }
 
         private void getEngineStatus()

@@ -32,7 +32,7 @@ namespace Retina.Service.CoreManager.CentralPolicy.Messages
                 AgentInformation.GetAgentInformation().DomainName));
 
              _messageFields.Add(new SimpleMessageField("RetinaVersion",
-                AgentInformation.GetAgentInformation().Version.ToString()));
+                Convert.ToString(AgentInformation.GetAgentInformation().Version)));
 
             _messageFields.Add(new SimpleMessageField("EngineStatus",
                 AgentInformation.GetAgentInformation().EngineStatus.ToString()));
