@@ -50,10 +50,19 @@ namespace xccdf
                     XCCDF_Cache.xccdfbms.TryGetValue(_fileName, out cachedBenchmark);
                     Log.writeline(4, 3, "Loaded XCCDF File from Cache");
                     _benchmark = cachedBenchmark.GetCopy();
+                    foreach (profileType p in _benchmark.Profile)
+                    {
+                        if (p.id.Equals(t.profileName) || p.title[0].text.Equals(t.profileName))
+                        {
+                            Log.writeline(4, 3, "Applying Profile " + p.id);
+                            p.Process(t);
+                        }
+                    }
+                    _benchmark = _benchmark.GetCopy();
                 }
                 else if (_benchmark != null)
                 {
-                    XCCDF_Cache.xccdfbms.Add(_fileName, _benchmark);
+                    XCCDF_Cache.xccdfbms.Add(_fileName, _benchmark.GetCopy());
                     Log.writeline(4, 3, "Loaded XCCDF File from file");
                     // Process Extends
                     foreach (ItemType it in XCCDF_Cache.xccdfItem.Values)
