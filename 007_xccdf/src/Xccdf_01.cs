@@ -776,11 +776,11 @@ namespace xccdf.types
         {
             get
             {
-                return _num.ToString();
+                return _num.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             set
             {
-                this._num = decimal.Parse(value);
+                this._num = decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }
