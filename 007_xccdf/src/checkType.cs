@@ -12,7 +12,7 @@ namespace xccdf
         // Begin class attribute information
 
         protected string _base;
-        [System.Xml.Serialization.XmlAttribute(DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
+        [System.Xml.Serialization.XmlAttribute("base", DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
         public string mybase
         {
             get { return this._base; }

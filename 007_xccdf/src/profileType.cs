@@ -25,7 +25,7 @@ namespace xccdf
         }
 
         protected string _base;
-        [System.Xml.Serialization.XmlAttribute(DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
+        [System.Xml.Serialization.XmlAttribute("base", DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
         public string mybase
         {
             get { return this._base; }

@@ -125,7 +125,7 @@ namespace xccdf
             }
         }
 
-        [XmlAttribute(DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
+        [XmlAttribute("base", DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
         public string mybase
         {
             get

@@ -38,7 +38,7 @@ namespace xccdf
         /// Serialized as an attribute in the XML namespace, so it appears as xml:base rather than a
         /// plain base attribute.
         /// </summary>
-        [XmlAttribute(DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
+        [XmlAttribute("base", DataType = "string", Namespace = "http://www.w3.org/XML/1998/namespace")]
         public string mybase
         {
             get
