@@ -143,7 +143,7 @@ namespace xccdf
 
             scoreType testResultScore = new scoreType();
             testResultScore.maximum = 100;
-            testResultScore.score = score.ToString("00.0000");
+            testResultScore.score = score.ToString("00.0000", System.Globalization.CultureInfo.InvariantCulture);
             testResult.score.Add(testResultScore);
             testResult.end_time = DateTime.Now;
             return true;

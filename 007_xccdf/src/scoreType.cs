@@ -37,8 +37,8 @@ namespace xccdf
         [System.Xml.Serialization.XmlText]
         public string score
         {
-            get { return this._score.ToString(); }
-            set { this._score = decimal.Parse(value); }
+            get { return this._score.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+            set { this._score = decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture); }
         }
 
         // End class declarations
