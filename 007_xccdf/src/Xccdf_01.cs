@@ -186,8 +186,6 @@ namespace xccdf.types
             {
                 if (value < 0)
                     value = 0.0M;
-                if (value > 1)
-                    value = 1.0M;
 
                 this._weight = value;
             }

@@ -43,8 +43,6 @@ namespace xccdf
             {
                 if (value < 0)
                     value = 0.0M;
-                if (value > 1)
-                    value = 1.0M;
                 _weight = value;
             }
         }
