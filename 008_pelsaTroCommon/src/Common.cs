@@ -175,6 +175,7 @@ namespace pelsaTro.Common
 		    catch(Exception e)
 		    {
 			    Log.writeline(1, 1, "TargetInit: err - "+ e.ToString());
+			    RetinaDetails.iu.Revert();
 			    return false;
 		    }
 		    return true;
@@ -193,9 +194,14 @@ namespace pelsaTro.Common
                 IsTargetLocal();
                 if (!local)
                 {
-                    FillCreds();
+                    if (!FillCreds())
+                        return false;
                     RetinaDetails.iu.Impersonate();
-                    MPR.OpenIPC(this);
+                    if (MPR.OpenIPC(this) != 0)
+                    {
+                        RetinaDetails.iu.Revert();
+                        return false;
+                    }
                 }
                 users = Net32Helper.GetAllUsers(this);
                 groups = Net32Helper.GetAllLocalGroups(this);
@@ -870,15 +876,15 @@ namespace pelsaTro.Common
                         string[] addrs = a.Text.Split('-');
                         IPAddress low = IPAddress.Parse(addrs[0]);
                         IPAddress high = IPAddress.Parse(addrs[1]);
-                        uint hInt = BitConverter.ToUInt32(high.GetAddressBytes(), 0);
-                        uint lInt = BitConverter.ToUInt32(low.GetAddressBytes(), 0);
-                        uint range = RetinaDetails.SwapUnsignedInt(hInt - lInt) + 1;
+                        uint hInt = RetinaDetails.SwapUnsignedInt(BitConverter.ToUInt32(high.GetAddressBytes(), 0));
+                        uint lInt = RetinaDetails.SwapUnsignedInt(BitConverter.ToUInt32(low.GetAddressBytes(), 0));
+                        uint range = hInt - lInt + 1;
                         Log.writeline(2, 3, "Adding Range " + a.Text + " to " + (a.omit ? "omit list" : "address list"));
                         for (uint i = 0; i < range; ++i)
                         {
-                            // Each step is swapped back into the same byte order as lInt before it
-                            // is added, so with i = 1 the example range yields 10.0.0.2.
-                            IPAddress newip = new IPAddress(lInt + RetinaDetails.SwapUnsignedInt(i));
+                            // Each step is added to lInt in host order and the sum is swapped back
+                            // to network order, so with i = 1 the example range yields 10.0.0.2.
+                            IPAddress newip = new IPAddress(RetinaDetails.SwapUnsignedInt(lInt + i));
                             if (a.omit)
                             {
                                 AddAddrToList(newip.ToString(), omitAddr);
