@@ -159,6 +159,10 @@ namespace Retina.Config
         {
             Logging.Logger.TraceInformation("ExportCert({0}, {1}, {2}", fileName, certificateName, "xxx");
             X509Certificate2 cert = DoesCertExist(StoreName.My, certificateName);
+            if (null == cert)
+            {
+                throw new ApplicationException(string.Format("Certificate {0} was not found.", certificateName));
+            }
             byte[] certData = cert.Export(X509ContentType.Pfx, password);
             using (FileStream fs = new FileStream(fileName, FileMode.Create))
             {
