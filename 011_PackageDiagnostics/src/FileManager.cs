@@ -100,6 +100,7 @@ namespace PackageDiagnostics
                     catch (Exception exp)
                     {
                         sFolder = "";
+                        sTempPath = "";
                         WriteLog("CreateTempFolder: err - " + exp.Message);
                     }
 
@@ -165,6 +166,7 @@ namespace PackageDiagnostics
 
         static internal bool CopyFolder(string sSourcePath, string sDestPath)
         {
+            bool bCopied = true;
             try
             {
                 if (!Directory.Exists(sDestPath))
@@ -185,7 +187,8 @@ namespace PackageDiagnostics
                 {
                     string sName = Path.GetFileName(sFolder);
                     string sDest = Path.Combine(sDestPath, sName);
-                    CopyFolder(sFolder, sDest);
+                    if (!CopyFolder(sFolder, sDest))
+                        bCopied = false;
                 }
             }
             catch (Exception fe)
@@ -193,7 +196,7 @@ namespace PackageDiagnostics
                 WriteLog("Copy folder - failed : " + fe.Message);
                 return false;
             }
-            return true;
+            return bCopied;
         }
 
         static internal bool DeleteFile(string sFileName)
