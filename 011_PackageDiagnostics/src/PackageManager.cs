@@ -74,7 +74,7 @@ namespace PackageDiagnostics
                 {
                     string sJobID = sJobName;
                     string sGroupID = htJobIDs[sJobName].ToString();
-                    if (sJobID.EndsWith("_RetinaJob", true, System.Globalization.CultureInfo.InvariantCulture))
+                    if (!sJobID.EndsWith("_RetinaJob", true, System.Globalization.CultureInfo.InvariantCulture))
                     {
                         sJobID += "_RetinaJob";
                     }
@@ -158,7 +158,8 @@ namespace PackageDiagnostics
 
                     if(MessageReceived != null)
                         MessageReceived("Compressing Data...");
-                    ZipPackage(sJobIDFolder, sJobName);
+                    if (!ZipPackage(sJobIDFolder, sJobName))
+                        return false;
 
                     if(MessageReceived != null)
                         MessageReceived("Cleaning Up...");
@@ -269,7 +270,8 @@ namespace PackageDiagnostics
 
                     if(MessageReceived != null)
                         MessageReceived("Compressing Data...");
-                    ZipPackage(sJobIDFolder, sJobName);
+                    if (!ZipPackage(sJobIDFolder, sJobName))
+                        return false;
 
                     if(MessageReceived != null)
                         MessageReceived("Cleaning Up...");
@@ -388,7 +390,8 @@ namespace PackageDiagnostics
                                 
                 if(MessageReceived != null)
                     MessageReceived("Compressing Data...");
-                ZipPackage(sTempFolder, sFolder);
+                if (!ZipPackage(sTempFolder, sFolder))
+                    return false;
 
                 if(MessageReceived != null)
                     MessageReceived("Cleaning Up...");
