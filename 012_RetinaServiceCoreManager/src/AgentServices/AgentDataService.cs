@@ -36,7 +36,7 @@ namespace Retina.Service.CoreManager.AgentServices
             else
             {
                 // update
-                context.Jobs.MergeOption = MergeOption.NoTracking;
+                context.Jobs.MergeOption = MergeOption.AppendOnly;
                 // The stored row takes the incoming values; LastUpdated is then stamped with local
                 // time.
                 context.Jobs.Attach(currentJob);
@@ -96,7 +96,8 @@ namespace Retina.Service.CoreManager.AgentServices
             List<Job> jobs = new List<Job>();
             using (var context = new Model.CoreEntities())
             {
-                jobs = context.Jobs.Where(j => j.ID == new Guid(jobID)).ToList();
+                var id = new Guid(jobID);
+                jobs = context.Jobs.Where(j => j.ID == id).ToList();
             }
             return jobs;
         }
