@@ -229,7 +229,7 @@ namespace Oval5.Common
         {
             int location;
 
-            location = path.LastIndexOf(Path.PathSeparator);
+            location = path.LastIndexOf(Path.DirectorySeparatorChar);
             if (location != -1 && location < path.Length - 1)
                 return true;
 
@@ -247,6 +247,7 @@ namespace Oval5.Common
             patternOut = patternIn;
             constOut = "";
             Boolean hasBeginning = false;
+            Boolean hasEnd = false;
             String constPart;
             String delim = "" + delimIn;
 
@@ -264,7 +265,10 @@ namespace Oval5.Common
 
             //remove ending $ if there
             if (patternOut[patternOut.Length - 1] == '$')
+            {
                 patternOut = patternOut.Substring(0, patternOut.Length - 1);
+                hasEnd = true;
+            }
 
             while ((index = patternOut.IndexOf(delim)) != -1) // need to do this if starts with sep.
             {
@@ -286,7 +290,7 @@ namespace Oval5.Common
             }
 
             //Handle ^ and $
-            if (hasBeginning && patternOut.Length != 0)
+            if ((hasBeginning || hasEnd) && patternOut.Length != 0)
                 patternOut = patternOut + "$";
             if (hasBeginning || constOut.Length != 0)
             {
