@@ -120,6 +120,7 @@ namespace Oval5
                                 item.filename = new EntityItemStringType(file_name);
                                 this.collectedItems.Add(GetObjectId(), item);
                             }
+                            flag = OvalEnum.Flag.COMPLETE_FLAG;
                         }
                         else
                         {
@@ -259,13 +260,13 @@ namespace Oval5
             //access_system_security
             item.access_system_security = new EntityItemBoolType(false);
             //generic_read
-            item.generic_read = new EntityItemBoolType((accountRights & FileSystemRights.Read) != 0);
+            item.generic_read = new EntityItemBoolType((accountRights & FileSystemRights.Read) == FileSystemRights.Read);
             //generic_write
-            item.generic_write = new EntityItemBoolType((accountRights & FileSystemRights.Write) != 0);
+            item.generic_write = new EntityItemBoolType((accountRights & FileSystemRights.Write) == FileSystemRights.Write);
             //generic_execute
-            item.generic_execute = new EntityItemBoolType((accountRights & FileSystemRights.ReadAndExecute) != 0);
+            item.generic_execute = new EntityItemBoolType((accountRights & (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize)) == (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize));
             //generic_all
-            item.generic_all = new EntityItemBoolType((accountRights & FileSystemRights.FullControl) != 0);
+            item.generic_all = new EntityItemBoolType((accountRights & FileSystemRights.FullControl) == FileSystemRights.FullControl);
             //file_read_data
             item.file_read_data = new EntityItemBoolType((accountRights & FileSystemRights.ReadData) != 0);
             //file_write_data
