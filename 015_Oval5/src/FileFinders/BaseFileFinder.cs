@@ -210,17 +210,33 @@ namespace Oval5.FileFinders
             string searchPattern = ".*";
             if (isRegex)
             {
-                searchPattern = System.IO.Path.GetDirectoryName(pattern);
-                if (_target is UnixTarget)
-                {
-                    searchPattern = searchPattern.Replace('\\', _target.PathSeparator[0]);
-                }
+                searchPattern = GetPatternDirectory(pattern, _target.PathSeparator[0]);
             }
             FindPaths(searchPattern, paths, isRegex);
             foreach (string p in paths)
             {
                 GetFilesForPattern(p, pattern, filePaths, isRegex, true);
             }
+        }
+        private static string GetPatternDirectory(string pattern, char separator)
+        {
+            int last = -1;
+            for (int i = 0; i < pattern.Length; i++)
+            {
+                if (pattern[i] == '\\' && i + 1 < pattern.Length)
+                {
+                    if (pattern[i + 1] == separator)
+                    {
+                        last = i;
+                    }
+                    i++;
+                }
+                else if (pattern[i] == separator)
+                {
+                    last = i;
+                }
+            }
+            return last < 0 ? "" : pattern.Substring(0, last);
         }
         public bool FilePathExists(string filePath)
         {
