@@ -12,7 +12,7 @@ namespace Oval5
 		public Int32 Id { get; set; }
 
 		[XmlIgnore]
-		public List<string> Values { get; set; }
+		public List<string> Values { get { return _values; } set { _values = value; } }
 		private List<string> _values = new List<string>();
 
 		[XmlIgnore]
