@@ -603,9 +603,9 @@ namespace Oval5
                     List<int> results = new List<int>();
                     foreach (Oval5.variables.VariableValueType item in values)
                     {
-                        results.Add((int)compare(item.Value, itemEntity.Values[0]));
+                        results.Add((int)compare(itemEntity.Values[0], item.Value));
                     }
-                    curResult = this.CombineResultsByCheck(results, this._check);
+                    curResult = this.CombineResultsByCheck(results, this._check == OvalEnum.Check.UNDEFINED ? OvalEnum.Check.ALL_CHECK : this._check);
                 }                
             }
             catch (Exception anExc)
@@ -704,7 +704,7 @@ namespace Oval5
         [XmlIgnore]
         public Nullable<OvalEnum.Operation> ExternalValueOperator { get; set; }
 
-        public new virtual void ExpandVar(global::Common.Target.Target t, string currentTestId)
+        public override void ExpandVar(global::Common.Target.Target t, string currentTestId)
         {
             if (this.var_ref != null)
             {
