@@ -177,7 +177,7 @@ namespace Oval5
                         {
                             foreach (Trustee user in target.Users)
                             {
-                                if (user != null && oval_testType.StringValueCompare(user.Sid.ToString(), trustee_name.text, trustee_name._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
+                                if (user != null && oval_testType.StringValueCompare(user.Name, trustee_name.text, trustee_name._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
                                 {
                                     trustees.Add(user);
                                 }
@@ -185,7 +185,7 @@ namespace Oval5
 
                             foreach (Trustee group in target.Groups)
                             {
-                                if (group != null && oval_testType.StringValueCompare(group.Sid.ToString(), trustee_name.text, trustee_name._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
+                                if (group != null && oval_testType.StringValueCompare(group.Name, trustee_name.text, trustee_name._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
                                 {
                                     trustees.Add(group);
                                 }
@@ -281,10 +281,10 @@ namespace Oval5
             item.standard_write_owner = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.TakeOwnership) != 0);
             item.standard_synchronize = new Oval5.Items.EntityItemBoolType(false);
             item.access_system_security = new Oval5.Items.EntityItemBoolType(false);
-            item.generic_read = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) != 0);
-            item.generic_write = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.WriteKey) != 0);
-            item.generic_execute = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) != 0);
-            item.generic_all = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.FullControl) != 0);
+            item.generic_read = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) == RegistryRights.ExecuteKey);
+            item.generic_write = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.WriteKey) == RegistryRights.WriteKey);
+            item.generic_execute = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) == RegistryRights.ExecuteKey);
+            item.generic_all = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.FullControl) == RegistryRights.FullControl);
             item.access_system_security = new Oval5.Items.EntityItemBoolType(false);
             item.key_create_link =new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateLink) != 0);
             item.key_create_sub_key = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateSubKey) != 0);
@@ -602,10 +602,10 @@ namespace Oval5
             item.standard_write_owner = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.TakeOwnership) != 0);
             item.standard_synchronize = new Oval5.Items.EntityItemBoolType(false);
             item.access_system_security = new Oval5.Items.EntityItemBoolType(false);
-            item.generic_read = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) != 0);
-            item.generic_write = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.WriteKey) != 0);
-            item.generic_execute = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) != 0);
-            item.generic_all = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.FullControl) != 0);
+            item.generic_read = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) == RegistryRights.ExecuteKey);
+            item.generic_write = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.WriteKey) == RegistryRights.WriteKey);
+            item.generic_execute = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.ExecuteKey) == RegistryRights.ExecuteKey);
+            item.generic_all = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.FullControl) == RegistryRights.FullControl);
             item.access_system_security = new Oval5.Items.EntityItemBoolType(false);
             item.key_create_link = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateLink) != 0);
             item.key_create_sub_key = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateSubKey) != 0);
