@@ -26,7 +26,7 @@ namespace Oval5.Results
         [XmlAttribute("result", DataType = "string")]
         public string Result
         {
-            get { return (result == OvalEnum.ResultEnumeration.NOT_EVALUATED_RESULT ? null : StringEnum.GetStringValue(result)); }
+            get { return StringEnum.GetStringValue(result); }
             set { result = (OvalEnum.ResultEnumeration)StringEnum.Parse(typeof(OvalEnum.ResultEnumeration), value, true); }
         }
     }
