@@ -19,7 +19,15 @@ namespace Oval5.Results
                 results.AddRange(_testList.Values);
                 return results;
             }
-            set { _testList.Clear(); }
+            set
+            {
+                _testList.Clear();
+                if (value != null)
+                {
+                    foreach (RES_TestType test in value)
+                        _testList[test.TestId] = test;
+                }
+            }
         }
 
         public RES_TestType AddTest(oval_testType test)
