@@ -72,9 +72,13 @@ namespace Oval5
                             foreach (string tempKey in sot.CollectedItems.Keys)
                             {
                                 Trustee eTrustee = wt.GetTargetUser(tempKey);
+                                if (eTrustee == null)
+                                {
+                                    eTrustee = wt.GetTargetGroup(tempKey);
+                                }
                                 if (eTrustee != null)
                                 {
-                                    trusteeList.Add((Trustee)wt.GetTargetUser(tempKey));
+                                    trusteeList.Add(eTrustee);
                                 }
                             }
                         }
@@ -110,7 +114,7 @@ namespace Oval5
                         case OvalEnum.Operation.PATTERN_MATCH_OPERATION:
                             foreach (Trustee tUser in wt.Users)
                             {
-                                if (oval_testType.StringValueCompare(tUser.Sid.ToString(), _security_principle.text, _security_principle._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
+                                if (oval_testType.StringValueCompare(tUser.Name, _security_principle.text, _security_principle._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
                                 {
                                     trusteeList.Add(tUser);
                                 }
@@ -119,7 +123,7 @@ namespace Oval5
                             {
                                 if (tGroup != null)
                                 {
-                                    if (oval_testType.StringValueCompare(tGroup.Sid.ToString(), _security_principle.text, _security_principle._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
+                                    if (oval_testType.StringValueCompare(tGroup.Name, _security_principle.text, _security_principle._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
                                     {
                                         trusteeList.Add(tGroup);
                                     }
