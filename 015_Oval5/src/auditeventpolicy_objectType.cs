@@ -10,7 +10,7 @@ using OvalEnum = Oval5.OvalEnum;
 // ReSharper disable once CheckNamespace
 namespace Oval5
 {
-    [XmlTypeAttribute(Namespace="http://oval.mitre.com/XMLSchema/oval-definitions-5#windows")]
+    [XmlTypeAttribute(Namespace="http://oval.mitre.org/XMLSchema/oval-definitions-5#windows")]
     [Serializable]
     public class auditeventpolicy_objectType : oval_objectType
     {
