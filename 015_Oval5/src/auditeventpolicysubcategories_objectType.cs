@@ -27,7 +27,23 @@ namespace Oval5
 
 			if (t.TargetCache.ContainsKey("auditeventpolicysubcategories"))
 			{
-				collectedItems = t.TargetCache["auditeventpolicysubcategories"] as Dictionary<string, ItemEntity>;
+				Dictionary<string, ItemEntity> cachedItems = t.TargetCache["auditeventpolicysubcategories"] as Dictionary<string, ItemEntity>;
+				if (cachedItems != null)
+				{
+					foreach (ItemEntity cachedEntity in cachedItems.Values)
+					{
+						item = cachedEntity as auditeventpolicysubcategories_itemType;
+						if (item != null)
+						{
+							collectFlag = item.Status == SCStatus.EXISTS_STATUS ? Flag.COMPLETE_FLAG : Flag.ERROR_FLAG;
+							if (!collectedItems.ContainsKey(getItemId()))
+							{
+								collectedItems.Add(getItemId(), item);
+							}
+							break;
+						}
+					}
+				}
 			}
 			else
 			{
