@@ -50,7 +50,7 @@ namespace Oval5
 
             try
             {
-                string command = @"dig " + QuoteShellArgument(this.domain_name.text) + " A +norecurse | awk 'BEGIN { in_answer = 0; } in_answer != 0 && $NF > 2 { print $1 \" \" $2 \" \" $NF; in_answer = 0; } /ANSWER SECTION:/ { in_answer = 1; }'";
+                string command = @"dig " + QuoteShellArgument(this.domain_name.text) + " A +norecurse | awk 'BEGIN { in_answer = 0; } in_answer != 0 && NF > 2 { print $1 \" \" $2 \" \" $NF; in_answer = 0; } /ANSWER SECTION:/ { in_answer = 1; }'";
                     
                 string response = null;
 
