@@ -78,7 +78,7 @@ namespace Oval5
                         version = evrElement;
                     }
                 
-                    pos = version.IndexOf('-');
+                    pos = version.LastIndexOf('-');
                     if (pos > 0) {
                         release = version.Substring(pos + 1);
                         version = version.Substring(0, pos);
@@ -91,8 +91,8 @@ namespace Oval5
                         dpkginfoItem.epoch = new Oval5.Items.EntityItemAnySimpleType( epoch != null ? epoch : "(none)");
                         dpkginfoItem.version = new Oval5.Items.EntityItemAnySimpleType(version);
                         dpkginfoItem.release = new Oval5.Items.EntityItemAnySimpleType(release != null ? release : "(none)");
-                        dpkginfoItem.evr = new Oval5.Items.EntityItemEVRStringType(epoch != null && version != null && release != null ? evrElement : "(none)");
-                        String itemId = this.getItemId();
+                        dpkginfoItem.evr = new Oval5.Items.EntityItemEVRStringType(epoch != null ? evrElement : "0:" + evrElement);
+                        String itemId = this.getItemId() + ":" + arch;
                         dpkginfoItem.Status = OvalEnum.SCStatus.EXISTS_STATUS;
                         CollectedItems.Add(itemId, dpkginfoItem);
                     }
