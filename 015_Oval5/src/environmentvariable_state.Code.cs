@@ -72,9 +72,11 @@ namespace Oval5
             {
                 if (this.name != null)
                 {
-                    // Both sides are upper-cased with the current culture before comparing, so
-                    // case is ignored here. The value comparison below keeps case.
-                    oRes = oval_testType.StringValueCompare(envItem.name.Value.ToUpper(), this.name.text.ToUpper(), this.name._operation);
+                    // Both sides are upper-cased with the current culture before comparing (a pattern
+                    // is matched case-insensitively instead), so case is ignored here. The value
+                    // comparison below keeps case.
+                    bool isPattern = this.name._operation.ToString().IndexOf("pattern", StringComparison.OrdinalIgnoreCase) >= 0;
+                    oRes = oval_testType.StringValueCompare(envItem.name.Value.ToUpper(), isPattern ? "(?i)" + this.name.text : this.name.text.ToUpper(), this.name._operation);
                     if (oRes != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         return oRes;
                 }
