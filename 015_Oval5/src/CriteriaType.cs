@@ -265,7 +265,12 @@ namespace Oval5
                 criteriaResult.extend_definition.Add(resExtDef);
 
                 DefinitionReturn childDr = oval_definitions.Process_Definition(targ, child.definition_ref);
-                resExtDef._result = childDr.result;
+                OvalEnum.ResultEnumeration childResult = childDr.result;
+                if (child.negate && childResult == OvalEnum.ResultEnumeration.TRUE_RESULT)
+                    childResult = OvalEnum.ResultEnumeration.FALSE_RESULT;
+                else if (child.negate && childResult == OvalEnum.ResultEnumeration.FALSE_RESULT)
+                    childResult = OvalEnum.ResultEnumeration.TRUE_RESULT;
+                resExtDef._result = childResult;
 
                 for (int j = 0; j < childDr.MessageString.Count; j++)
                 {
@@ -273,7 +278,7 @@ namespace Oval5
                     dr.MessageCode.Add(childDr.MessageCode.ToArray()[j]);
                 }
 
-                switch (childDr.result)
+                switch (childResult)
                 {
                     case OvalEnum.ResultEnumeration.TRUE_RESULT:
                         result_true++;

@@ -54,13 +54,7 @@ namespace Oval5
                     DefinitionType od = Oval5DefDoc.GetOvalDef(t, _definition_ref);
                     if (od != null && od.criteria != null)
                     {
-                        CriteriaType theCriteria = od.criteria;
-                        
-                        // bring in the negation that we are refering too.
-                        if (_negate)
-                            theCriteria.negate = _negate;
-                        
-                        return theCriteria;
+                        return od.criteria;
                     }
                 }
             }
