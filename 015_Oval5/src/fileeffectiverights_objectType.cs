@@ -85,6 +85,7 @@ namespace Oval5
                                 item.filename = new EntityItemStringType(subpath);
                                 collectedItems.Add(GetObjectId(), item);
                             }
+                            retFlag = OvalEnum.Flag.COMPLETE_FLAG;
                         }
                         else
                         {
@@ -240,10 +241,10 @@ namespace Oval5
             item.standard_synchronize = new EntityItemBoolType((access & FileSystemRights.Synchronize) != 0);
             item.access_system_security = new EntityItemBoolType(false);
             
-            item.generic_read = new EntityItemBoolType((access & FileSystemRights.Read) != 0);
-            item.generic_write = new EntityItemBoolType((access & FileSystemRights.Write) != 0);
-            item.generic_execute = new EntityItemBoolType((access & FileSystemRights.ReadAndExecute) != 0);
-            item.generic_all = new EntityItemBoolType((access & FileSystemRights.FullControl) != 0);
+            item.generic_read = new EntityItemBoolType((access & FileSystemRights.Read) == FileSystemRights.Read);
+            item.generic_write = new EntityItemBoolType((access & FileSystemRights.Write) == FileSystemRights.Write);
+            item.generic_execute = new EntityItemBoolType((access & (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize)) == (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize));
+            item.generic_all = new EntityItemBoolType((access & FileSystemRights.FullControl) == FileSystemRights.FullControl);
 
             item.file_read_data = new EntityItemBoolType((access & FileSystemRights.ReadData) != 0);
             item.file_write_data = new EntityItemBoolType((access & FileSystemRights.WriteData) != 0);
