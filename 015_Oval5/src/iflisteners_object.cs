@@ -303,6 +303,7 @@ namespace Oval5
                             interfaceHWAddress += ":" + hwa[j];
                         }
                     }
+                    commaDelim[0] = ' ';
 
                     if (interfaceHWAddress == null) continue;
                     if (interfaceName == null) continue;
@@ -420,7 +421,7 @@ namespace Oval5
                 int ifIndex, inode, protNum;
                 try
                 {
-                    protNum = Convert.ToInt32(items[3]);
+                    protNum = Convert.ToInt32(items[3], 16);
                     ifIndex = Convert.ToInt32(items[4]);
                     inode = Convert.ToInt32(items[8]);
                 }
@@ -459,7 +460,7 @@ namespace Oval5
             {
                 Log.Logger.TraceEvent(TraceEventType.Error, 0, "iflisteners_object({0}): {1}",
                     ((Target)unixTarget).IP, "There are no inodes available.");
-                return false;
+                return true;
             }
 
             string cmnd = "lsof | grep -E \"(";
@@ -569,7 +570,7 @@ namespace Oval5
             {
                 Log.Logger.TraceEvent(TraceEventType.Error, 0, "iflisteners_object({0}): {1}",
                     ((Target)unixTarget).IP, "There are no users available.");
-                return false;
+                return true;
             }
 
             string cmnd = "cat /etc/passwd | grep -E \"^(";
