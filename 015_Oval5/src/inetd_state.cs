@@ -94,7 +94,7 @@ namespace Oval5
 
                 if (server_arguments != null)
                 {
-                    result = oval_testType.StringValueCompare(inetdxItem.server_arguments.Value, server_arguments.text, server_arguments._operation);
+                    result = oval_testType.StringValueCompare(inetdxItem.server_arguments != null ? inetdxItem.server_arguments.Value : "", server_arguments.text, server_arguments._operation);
                     if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
                 }
 
