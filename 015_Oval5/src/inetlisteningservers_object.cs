@@ -74,7 +74,7 @@ namespace Oval5
             StringReader nsr;
             string line;
             string[] strstat = null;
-            string la;
+            string la = null;
             int lp = 0;
             string fa = null;
             int fp = 0;
@@ -159,7 +159,7 @@ namespace Oval5
                 item_id = t.GetNextItemId();
                 item = new inetlisteningserver_item(item_id, "", OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.NOT_COLLECTED_STATUS);
                 item.protocol = new EntityItemStringType(strstat[0]);
-                item.local_address = new EntityItemIPAddressStringType(this.local_address);
+                item.local_address = new EntityItemIPAddressStringType(la);
                 item.local_full_address = new EntityItemStringType(strstat[3]);
                 item.local_port = new EntityItemIntType(this.local_port);
                 item.foreign_address = new EntityItemIPAddressStringType(fa);
