@@ -166,7 +166,8 @@ namespace Oval5
                     switch (tokens[ti])
                     {
                         case "brd":
-                            if_data.broadcast_addr = tokens[ti + 1];
+                            if (tokens[0] == "inet")
+                                if_data.broadcast_addr = tokens[ti + 1];
                             continue;
                         case "inet6":
                             if_data.inet6_addr = tokens[ti + 1];
