@@ -32,7 +32,7 @@ namespace Oval5
                 Log.writeline(Log.EventType.ERROR, Log.ModuleType.OVAL5, e.StackTrace);
             }
 
-            return false;
+            return obj != null;
         }
 
 

@@ -28,7 +28,7 @@ namespace Oval5 {
                 Log.writeline(3, 5, ex.Message);
                 Log.writeline(3, 5, ex.StackTrace);
             }
-            return false;
+            return ste != null;
         }
     }
 
