@@ -554,12 +554,12 @@ namespace Oval5
                     case OvalEnum.Operation.CASE_INSENSITIVE_NOT_EQUALS:
                         foreach (string item in obj_strings)
                         {
-                            if (!item.Equals(state_str, StringComparison.CurrentCultureIgnoreCase))
+                            if (item.Equals(state_str, StringComparison.CurrentCultureIgnoreCase))
                             {
-                                return OvalEnum.ResultEnumeration.TRUE_RESULT;
+                                return OvalEnum.ResultEnumeration.FALSE_RESULT;
                             }
                         }
-                        returnValue = OvalEnum.ResultEnumeration.FALSE_RESULT;
+                        returnValue = OvalEnum.ResultEnumeration.TRUE_RESULT;
                         break;
                 }
             }
