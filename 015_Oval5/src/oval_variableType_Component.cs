@@ -26,8 +26,8 @@ namespace Oval5
         /// </summary>
         public override string GetVariableValue(pelsaTro.Common.Target t)
         {
-            // The referenced object must be a registry_objectType, or this cast throws.
-            registry_objectType obj = (registry_objectType)Oval5DefDoc.GetOvalObject(t, object_ref);
+            // The referenced object must be a registry_objectType, or no value is returned.
+            registry_objectType obj = Oval5DefDoc.GetOvalObject(t, object_ref) as registry_objectType;
 
             if (obj != null)
             {
