@@ -441,6 +441,7 @@ namespace Oval5
 				}
 				if (!foundMode && ExtractPkgChkInteger(line, "mode:", ref value))
 				{
+                    value %= 1000;
                     ret.stat_data.Mode = (uint) ((value / 100) * 64);
                     value %= 100;
                     ret.stat_data.Mode += (uint) ((value / 10) * 8);
