@@ -31,7 +31,7 @@ namespace Oval5
             flag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
             string retmsg = null;
             uint r;
-            char[] cSplit = new char[] { ' ' };
+            char[] cSplit = new char[] { ' ', '\t' };
             UnixTarget NXT;
             partition_item item;
             int item_id = 0;
@@ -117,7 +117,8 @@ namespace Oval5
                         item.uuid = new EntityItemStringType(strfstab[0].Substring(5));
                     }
                     item.fs_type = new EntityItemFileSystemTypeType(strfstab[2]);
-                    item.mount_options.Add (new EntityItemStringType (strfstab[3]));
+                    foreach (string opt in strfstab[3].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                        item.mount_options.Add (new EntityItemStringType (opt));
                     break;
                 }
 		CollectedItems.Add(item_id.ToString(), item);

@@ -102,11 +102,14 @@ namespace Oval5
                 }
 
                 if (this.mount_options != null) {
+                    bool atLeastOne = this.mount_options._entity_check == OvalEnum.Check.AT_LEAST_ONE_CHECK;
                     foreach (EntityItemStringType _temp in temp.mount_options) {
                         result = oval_testType.StringValueCompare(_temp.Value, this.mount_options.text, this.mount_options._operation);
-                        if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
-                            return result;
+                        if ((result == OvalEnum.ResultEnumeration.TRUE_RESULT) == atLeastOne)
+                            break;
                     }
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
+                        return result;
                 }
 
                 if (this.total_space != null) {
