@@ -154,7 +154,7 @@ namespace Oval5 {
             uint retval = ut.SSH_Session.DoCommand(cmd, ut.SSH_Session.CommandMode, out response);
             if (retval != 0) {
                 Log.Logger.TraceEvent(TraceEventType.Error, 0, "isainfo_object({0}): Cannot execute '{1}', retval = {2}.", ut.IP, cmd, retval);
-                return null;
+                throw new Exception(string.Format("Cannot execute '{0}', retval = {1}.", cmd, retval));
             }
 
             Dictionary<int, PatchData> patches = new Dictionary<int, PatchData>();
