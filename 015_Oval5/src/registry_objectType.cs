@@ -257,14 +257,15 @@ namespace Oval5
                         case "System.String[]":
                             Log.writeline(Log.LogArea.Collect, TraceLevel.Verbose, "String[] Type - " + value.GetType() + " : " + value.ToString());
                             this._value_strings = (string[])value;
+                            this._value_string = String.Join(" ", this._value_strings);
                             Int32.TryParse(this._value_string, out this._value_int);
                             break;
 
                         case "System.Byte[]":
                             Log.writeline(Log.LogArea.Collect, TraceLevel.Verbose, "String[] Type - " + value.GetType() + " : " + value.ToString());
                             this._value_binary = (byte[])value;
-                            _value_int = this._value_binary[0];
-                            _value_string = _value_binary.ToString();
+                            _value_int = this._value_binary.Length > 0 ? this._value_binary[0] : 0;
+                            _value_string = BitConverter.ToString(_value_binary).Replace("-", "");
                             break;
 
                         default:
