@@ -19,6 +19,96 @@ namespace Oval5 {
             {
                 regkeyeffectiverights_item state = (regkeyeffectiverights_item)(object)item;
 
+                if (trustee_sid != null)
+                {
+                    result = oval_testType.StringValueCompare(state.trustee_sid.Value, trustee_sid.text, trustee_sid._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (standard_read_control != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.standard_read_control.BoolValue, standard_read_control.Value, standard_read_control._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (standard_synchronize != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.standard_synchronize.BoolValue, standard_synchronize.Value, standard_synchronize._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (standard_write_dac != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.standard_write_dac.BoolValue, standard_write_dac.Value, standard_write_dac._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (standard_write_owner != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.standard_write_owner.BoolValue, standard_write_owner.Value, standard_write_owner._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (access_system_security != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.access_system_security.BoolValue, access_system_security.Value, access_system_security._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (generic_read != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.generic_read.BoolValue, generic_read.Value, generic_read._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (generic_write != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.generic_write.BoolValue, generic_write.Value, generic_write._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (generic_execute != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.generic_execute.BoolValue, generic_execute.Value, generic_execute._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_query_value != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_query_value.BoolValue, key_query_value.Value, key_query_value._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_set_value != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_set_value.BoolValue, key_set_value.Value, key_set_value._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_create_sub_key != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_create_sub_key.BoolValue, key_create_sub_key.Value, key_create_sub_key._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_enumerate_sub_keys != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_enumerate_sub_keys.BoolValue, key_enumerate_sub_keys.Value, key_enumerate_sub_keys._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_notify != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_notify.BoolValue, key_notify.Value, key_notify._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_create_link != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_create_link.BoolValue, key_create_link.Value, key_create_link._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
                 if (standard_delete != null)
                 {
                     result = oval_testType.BooleanValueCompare(state.standard_delete.BoolValue, standard_delete.Value, standard_delete._operation);
