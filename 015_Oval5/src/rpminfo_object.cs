@@ -128,9 +128,8 @@ namespace Oval5
                     item.release    = new EntityItemAnySimpleType(rpm_Package[pgpoffset + 3]);    // release
                     item.arch       = new EntityItemStringType(rpm_Package[pgpoffset + 4]);       // architecture
                     // Example: epoch "1", version "2.3" and release "4.el7" give "1:2.3-4.el7". An
-                    // epoch of "(none)" makes the whole evr "(none)" rather than dropping only the
-                    // epoch.
-                    item.evr        = new EntityItemEVRStringType((rpm_Package[pgpoffset + 1] != "(none)") ? rpm_Package[pgpoffset + 1] + ":" + rpm_Package[pgpoffset + 2] + "-" + rpm_Package[pgpoffset + 3] : "(none)");
+                    // epoch of "(none)" is written as epoch "0", as rpm treats a missing epoch.
+                    item.evr        = new EntityItemEVRStringType(((rpm_Package[pgpoffset + 1] != "(none)") ? rpm_Package[pgpoffset + 1] : "0") + ":" + rpm_Package[pgpoffset + 2] + "-" + rpm_Package[pgpoffset + 3]);
 
                     // The key id is taken only when the last three tokens read "Key ID <id>" and
                     // "Key" sits at token five or later. Otherwise signature_keyid stays null.
