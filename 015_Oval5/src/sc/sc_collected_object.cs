@@ -11,7 +11,7 @@ namespace Oval5.sc
         private string _comment;
         private OvalEnum.Flag _flag;
         private string _id;
-        private int _variable_instance;
+        private int _variable_instance = 1;
         private int _version;
 
 
