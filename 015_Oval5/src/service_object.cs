@@ -102,10 +102,46 @@ namespace Oval5 {
                             else
                                 si.service_flag = new EntityItemBoolType(true);
                             EntityItemServiceTypeType[] ets = new EntityItemServiceTypeType[1];
-                            ets[0] = new EntityItemServiceTypeType(mo["ServiceType"].ToString());
+                            string stype = mo["ServiceType"].ToString();
+                            switch (stype.ToUpper()) {
+                                case "KERNEL DRIVER":
+                                    stype = "SERVICE_KERNEL_DRIVER";
+                                    break;
+                                case "FILE SYSTEM DRIVER":
+                                    stype = "SERVICE_FILE_SYSTEM_DRIVER";
+                                    break;
+                                case "OWN PROCESS":
+                                    stype = "SERVICE_WIN32_OWN_PROCESS";
+                                    break;
+                                case "SHARE PROCESS":
+                                    stype = "SERVICE_WIN32_SHARE_PROCESS";
+                                    break;
+                                case "INTERACTIVE PROCESS":
+                                    stype = "SERVICE_INTERACTIVE_PROCESS";
+                                    break;
+                            }
+                            ets[0] = new EntityItemServiceTypeType(stype);
                             si.service_type = ets;
-                            si.start_name = new EntityItemStringType(mo["StartName"].ToString());
-                            si.start_type = new EntityItemServiceStartTypeType(mo["StartMode"].ToString());
+                            si.start_name = new EntityItemStringType(Convert.ToString(mo["StartName"]));
+                            string smode = mo["StartMode"].ToString();
+                            switch (smode.ToUpper()) {
+                                case "BOOT":
+                                    smode = "SERVICE_BOOT_START";
+                                    break;
+                                case "SYSTEM":
+                                    smode = "SERVICE_SYSTEM_START";
+                                    break;
+                                case "AUTO":
+                                    smode = "SERVICE_AUTO_START";
+                                    break;
+                                case "MANUAL":
+                                    smode = "SERVICE_DEMAND_START";
+                                    break;
+                                case "DISABLED":
+                                    smode = "SERVICE_DISABLED";
+                                    break;
+                            }
+                            si.start_type = new EntityItemServiceStartTypeType(smode);
                             ArrayList controls_accepted = new ArrayList();
                             if ((bool)mo["AcceptPause"]) {
                                 controls_accepted.Add(new EntityItemServiceControlsAcceptedType("SERVICE_ACCEPT_PAUSE_CONTINUE"));
