@@ -35,6 +35,20 @@ namespace Oval5
                         return result;
                 }
 
+                if (trustee_name != null && trustee_name.text != null)
+                {
+                    result = oval_testType.StringValueCompare(item.trustee_name.Value, trustee_name.text, trustee_name._operation);
+                    if (result == OvalEnum.ResultEnumeration.FALSE_RESULT)
+                        return result;
+                }
+
+                if (trustee_domain != null && trustee_domain.text != null)
+                {
+                    result = oval_testType.StringValueCompare(item.trustee_domain.Value, trustee_domain.text, trustee_domain._operation);
+                    if (result == OvalEnum.ResultEnumeration.FALSE_RESULT)
+                        return result;
+                }
+
                 return result;
             }
             catch (Exception e)
