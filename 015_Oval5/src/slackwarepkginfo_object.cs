@@ -32,6 +32,11 @@ namespace Oval5
                 string safeName = (name ?? string.Empty).Replace("'", "'\\''");
                 strCommand = "ls -1 /var/log/packages | grep '^" + safeName + "'";
                 retVal = target.SSH_Session.DoCommand(strCommand, 0x20, out strOutput);
+                if (retVal == 1)
+                {
+                    // grep exits with 1 when no installed package matches the name
+                    return Flag.DOES_NOT_EXIST_FLAG;
+                }
                 if (retVal != 0)
                 {
                     Log.Logger.TraceEvent(TraceEventType.Error, 0, "slackwarepkginfo_object{0}: ls -1 /var/log/packages failed.", target.IP);
