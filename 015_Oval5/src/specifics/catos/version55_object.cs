@@ -92,6 +92,8 @@ namespace Oval5.specifics.catos
                                 }
                                 --pos;
                             }
+                            if (pos < 0)
+                                pos = 0;
                             image_name = line.Substring(pos, endpos - pos);
                         }
                     }
