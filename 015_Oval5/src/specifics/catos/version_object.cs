@@ -87,6 +87,8 @@ namespace Oval5.specifics.catos
                                 }
                                 --pos;
                             }
+                            if (pos < 0)
+                                pos = 0;
                             ver.image_name = new Items.EntityItemStringType(line.Substring(pos, endpos - pos));
                             if (ver.Status == OvalEnum.SCStatus.EXISTS_STATUS)
                                 break;
