@@ -170,7 +170,7 @@ namespace Oval5.specifics.esx
                                 /* Esx 6.0 or above. Find item after dash (if any). Either a knowledge base 
                                  * of nine digits or a string.
                                  */
-                                String bb = pieces[1];
+                                String bb = pieces[1].Trim();
                                 // ex: "201605002 "
                                 if (NineDigits(bb))     // ex: "201605002"
                                     item.bundle_id = new OType.EntityItemIntType(Convert.ToInt32(bb));
