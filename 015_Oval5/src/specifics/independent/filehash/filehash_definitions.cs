@@ -71,6 +71,15 @@ namespace Oval5.specifics.independent.filehash
 					}
 				}
 
+				if (filename != null)
+				{
+					ret = oval_testType.StringValueCompare(myItem.filename.Value, filename.text, filename._operation);
+					if (ret != OvalEnum.ResultEnumeration.TRUE_RESULT)
+					{
+						return ret;
+					}
+				}
+
 				/// -------------------------------------------------------------------
 				/// compare each element
 				/// -------------------------------------------------------------------
