@@ -42,7 +42,7 @@ namespace Oval5.specifics.catos
 			{
 				//Execute the command.
 				string per_command = "enable\r";
-				per_command += "terminal length 512\r";
+				per_command += "terminal length 0\r";
 				per_command += show_subcommand.text;
 				per_command += "\r";
 				per_command += "exit\r";

@@ -52,7 +52,7 @@ namespace Oval5.specifics.ios {
                
                 try {
                     string command = "enable\r";     							//Enable EXEC mode
-                    command += "terminal length 512\r";							//Keep output single line (up to 512 characters)
+                    command += "terminal length 0\r";							//Disable paging so the whole output is returned
                     command += this.show_subcommand.text + "\r";				//Issue the show subcommand
                     command += "exit\r";										//Exit EXEC mode.
 

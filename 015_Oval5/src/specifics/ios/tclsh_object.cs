@@ -35,7 +35,7 @@ namespace Oval5.specifics.ios {
 
                 try {
                     string command = "enable\r";                    //Enable EXEC mode
-                    command += "terminal length 512\r";             //Keep output single line (up to 512 characters)
+                    command += "terminal length 0\r";             //Disable paging so the whole output is returned
                     command += "?\r";                               //Issue the '?' because the tclsh command isn't always listed in the 'show commands'
                     command += "exit\r";                            //Exit EXEC mode.
 
