@@ -43,7 +43,15 @@ namespace Oval5.specifics.catos
 				//Execute the command.
 				string per_command = "enable\r";
 				per_command += "terminal length 0\r";
-				per_command += show_subcommand.text;
+				string subcommand = (show_subcommand.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
+				string verb = subcommand.TrimStart().Split(new char[] { ' ', '\t' })[0].ToLowerInvariant();
+				if (verb.Length < 2 || !"show".StartsWith(verb, StringComparison.Ordinal))
+				{
+					Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 0,
+						"catos_line_object({0}): show_subcommand is not a show command.", catTarget.IP);
+					return ret_flag; // NOT_COLLECTED
+				}
+				per_command += subcommand;
 				per_command += "\r";
 				per_command += "exit\r";
 

@@ -53,7 +53,13 @@ namespace Oval5.specifics.ios {
                 try {
                     string command = "enable\r";     							//Enable EXEC mode
                     command += "terminal length 0\r";							//Disable paging so the whole output is returned
-                    command += this.show_subcommand.text + "\r";				//Issue the show subcommand
+                    string subcommand = (this.show_subcommand.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
+                    string verb = subcommand.TrimStart().Split(new char[] { ' ', '\t' })[0].ToLowerInvariant();
+                    if (verb.Length < 2 || !"show".StartsWith(verb, StringComparison.Ordinal)) {
+                        pelsaTro.Common.Log.Logger.TraceEvent(TraceEventType.Error, 0, "ios_line_object({0}): show_subcommand is not a show command.", target.IP);
+                        return flag;
+                    }
+                    command += subcommand + "\r";				//Issue the show subcommand
                     command += "exit\r";										//Exit EXEC mode.
 
                     string rval;

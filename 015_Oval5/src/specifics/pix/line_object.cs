@@ -39,9 +39,17 @@ namespace Oval5.specifics.pix
             try
             {
                 string strCommand = "enable\r" +                    // Switch to privileged mode
-                                    "terminal pager 512\r";         // Set the terminal pager length
+                                    "terminal pager 0\r";         // Set the terminal pager length
 
-                strCommand += (show_subcommand.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);  // Execute command
+                string strSubcommand = (show_subcommand.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
+                string strVerb = strSubcommand.TrimStart().Split(new char[] { ' ', '\t' })[0].ToLowerInvariant();
+                if (strVerb.Length < 2 || !"show".StartsWith(strVerb, StringComparison.Ordinal))
+                {
+                    Log.Logger.TraceEvent(TraceEventType.Error, 0, "pix_line_object({0}): show_subcommand is not a show command.", target.IP);
+                    return flag;
+                }
+
+                strCommand += strSubcommand;  // Execute command
 
                 strCommand += "\rexit\r";                           // Exit from target
 
