@@ -98,9 +98,10 @@ namespace Oval5.specifics.pix
                     if ( versionParts.Length > 2 )
                     {
                         strVersion = versionParts[2].Trim();
-                        if ( strVersion.Length > 0 )
+                        int build;
+                        if ( strVersion.Length > 0 && int.TryParse( strVersion, out build ) )
                         {
-                            item.pix_build = new EntityItemIntType( Convert.ToInt32( strVersion ) );
+                            item.pix_build = new EntityItemIntType( build );
                         }
                     }
 
