@@ -62,7 +62,7 @@ namespace Oval5.specifics.unix.common
             // echoed back. The file contents are then fetched separately.
             command  = "OVALDIRS=`mktemp ovaldirs.XXXXXXXX` || exit 1; ";
             command += "find / -type d -name \"*\" -exec ";
-            command += "stat --format \"%n %f %u %g %X %Y %Z %s\" '{}' ";
+            command += "stat --format \"%n %f %u %g %X %Z %Y %s\" '{}' ";
             command += "2>/dev/null \\; > $OVALDIRS; ";
             command += "echo $OVALDIRS";
             output = null;

@@ -255,7 +255,7 @@ namespace Oval5.specifics.unix.common
             char[] splitChars = new char[] { ' ' };
 
             command = "find " + QuoteShellArgument(path) + " -maxdepth 1 -name \"*\" -exec ";
-            command += "stat --format \"%n %f %u %g %X %Y %Z %s\" '{}' ";
+            command += "stat --format \"%n %f %u %g %X %Z %Y %s\" '{}' ";
             command += "2>/dev/null \\;";
 
             rc = m_unixTarget.SSH_Session.DoCommand(command, m_unixTarget.SSH_Session.CommandMode, out response);

@@ -161,7 +161,7 @@ namespace Oval5.specifics.unix.file
                     if (filepath != null)
                     {
                         List<string> missingPaths = new List<string>();
-                        if (finder.ReportPathDoesNotExist(path, missingPaths))
+                        if (finder.ReportFilePathDoesNotExist(filepath, missingPaths))
                         {
                             foreach (string missing in missingPaths)
                             {
@@ -303,7 +303,7 @@ namespace Oval5.specifics.unix.file
                 // instead. Both print the mode in hex followed by six more fields, seven in all.
                 // Stderr is discarded on Linux so error text is not parsed as data.
                 if (ut.Flavor == global::Common.Target.UnixTarget.UnixFlavor.LINUX) 
-                    cmd = "stat --format \"%f %u %g %X %Y %Z %s\" " + QuoteShellArgument(filepath) + " 2>/dev/null";
+                    cmd = "stat --format \"%f %u %g %X %Z %Y %s\" " + QuoteShellArgument(filepath) + " 2>/dev/null";
                 else
                     cmd = "perl -e 'use File::stat; $sb = stat($ARGV[0]); printf \"%x %s %s %s %s %s %s\\n\", $sb->mode, $sb->uid, $sb->gid, $sb->atime, $sb->ctime, $sb->mtime, $sb->size;' " + QuoteShellArgument(filepath);
 
