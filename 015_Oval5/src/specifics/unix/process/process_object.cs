@@ -79,6 +79,7 @@ namespace Oval5.specifics.unix.process
 					{
 						continue;
 					}
+					int off = pid_info.Length - 10;
 
 					OvalEnum.ResultEnumeration compareResult = oval_testType.StringValueCompare(pid_info[0], command.text, command._operation);
 					if (compareResult != OvalEnum.ResultEnumeration.TRUE_RESULT)
@@ -90,19 +91,19 @@ namespace Oval5.specifics.unix.process
 					process_item item = new process_item(itemID, "", OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.EXISTS_STATUS);
 
 					item.command = new EntityItemStringType(pid_info[0]);
-					item.exec_time = new EntityItemStringType(pid_info[1]);
-					try { item.pid = new EntityItemIntType(Convert.ToInt32(pid_info[2])); }
+					item.exec_time = new EntityItemStringType(pid_info[off + 1]);
+					try { item.pid = new EntityItemIntType(Convert.ToInt32(pid_info[off + 2])); }
 					catch (Exception ex) { Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Warning, 0, "process_object({0}): Parse Warning: {1}.", targ.IP, ex.ToString()); }
-					try { item.ppid = new EntityItemIntType(Convert.ToInt32(pid_info[3])); }
+					try { item.ppid = new EntityItemIntType(Convert.ToInt32(pid_info[off + 3])); }
 					catch (Exception ex) { Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Warning, 0, "process_object({0}): Parse Warning: {1}.", targ.IP, ex.ToString()); }
-					try { item.priority = new EntityItemIntType(Convert.ToInt32(pid_info[4])); }
+					try { item.priority = new EntityItemIntType(Convert.ToInt32(pid_info[off + 4])); }
 					catch (Exception ex) { Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Warning, 0, "process_object({0}): Parse Warning: {1}.", targ.IP, ex.ToString()); }
-					try { item.ruid = new EntityItemIntType(Convert.ToInt32(pid_info[5])); }
+					try { item.ruid = new EntityItemIntType(Convert.ToInt32(pid_info[off + 5])); }
 					catch (Exception ex) { Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Warning, 0, "process_object({0}): Parse Warning: {1}.", targ.IP, ex.ToString()); }
-					item.scheduling_class = new EntityItemStringType(pid_info[6]);
-					item.start_time = new EntityItemStringType(pid_info[7]);
-					item.tty = new EntityItemStringType(pid_info[8]);
-					try { item.user_id = new EntityItemIntType(Convert.ToInt32(pid_info[9])); }
+					item.scheduling_class = new EntityItemStringType(pid_info[off + 6]);
+					item.start_time = new EntityItemStringType(pid_info[off + 7]);
+					item.tty = new EntityItemStringType(pid_info[off + 8]);
+					try { item.user_id = new EntityItemIntType(Convert.ToInt32(pid_info[off + 9])); }
 					catch (Exception ex) { Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Warning, 0, "process_object({0}): Parse Warning: {1}.", targ.IP, ex.ToString()); }
 
 					CollectedItems.Add(itemID.ToString(), item);

@@ -209,6 +209,7 @@ namespace Oval5.specifics.unix.process58
 					string[] data = line.Split(delim, StringSplitOptions.RemoveEmptyEntries);
 					if (data.Length < 11)
 						continue;
+					int off = data.Length - 11;
 
 					// test command
 					OvalEnum.ResultEnumeration r = oval_testType.StringValueCompare(data[0], this.command_line.text, this.command_line._operation);
@@ -218,12 +219,12 @@ namespace Oval5.specifics.unix.process58
 					int iId = ut.GetNextItemId();
 					process58_item cItem = new process58_item(iId, "", OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.EXISTS_STATUS);
 					cItem.command_line = new EntityItemStringType(data[0]);
-					cItem.exec_time = new EntityItemStringType(data[1]);
+					cItem.exec_time = new EntityItemStringType(data[off + 1]);
 
 					int pidNum;
 					try
 					{
-						pidNum = Convert.ToInt32(data[2]);
+						pidNum = Convert.ToInt32(data[off + 2]);
 					}
 					catch (Exception ex)
 					{
@@ -242,7 +243,7 @@ namespace Oval5.specifics.unix.process58
 
 					try
 					{
-						int ppidNum = Convert.ToInt32(data[3]);
+						int ppidNum = Convert.ToInt32(data[off + 3]);
 						cItem.ppid = new EntityItemIntType(ppidNum);
 					}
 					catch (Exception ex)
@@ -252,7 +253,7 @@ namespace Oval5.specifics.unix.process58
 
 					try
 					{
-						int priorityNum = Convert.ToInt32(data[4]);
+						int priorityNum = Convert.ToInt32(data[off + 4]);
 						cItem.priority = new EntityItemIntType(priorityNum);
 					}
 					catch (Exception ex)
@@ -262,20 +263,20 @@ namespace Oval5.specifics.unix.process58
 
 					try
 					{
-						int ruidNum = Convert.ToInt32(data[5]);
+						int ruidNum = Convert.ToInt32(data[off + 5]);
 						cItem.ruid = new EntityItemIntType(ruidNum);
 					}
 					catch (Exception ex)
 					{
 						Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Warning, 0, "process58_object({0}): Parse Warning: {1}.", ut.IP, ex.ToString());
 					}
-					cItem.scheduling_class = new EntityItemStringType(data[6]);
-					cItem.start_time = new EntityItemStringType(data[7]);
-					cItem.tty = new EntityItemStringType(data[8]);
+					cItem.scheduling_class = new EntityItemStringType(data[off + 6]);
+					cItem.start_time = new EntityItemStringType(data[off + 7]);
+					cItem.tty = new EntityItemStringType(data[off + 8]);
 
 					try
 					{
-						int uidNum = Convert.ToInt32(data[9]);
+						int uidNum = Convert.ToInt32(data[off + 9]);
 						cItem.user_id = new EntityItemIntType(uidNum);
 					}
 					catch (Exception ex)
@@ -327,7 +328,7 @@ namespace Oval5.specifics.unix.process58
 
 					try
 					{
-						int sessionNum = Convert.ToInt32(data[10]);
+						int sessionNum = Convert.ToInt32(data[off + 10]);
 						cItem.session_id = new EntityItemIntType(sessionNum);
 					}
 					catch (Exception ex)
