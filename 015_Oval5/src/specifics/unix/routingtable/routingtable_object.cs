@@ -40,7 +40,7 @@ namespace Oval5.specifics.unix.routingtable
                         return rFlag;
                     }
                     
-                    String route = "/sbin/route";
+                    String route = "/sbin/route -n";
                     uint routeResult = targ.SSH_Session.DoCommand(route, 3u, out standardOutput);
                     if (routeResult != 0u)
                     {
