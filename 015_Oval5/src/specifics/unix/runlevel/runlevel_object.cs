@@ -58,7 +58,7 @@ namespace Oval5.specifics.unix.runlevel
                         if (Regex.IsMatch(tline, ":o[n|f]"))
                         {
                             cnt++;
-                            if (tline.StartsWith(service_name.text, true, CultureInfo.InvariantCulture))
+                            if (tline.StartsWith(service_name.text, true, CultureInfo.InvariantCulture) && tline.Length > service_name.text.Length && char.IsWhiteSpace(tline[service_name.text.Length]))
                             {
                                 #region parsing
                                 #region example output
