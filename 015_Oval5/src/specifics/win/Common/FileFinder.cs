@@ -83,7 +83,7 @@ namespace Oval5.specifics.win.Common
             //only need to run through constant portion logic on a regex.
             if (isRegex && !string.IsNullOrEmpty(regex) && regex[0] == '^')
             {
-                Oval5.Common.FileMatcher.GetConstantPortion(regex, Path.PathSeparator, out constant, out unGreedyPart);
+                Oval5.Common.FileMatcher.GetConstantPortion(regex, _target.PathSeparator[0], out constant, out unGreedyPart);
                 unGreedyPart = Oval5.Common.FileMatcher.RemoveExtraSlashes(unGreedyPart);
             }
 
@@ -120,9 +120,9 @@ namespace Oval5.specifics.win.Common
 
             foreach (DirectoryInfo subDirectoryInfo in subDirectories)
             {
-                if (!directories.Contains(subDirectoryInfo.Name))
+                if (!directories.Contains(subDirectoryInfo.FullName))
                 {
-                    directories.Add(subDirectoryInfo.Name);
+                    directories.Add(subDirectoryInfo.FullName);
                     getAllSubDirectories(subDirectoryInfo, directories);
                 }
             }
@@ -173,7 +173,7 @@ namespace Oval5.specifics.win.Common
 
                     foreach (string subDirectory in directories)
                     {
-                        if (IsMatch(subDirectory, pattern, isRegex))
+                        if (IsMatch(pattern, subDirectory, isRegex))
                         {
                             paths.Add(subDirectory);
                         }
@@ -265,6 +265,10 @@ namespace Oval5.specifics.win.Common
                 message += path;
                 throw new FileFinderException(message);
             }
+            finally
+            {
+                pelsaTro.Common.RetinaDetails.iu.Revert();
+            }
 
             return exists;
         }
@@ -290,6 +294,10 @@ namespace Oval5.specifics.win.Common
             {
                 string message = "Error: An unspecified error was encountered while trying to search for matching paths. \n\tDirectory: " + path;
                 throw new FileFinderException(message);
+            }
+            finally
+            {
+                pelsaTro.Common.RetinaDetails.iu.Revert();
             }
 
             return exists;
