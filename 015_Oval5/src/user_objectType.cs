@@ -53,9 +53,10 @@ namespace Oval5
                             var ui = new user_itemType(t.GetNextItemId(), sidItem.trustee_name.Value, OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.EXISTS_STATUS);
                             ui.enabled = new EntityItemBoolType(true);
                             ui.user = new EntityItemStringType(sidItem.trustee_name.Value);
-                            if (!collectedItems.ContainsKey(user.text))
-                                collectedItems.Add(user.text, ui);
+                            if (!collectedItems.ContainsKey(sidItem.trustee_name.Value))
+                                collectedItems.Add(sidItem.trustee_name.Value, ui);
                         }
+                        result = OvalEnum.Flag.COMPLETE_FLAG;
                     }
                 }
                 else
