@@ -31,6 +31,10 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
                     {
                         returns.Values.Add(i);
                     }
+                    else
+                    {
+                        returns.Values.Add(i + character);
+                    }
                 }
             }
             return returns;
