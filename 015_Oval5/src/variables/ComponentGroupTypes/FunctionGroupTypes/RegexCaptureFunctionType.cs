@@ -35,10 +35,10 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
                     ma = rx.Match(i);
                     if (ma.Success)
                     {
-                        cc = ma.Captures;
+                        cc = ma.Groups[1].Captures;
                         if ((cc != null) && (cc.Count > 0))
                         {
-                            c = ma.Captures[0];
+                            c = cc[0];
                             returns.Values.Add(c.ToString());
                         }
                     }
