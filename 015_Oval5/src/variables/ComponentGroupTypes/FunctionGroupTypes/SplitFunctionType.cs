@@ -28,7 +28,7 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
                 val = component.ComputeValue(t);
                 foreach (string str in val.Values)
                 {
-                    parts = str.Split(_delimiter.ToCharArray());
+                    parts = str.Split(new string[] { _delimiter }, StringSplitOptions.None);
                     foreach (string part in parts)
                     {
                         returns.Values.Add(part);
