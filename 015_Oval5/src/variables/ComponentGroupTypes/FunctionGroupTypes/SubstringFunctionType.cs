@@ -29,7 +29,8 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
                 val = component.ComputeValue(t);
                 foreach (string i in val.Values)
                 {
-                    returns.Values.Add(i.Substring(_substring_start, _substring_length));
+                    int start = System.Math.Min(System.Math.Max(_substring_start - 1, 0), i.Length);
+                    returns.Values.Add(i.Substring(start, _substring_length < 0 ? i.Length - start : System.Math.Min(_substring_length, i.Length - start)));
                 }
             }
             return returns;
