@@ -9,7 +9,7 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
 {
     public class TimeDifferenceFunctionType : FunctionGroup
     {
-        DateTimeFormatEnumeration _datetimeFormat;
+        DateTimeFormatEnumeration _datetimeFormat = DateTimeFormatEnumeration.year_month_day;
 
         #region XML Properties
         [XmlAttribute]
@@ -141,6 +141,10 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
             {
                 dateTimeFormat += "HH:mm:ss";
             }
+            else
+            {
+                dateTimeFormat = dateTimeFormat.TrimEnd();
+            }
             bool success = DateTime.TryParseExact(timeString, dateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out date);
             if (success)
             {
@@ -271,7 +275,7 @@ namespace Oval5.variables.ComponentGroupTypes.FunctionGroupTypes
             bool success = Int64.TryParse(timestring, out secondEpoch);
             if (success)
             {
-                DateTime date = new DateTime(secondEpoch);
+                DateTime date = epochTime.AddSeconds(secondEpoch);
                 if (date.IsDaylightSavingTime())
                 {
                     date = date.AddHours(-1);
