@@ -106,16 +106,19 @@ namespace Oval5.variables.ComponentGroupTypes
                             switch (statusCode)
                             {
                                 case (SCStatus.DOES_NOT_EXIST_STATUS):
-                                    result.eFlag = Flag.DOES_NOT_EXIST_FLAG;
+                                    if (result.eFlag != Flag.ERROR_FLAG && result.eFlag != Flag.NOT_COLLECTED_FLAG)
+                                        result.eFlag = Flag.DOES_NOT_EXIST_FLAG;
                                     break;
                                 case (SCStatus.NOT_COLLECTED_STATUS):
-                                    result.eFlag = Flag.NOT_COLLECTED_FLAG;
+                                    if (result.eFlag != Flag.ERROR_FLAG)
+                                        result.eFlag = Flag.NOT_COLLECTED_FLAG;
                                     break;
                                 case (SCStatus.ERROR_STATUS):
                                     result.eFlag = Flag.ERROR_FLAG;
                                     break;
                                 case (SCStatus.EXISTS_STATUS):
-                                    result.eFlag = Flag.COMPLETE_FLAG;
+                                    if (result.eFlag != Flag.ERROR_FLAG && result.eFlag != Flag.NOT_COLLECTED_FLAG && result.eFlag != Flag.INCOMPLETE_FLAG && result.eFlag != Flag.DOES_NOT_EXIST_FLAG)
+                                        result.eFlag = Flag.COMPLETE_FLAG;
                                     if (itemRecord.DataType == Datatype.RECORD_TYPE)
                                     {
                                         recordEntityPresent = true;
