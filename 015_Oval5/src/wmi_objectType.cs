@@ -71,7 +71,12 @@ namespace Oval5 {
                             item.wql = new EntityItemStringType(wqlTemp);
                             var value = new EntityItemAnyType();
                             try {
-                                value.Value = getStringValue(queryObj["Setting"]);
+                                object fieldValue = null;
+                                foreach (PropertyData prop in queryObj.Properties) {
+                                    fieldValue = prop.Value;
+                                    break;
+                                }
+                                value.Value = getStringValue(fieldValue);
                             } catch (ManagementException mex) { //field not found
                                 Log.writeline(Log.LogArea.ALL, TraceLevel.Info, string.Format("Error collecting value:{0}:{1}:{2}", "wmi_objectType",this.id, mex));
                                 throw;
@@ -80,8 +85,8 @@ namespace Oval5 {
                             item.result = new EntityItemAnyType[] { 
                                 value
                             };
-                            if (!this.collectedItems.ContainsKey(this.getItemId())) {
-                                this.collectedItems.Add(this.getItemId(), item);
+                            if (!this.collectedItems.ContainsKey(this.getItemId() + ":" + resultCount)) {
+                                this.collectedItems.Add(this.getItemId() + ":" + resultCount, item);
                             }
                         }
                     }
@@ -110,6 +115,9 @@ namespace Oval5 {
         }
 
         private string getStringValue(object result) {
+            if (result == null) {
+                return string.Empty;
+            }
             switch (result.GetType().ToString()) {
                 case "System.String":
                     return (string)result;
