@@ -44,6 +44,9 @@ namespace Oval5 {
                                     retVal = OvalEnum.ResultEnumeration.UNKNOWN_RESULT;
                                 }
                                 break;
+                            default:
+                                retVal = _result.Compare(t, systemWmi.result[0].Value, _currentTestId);
+                                break;
                         }
                     } else {
                         retVal = OvalEnum.ResultEnumeration.FALSE_RESULT;
