@@ -173,7 +173,7 @@ namespace Oval5
                         }
                         string includeDirCommand = "cat '" + includeDir.Replace("'", "'\\''") + "'*";
                         OvalEnum.Flag result = DoCollectCommand(ut, includeDirCommand, defaultAttributes);
-                        if (result == OvalEnum.Flag.COMPLETE_FLAG)
+                        if (result == OvalEnum.Flag.COMPLETE_FLAG || result == OvalEnum.Flag.NOT_COLLECTED_FLAG)
                         {
                             continue;
                         }
