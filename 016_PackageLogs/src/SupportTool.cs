@@ -11,9 +11,10 @@ namespace PackageLogs
         {
             InitializeComponent();
 
-            // The event is static, so this form stays subscribed until btnExit_Click removes the
-            // handler, and each new SupportTool adds its own handler.
+            // The event is static, so this form stays subscribed until the handler is removed when
+            // the form closes, and each new SupportTool adds its own handler.
             PackageManager.MessageReceived += new PackageManager.MessageReceivedHandler(Form1_MessageReceived);
+            FormClosed += delegate { PackageManager.MessageReceived -= new PackageManager.MessageReceivedHandler(Form1_MessageReceived); };
         }
 
         private void DisplayMessage(string sMsg)
