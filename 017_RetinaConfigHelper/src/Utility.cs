@@ -45,7 +45,7 @@ namespace RetinaConfigHelper
 			public static string GetPath(eRegistryPath registyPath)
 			{
 				string path = "";
-				RegistryKey registryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\pelsaTro\\Retina\\5.0\\Paths", true);
+				RegistryKey registryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\pelsaTro\\Retina\\5.0\\Paths", false);
 				if (registryKey != null)
 					path = (string)registryKey.GetValue(registyPath.ToString());
 

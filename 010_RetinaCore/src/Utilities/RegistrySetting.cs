@@ -14,7 +14,7 @@ namespace pelsaTro.Retina.Core.Utilities
         public static string GetPath(eRegistryPath registryPath)
         {
             string path = "";
-            using (RegistryKey64 key = RegistryKey64.LocalMachine.OpenSubKey(@"SOFTWARE\pelsaTro\Retina\5.0\Paths", true))
+            using (RegistryKey64 key = RegistryKey64.LocalMachine.OpenSubKey(@"SOFTWARE\pelsaTro\Retina\5.0\Paths", false))
             {
                 if (key != null)
                     path = (string)key.GetValue(registryPath.ToString()) ?? "";
