@@ -212,7 +212,7 @@ namespace ChartsDN
 					s.Type = dotnetCHARTING.WinForms.SeriesType.Pie;
 					break;
 				case eGraphType.gtHORIZONTALBAR:
-					s.Type = dotnetCHARTING.WinForms.SeriesType.Line;
+					s.Type = dotnetCHARTING.WinForms.SeriesType.Bar;
 					break;
 				case eGraphType.gtSIMPLE_LINE:
 				{
