@@ -106,17 +106,19 @@ namespace PackageDiagnostics
                             sFullPath += @"\";
                     }catch(Exception ex){
                         sFolder = "";
+                        sFullPath = "";
                         WriteLog("CreateTempFolder: err - " + ex.Message);
                     }
                     
                 }
-                // sFolder is assigned again after the try, so it ends up as the computed path even
-                // when a catch set it to empty.
+                // sFolder is assigned again after the try, so it ends up as the computed path, or
+                // empty when a catch cleared it.
                 sFolder = sFullPath;
             }
             catch (Exception ex)
             {
                 sFolder = "";
+                sFullPath = "";
                 WriteLog("CreateTempFolder: err - " + ex.Message);
             }
             sFolder = sFullPath;
