@@ -134,13 +134,14 @@ namespace PackageDiagnostics
                     if (MessageReceived != null)
                         MessageReceived("Compressing Data...");
 
-                    ZipPackage(sDestFolder, sJobID);
+                    if (!ZipPackage(sDestFolder, sJobID))
+                        return false;
 
                     if (MessageReceived != null)
                         MessageReceived("Cleaning Up...");
 
                     // The staging folder is removed only after zipping; if ZipPackage fails, it is
-                    // still deleted and no zip is produced.
+                    // kept and the method returns false.
                     Directory.Delete(sDestFolder, true);
 
                     if (MessageReceived != null)
@@ -234,7 +235,8 @@ namespace PackageDiagnostics
                     if (MessageReceived != null)
                         MessageReceived("Compressing Data...");
 
-                    ZipPackage(sDestFolder, sJobID);
+                    if (!ZipPackage(sDestFolder, sJobID))
+                        return false;
 
                     if (MessageReceived != null)
                         MessageReceived("Cleaning Up...");
@@ -353,7 +355,8 @@ namespace PackageDiagnostics
                 if (MessageReceived != null)
                     MessageReceived("Compressing Data...");
 
-                ZipPackage(sDestFolder, sDestFolderName);
+                if (!ZipPackage(sDestFolder, sDestFolderName))
+                    return false;
 
                 if (MessageReceived != null)
                     MessageReceived("Cleaning Up...");
