@@ -43,7 +43,7 @@ namespace PackageDiagnostics
 
                 if (oType == RegistryValueKind.String) 
                 {
-                    sb.Append("\"" + headers[a] + "\"=");
+                    sb.Append("\"" + headers[a].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=");
                     string sVal = (string)key.GetValue(headers[a]);
 
                     // Backslashes are doubled because .reg string values use backslash as the
@@ -52,13 +52,13 @@ namespace PackageDiagnostics
                     {
                         sVal = sVal.Replace("\\", "\\\\");
                     }
-                    sb.Append("\"" + sVal + "\"\r\n");
+                    sb.Append("\"" + sVal.Replace("\"", "\\\"") + "\"\r\n");
                 }
                 else if (oType == RegistryValueKind.DWord) 
                 {
                     int nVal = (int)key.GetValue(headers[a]);
 
-                    sb.Append("\"" + headers[a] + "\"=");
+                    sb.Append("\"" + headers[a].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=");
                     // Formats the int's bit pattern as eight hex digits, so a negative DWORD such
                     // as -1 comes out as ffffffff.
                     string sVal = String.Format("{0:x8}", nVal);
@@ -145,7 +145,7 @@ namespace PackageDiagnostics
 
             string sTemp = "";
 
-            sOut = "\"" + sName + "\"=hex(7):";
+            sOut = "\"" + sName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=hex(7):";
 
             while (a3 < bytes.Length)
             {
@@ -195,7 +195,7 @@ namespace PackageDiagnostics
             int nIndex = 0;
             string sTemp = "";
 
-            sOut = "\"" + sValue + "\"=hex:";
+            sOut = "\"" + sValue.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=hex:";
 
             // An empty value becomes "name"=hex: with no bytes after it.
             if (arr.Length == 0)
