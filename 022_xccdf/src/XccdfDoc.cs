@@ -28,7 +28,7 @@ namespace xccdf
             {
                 Log.writeline(4, 3, "Loading XCCDF File : " + this.fileName);
                 // The cache holds the thawed benchmark before the target's profile is applied, so
-                // a cache hit returns a copy with no profile processing for this target.
+                // each load applies this target's profile again; copies share the cached items.
                 if (XCCDF_Cache.xccdfbms.ContainsKey(this.fileName))
                 {
                     XCCDF_Cache.xccdfbms.TryGetValue(this.fileName, out benchmark);
@@ -53,27 +53,26 @@ namespace xccdf
                                 "Extend Processing " + type.id);
                         }
                     }
-                    foreach (profileType type2 in benchmark2.Profile)
-                    {
-                        if (type2.extends != null)
-                        {
-                            Log.writeline(4, 4, "Extend Profile processing " + type2.id);
-                        }
-                        // Only the profile whose id matches the target's profile name is
-                        // processed; with no match the benchmark is used unchanged.
-                        if (type2.id.Equals(t.profileName))
-                        {
-                            Log.writeline(4, 3, "Applying Profile " + type2.id);
-                            type2.Process();
-                        }
-                    }
-                    // The cached instance is the one the profile was processed on, so later cache
-                    // hits copy that processed state.
+                    // Copies share the cached items, which the profile below changes in place.
                     this.bm = benchmark2.GetCopy();
                 }
                 if (this.bm == null)
                 {
                     return false;
+                }
+                foreach (profileType type2 in this.bm.Profile)
+                {
+                    if (type2.extends != null)
+                    {
+                        Log.writeline(4, 4, "Extend Profile processing " + type2.id);
+                    }
+                    // Only the profile whose id matches the target's profile name is
+                    // processed; with no match the benchmark is used unchanged.
+                    if (type2.id.Equals(t.profileName))
+                    {
+                        Log.writeline(4, 3, "Applying Profile " + type2.id);
+                        type2.Process();
+                    }
                 }
                 return true;
             }
