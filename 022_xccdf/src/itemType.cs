@@ -92,7 +92,7 @@ namespace xccdf
       UNCHECKED_ROLE 
     };
     public enum severityEnum { 
-      [StringValue("unkown")]
+      [StringValue("unknown")]
       UNKOWN_SEV = 1, 
       [StringValue("info")]
       INFO_SEV, 
@@ -143,10 +143,9 @@ namespace xccdf
       get { return _id; }
       set { 
         _id = value;
-        // Every deserialized item registers itself under its id. Dictionary.Add throws on a
-        // duplicate key, so two items with the same id, or loading the same document twice into
-        // the same process, makes deserialization fail. A null id throws as well.
-        XCCDF_Cache.xccdfItem.Add(_id, this);
+        // Every deserialized item registers itself under its id. A later item with the same id
+        // replaces the earlier entry. A null id throws.
+        XCCDF_Cache.xccdfItem[_id] = this;
       }
     }
 
@@ -312,11 +311,9 @@ namespace xccdf
             get { return _weight; }
             set
             {
-                // Weight is clamped to the range 0 to 1, so a value of 5 in the XML is stored as 1
-                // and a value of -2 as 0. A weight of 0 keeps the item counted in the parent, but
-                // it contributes nothing.
+                // Weight must not be negative, so a value of -2 in the XML is stored as 0.
+                // A weight of 0 keeps the item counted in the parent, but it contributes nothing.
                 if (value < 0) value = (decimal)0.0;
-                if (value > (decimal)1.0) value = (decimal)1.0;
                 _weight = value;
             }
         }
