@@ -199,7 +199,7 @@ namespace xccdf
                     }
                     else if (i is groupType)
                     {
-                        ruleType g = i as ruleType;
+                        groupType g = i as groupType;
                         g.weight = rr.weight;
                         Log.writeline(4, 4, "\t\tProfile: Refined " + g.id);
                     }
