@@ -177,9 +177,9 @@ namespace xccdf
                             // The exported value is also recorded as a set-value in the report, so
                             // the report shows which settings were in force.
                             tr.AddSetValue(vt.value.ToArray()[0].text, ce.value_id);
-                            // vardict.Add throws if the same export name is already present on
-                            // this target.
-                            t.vardict.Add(ce.export_name, vt.value.ToArray()[0].text);
+                            // A later export under the same name on this target replaces the
+                            // earlier value.
+                            t.vardict[ce.export_name] = vt.value.ToArray()[0].text;
                             Log.writeline(4, 3, "Exporting " + ce.export_name + " with value " + vt.value.ToArray()[0].text);
 
                         }
@@ -260,7 +260,7 @@ namespace xccdf
                     ccr.name = cxt.name;
                     // Points the report at the per-target OVAL results file, named after the
                     // target's IP address, in the checklist directory.
-                    ccr.href = sourceDirectory + t.IP + "-oval-results.xml";
+                    ccr.href = sourceDirectory + "\\" + t.IP + "-oval-results.xml";
                     ck.system = c.system;
                     ck.check_content_ref.Add(ccr);
                     rrt.check.Add(ck);
