@@ -116,7 +116,7 @@ namespace xccdf
             type2.maximum = 100M;
             // Two integer digits and four decimals against a maximum of 100, e.g. 87.5 becomes
             // "87.5000" and 5 becomes "05.0000".
-            type2.score = string.Format("{0:00.0000}", num);
+            type2.score = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:00.0000}", num);
             item.score.Add(type2);
             item.end_time = DateTime.Now;
             return true;

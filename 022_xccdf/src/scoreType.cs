@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace xccdf
@@ -42,14 +43,14 @@ namespace xccdf
         {
             get
             {
-                // Text form of the decimal, for example 87.5, written with the current culture's
+                // Text form of the decimal, for example 87.5, written with the invariant culture's
                 // formatting.
-                return _score.ToString();
+                return _score.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
-                // decimal.Parse uses the current culture and throws on empty or non-numeric text.
-                _score = decimal.Parse(value);
+                // decimal.Parse uses the invariant culture and throws on empty or non-numeric text.
+                _score = decimal.Parse(value, CultureInfo.InvariantCulture);
             }
         }
     }
