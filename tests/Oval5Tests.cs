@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -137,6 +138,7 @@ namespace Security.Tests
 		{
 			string folder = Product.NewFolder("oval");
 			string defs = Document(
+				Definition("oval:t:def:ext", "<criteria><extend_definition definition_ref='oval:t:def:same' negate='true'/></criteria>") +
 				Definition("oval:t:def:neg", "<criteria>" + Criterion("t", true) + "</criteria>") +
 				Definition("oval:t:def:same", "<criteria>" + Criterion("t") + "</criteria>") +
 				Definition("oval:t:def:tree", "<criteria operator='OR' negate='true'>" + Criterion("f") + Criterion("t", true) + "</criteria>"),
@@ -145,6 +147,8 @@ namespace Security.Tests
 			XDocument results = Evaluate(NewTarget(false), folder, defs);
 
 			Assert.Equal("false", Result(results, "oval:t:def:neg"));
+			// the extending definition is negated, the definition it extends is not
+			Assert.Equal("false", Result(results, "oval:t:def:ext"));
 			Assert.Equal("true", Result(results, "oval:t:def:same"));
 			Assert.Equal("true", Result(results, "oval:t:def:tree"));
 		}
@@ -202,6 +206,77 @@ namespace Security.Tests
 
 			Assert.Equal("true", Result(results, "oval:t:def:match"));
 			Assert.Equal("false", Result(results, "oval:t:def:nomatch"));
+		}
+
+		[Fact]
+		public void AFilepathPatternFindsTheFileWhetherWrittenInTheObjectOrGivenByAVariable()
+		{
+			// a folder without regex characters, so the pattern's directory is a constant path
+			string folder = Path.Combine(Path.GetTempPath(), "oval" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "app.conf"), "port=8080\n");
+			string pattern = "^" + folder + "/app\\.conf$";
+			string defs = Document(
+				Definition("oval:t:def:inline", "<criteria>" + Criterion("inline") + "</criteria>") +
+				Definition("oval:t:def:var", "<criteria>" + Criterion("var") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<ind:textfilecontent54_test id='oval:t:tst:inline' version='1' check='all'><ind:object object_ref='oval:t:obj:inline'/><ind:state state_ref='oval:t:ste:8080'/></ind:textfilecontent54_test>" +
+					"<ind:textfilecontent54_test id='oval:t:tst:var' version='1' check='all'><ind:object object_ref='oval:t:obj:var'/><ind:state state_ref='oval:t:ste:8080'/></ind:textfilecontent54_test>",
+					"<ind:textfilecontent54_object id='oval:t:obj:inline' version='1'><ind:filepath operation='pattern match'>" + pattern + "</ind:filepath><ind:pattern operation='pattern match'>^port=(\\d+)$</ind:pattern><ind:instance datatype='int'>1</ind:instance></ind:textfilecontent54_object>" +
+					"<ind:textfilecontent54_object id='oval:t:obj:var' version='1'><ind:filepath operation='pattern match' var_ref='oval:t:var:pattern'/><ind:pattern operation='pattern match'>^port=(\\d+)$</ind:pattern><ind:instance datatype='int'>1</ind:instance></ind:textfilecontent54_object>",
+					"<ind:textfilecontent54_state id='oval:t:ste:8080' version='1'><ind:subexpression>8080</ind:subexpression></ind:textfilecontent54_state>") +
+				"<variables><local_variable id='oval:t:var:pattern' version='1' datatype='string' comment='the file'><literal_component>" + pattern + "</literal_component></local_variable></variables>");
+
+			XDocument results;
+			try { results = Evaluate(NewTarget(true), folder, defs); }
+			finally { Directory.Delete(folder, true); }
+
+			Assert.Equal("true", Result(results, "oval:t:def:inline"));
+			Assert.Equal("true", Result(results, "oval:t:def:var"));
+		}
+
+		[Fact]
+		public void AFilesModificationTimeIsReadWhetherFoundByNameOrByPath()
+		{
+			string folder = Product.NewFolder("oval");
+			string file = Path.Combine(folder, "old.txt");
+			File.WriteAllText(file, "x");
+			File.SetLastWriteTimeUtc(file, new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(1000000000));
+			string defs = Document(
+				Definition("oval:t:def:byname", "<criteria>" + Criterion("byname") + "</criteria>") +
+				Definition("oval:t:def:bypath", "<criteria>" + Criterion("bypath") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<unix:file_test id='oval:t:tst:byname' version='1' check='all'><unix:object object_ref='oval:t:obj:byname'/><unix:state state_ref='oval:t:ste:mtime'/></unix:file_test>" +
+					"<unix:file_test id='oval:t:tst:bypath' version='1' check='all'><unix:object object_ref='oval:t:obj:bypath'/><unix:state state_ref='oval:t:ste:mtime'/></unix:file_test>",
+					"<unix:file_object id='oval:t:obj:byname' version='1'><unix:path>" + folder + "</unix:path><unix:filename operation='pattern match'>^old\\.txt$</unix:filename></unix:file_object>" +
+					"<unix:file_object id='oval:t:obj:bypath' version='1'><unix:filepath>" + file + "</unix:filepath></unix:file_object>",
+					"<unix:file_state id='oval:t:ste:mtime' version='1'><unix:m_time datatype='int'>1000000000</unix:m_time></unix:file_state>"));
+
+			XDocument results = Evaluate(NewTarget(true), folder, defs);
+
+			Assert.Equal("true", Result(results, "oval:t:def:byname"));
+			Assert.Equal("true", Result(results, "oval:t:def:bypath"));
+		}
+
+		[Fact]
+		public void AProcessStartedWithArgumentsKeepsItsFields()
+		{
+			string folder = Product.NewFolder("oval");
+			using (Process sleep = Process.Start("/bin/sleep", "1000 1001"))
+			{
+				try
+				{
+					string defs = Document(
+						Definition("oval:t:def:pid", "<criteria>" + Criterion("pid") + "</criteria>"),
+						string.Format(FamilyTests,
+							"<unix:process_test id='oval:t:tst:pid' version='1' check='at least one'><unix:object object_ref='oval:t:obj:sleep'/><unix:state state_ref='oval:t:ste:pid'/></unix:process_test>",
+							"<unix:process_object id='oval:t:obj:sleep' version='1'><unix:command>/bin/sleep</unix:command></unix:process_object>",
+							"<unix:process_state id='oval:t:ste:pid' version='1'><unix:pid datatype='int'>" + sleep.Id + "</unix:pid></unix:process_state>"));
+
+					Assert.Equal("true", Result(Evaluate(NewTarget(true), folder, defs), "oval:t:def:pid"));
+				}
+				finally { sleep.Kill(); }
+			}
 		}
 	}
 }
