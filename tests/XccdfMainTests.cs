@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml;
 using Microsoft.Win32;
 using Xunit;
@@ -139,6 +141,20 @@ namespace Security.Tests
 
 			Assert.Equal("fail", RuleResult(job, "rule-root-uid"));
 			Assert.Equal("false", OvalResult(job, "oval:example:def:1").Attributes["result"].Value);
+		}
+
+		[Fact]
+		public void TheScoreIsWrittenAsAnXmlDecimalUnderACommaCulture()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			string job;
+			try { job = Scan(Unchanged, "127.0.0.1"); }
+			finally { Thread.CurrentThread.CurrentCulture = culture; }
+
+			XmlNamespaceManager ns;
+			XmlDocument doc = Load(Path.Combine(job, "127.0.0.1-xccdf-out.xml"), out ns);
+			Assert.Matches(@"^\d+\.\d{4}$", doc.SelectSingleNode("//cdf:TestResult/cdf:score", ns).InnerText);
 		}
 	}
 }
