@@ -143,6 +143,7 @@ namespace Security.Tests
 		[InlineData("/authtype argument requires Windows or Certificate", "enableservice", "/authtype", "basic")]
 		[InlineData("/allowgroups argument requires a following argument.", "setpermissions", "/allowgroups")]
 		[InlineData("Missing required certificate options for file path and password.", "exportcert", "file.pfx")]
+		[InlineData("Exporting certificate to file.pfx\nCertificate Retina Scan Manager Server was not found.", "exportcert", "file.pfx", "pw")]
 		public void RejectedOptionsPrintWhyAndExitWith1(string message, params string[] args)
 		{
 			string output;
