@@ -36,7 +36,7 @@ namespace Oval5
                 procCmd += "${Architecture}\n' ";
                 procCmd += m_name == null ? "" : "'" + m_name.Replace("'", "'\\''") + "'";
                 procCmd += "\r";
-                retVal = unixTarget.SSH_Session.DoCommand(procCmd, 32u, out text);
+                retVal = unixTarget.SSH_Session.DoCommand(procCmd, pelsaTro.Common.Helper.SSH.MODE_EXEC, out text);
 
               if (retVal != 0)
                 {

@@ -31,7 +31,7 @@ namespace Oval5
             {
                 string safeName = (name ?? string.Empty).Replace("'", "'\\''");
                 strCommand = "ls -1 /var/log/packages | grep '^" + safeName + "'";
-                retVal = target.SSH_Session.DoCommand(strCommand, 0x20, out strOutput);
+                retVal = target.SSH_Session.DoCommand(strCommand, pelsaTro.Common.Helper.SSH.MODE_EXEC, out strOutput);
                 if (retVal == 1)
                 {
                     // grep exits with 1 when no installed package matches the name

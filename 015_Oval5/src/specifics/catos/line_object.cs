@@ -56,7 +56,7 @@ namespace Oval5.specifics.catos
 				per_command += "exit\r";
 
 				string outputRaw = null;
-				uint retval = catTarget.SSH_Session.DoCommand(per_command, 64, out outputRaw);
+				uint retval = catTarget.SSH_Session.DoCommand(per_command, pelsaTro.Common.Helper.SSH.MODE_SHELL, out outputRaw);
 				if (retval != 0 || outputRaw == null)
 				{
 					Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 0,

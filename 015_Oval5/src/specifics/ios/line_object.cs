@@ -63,7 +63,7 @@ namespace Oval5.specifics.ios {
                     command += "exit\r";										//Exit EXEC mode.
 
                     string rval;
-                    uint retval = target.SSH_Session.DoCommand(command, 64, out rval);
+                    uint retval = target.SSH_Session.DoCommand(command, pelsaTro.Common.Helper.SSH.MODE_SHELL, out rval);
 
                     if ((retval != 0) || (rval == null)) {
                         pelsaTro.Common.Log.Logger.TraceEvent(TraceEventType.Error, 0, "ios_line_object({0}): Cannot execute '{1}', retval = {2}.", target.IP, command, retval);

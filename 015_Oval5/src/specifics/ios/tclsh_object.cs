@@ -40,7 +40,7 @@ namespace Oval5.specifics.ios {
                     command += "exit\r";                            //Exit EXEC mode.
 
                     string rval;
-                    uint retval = target.SSH_Session.DoCommand(command, 64, out rval);
+                    uint retval = target.SSH_Session.DoCommand(command, pelsaTro.Common.Helper.SSH.MODE_SHELL, out rval);
 
                     if ((retval != 0) || (rval == null))
                     {

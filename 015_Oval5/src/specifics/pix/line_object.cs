@@ -54,7 +54,7 @@ namespace Oval5.specifics.pix
                 strCommand += "\rexit\r";                           // Exit from target
 
                 string strOutput = null;
-                uint i = target.SSH_Session.DoCommand(strCommand, 0x40, out strOutput);
+                uint i = target.SSH_Session.DoCommand(strCommand, pelsaTro.Common.Helper.SSH.MODE_SHELL, out strOutput);
                 if (i != 0 || strOutput == null)
                 {
                     Log.Logger.TraceEvent(TraceEventType.Error, 0,
