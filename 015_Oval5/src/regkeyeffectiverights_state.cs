@@ -17,7 +17,7 @@ namespace Oval5 {
             OvalEnum.ResultEnumeration result = OvalEnum.ResultEnumeration.TRUE_RESULT;
             try
             {
-                regkeyeffectiverights_item state = (regkeyeffectiverights_item)(object)item;
+                regkeyeffectiverights_item state = (regkeyeffectiverights_item)item;
 
                 if (trustee_sid != null)
                 {
@@ -413,7 +413,7 @@ namespace Oval5 {
             OvalEnum.ResultEnumeration result = OvalEnum.ResultEnumeration.TRUE_RESULT;
             try
             {
-                regkeyeffectiverights_item state = (regkeyeffectiverights_item)(object)item;
+                regkeyeffectiverights_item state = (regkeyeffectiverights_item)item;
 
                 if (trustee_sid != null)
                 {
