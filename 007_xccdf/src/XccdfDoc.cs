@@ -58,11 +58,10 @@ namespace xccdf
                             p.Process(t);
                         }
                     }
-                    _benchmark = _benchmark.GetCopy();
                 }
                 else if (_benchmark != null)
                 {
-                    XCCDF_Cache.xccdfbms.Add(_fileName, _benchmark.GetCopy());
+                    XCCDF_Cache.xccdfbms.Add(_fileName, _benchmark);
                     Log.writeline(4, 3, "Loaded XCCDF File from file");
                     // Process Extends
                     foreach (ItemType it in XCCDF_Cache.xccdfItem.Values)
