@@ -43,6 +43,17 @@ namespace Oval5.Common
         }
 
         /// <summary>
+        /// The show_subcommand text without line breaks, or null when its first word is not "show"
+        /// or an abbreviation of it ("sh", "sho").
+        /// </summary>
+        public static string ShowSubcommand(string text)
+        {
+            string subcommand = (text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
+            string verb = subcommand.TrimStart().Split(new char[] { ' ', '\t' })[0].ToLowerInvariant();
+            return verb.Length < 2 || !"show".StartsWith(verb, StringComparison.Ordinal) ? null : subcommand;
+        }
+
+        /// <summary>
         /// Perform a manual transformation of the OVAL specified POSIX regex '[:class:]' tokens into the
         /// .NET character classes. Escaped characters are copied as they are.
         /// </summary>

@@ -43,9 +43,8 @@ namespace Oval5.specifics.catos
 				//Execute the command.
 				string per_command = "enable\r";
 				per_command += "terminal length 0\r";
-				string subcommand = (show_subcommand.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
-				string verb = subcommand.TrimStart().Split(new char[] { ' ', '\t' })[0].ToLowerInvariant();
-				if (verb.Length < 2 || !"show".StartsWith(verb, StringComparison.Ordinal))
+				string subcommand = Oval5.Common.Common.ShowSubcommand(show_subcommand.text);
+				if (subcommand == null)
 				{
 					Log.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 0,
 						"catos_line_object({0}): show_subcommand is not a show command.", catTarget.IP);

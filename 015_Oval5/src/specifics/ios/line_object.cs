@@ -53,9 +53,8 @@ namespace Oval5.specifics.ios {
                 try {
                     string command = "enable\r";     							//Enable EXEC mode
                     command += "terminal length 0\r";							//Disable paging so the whole output is returned
-                    string subcommand = (this.show_subcommand.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
-                    string verb = subcommand.TrimStart().Split(new char[] { ' ', '\t' })[0].ToLowerInvariant();
-                    if (verb.Length < 2 || !"show".StartsWith(verb, StringComparison.Ordinal)) {
+                    string subcommand = Oval5.Common.Common.ShowSubcommand(this.show_subcommand.text);
+                    if (subcommand == null) {
                         pelsaTro.Common.Log.Logger.TraceEvent(TraceEventType.Error, 0, "ios_line_object({0}): show_subcommand is not a show command.", target.IP);
                         return flag;
                     }

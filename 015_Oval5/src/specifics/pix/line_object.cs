@@ -41,9 +41,8 @@ namespace Oval5.specifics.pix
                 string strCommand = "enable\r" +                    // Switch to privileged mode
                                     "terminal pager 0\r";         // Set the terminal pager length
 
-                string strSubcommand = (show_subcommand.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
-                string strVerb = strSubcommand.TrimStart().Split(new char[] { ' ', '\t' })[0].ToLowerInvariant();
-                if (strVerb.Length < 2 || !"show".StartsWith(strVerb, StringComparison.Ordinal))
+                string strSubcommand = Oval5.Common.Common.ShowSubcommand(show_subcommand.text);
+                if (strSubcommand == null)
                 {
                     Log.Logger.TraceEvent(TraceEventType.Error, 0, "pix_line_object({0}): show_subcommand is not a show command.", target.IP);
                     return flag;
