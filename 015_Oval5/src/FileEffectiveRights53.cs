@@ -264,7 +264,7 @@ namespace Oval5
             //generic_write
             item.generic_write = new EntityItemBoolType((accountRights & FileSystemRights.Write) == FileSystemRights.Write);
             //generic_execute
-            item.generic_execute = new EntityItemBoolType((accountRights & (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize)) == (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize));
+            item.generic_execute = new EntityItemBoolType((accountRights & fileeffectiverights_itemType.GenericExecute) == fileeffectiverights_itemType.GenericExecute);
             //generic_all
             item.generic_all = new EntityItemBoolType((accountRights & FileSystemRights.FullControl) == FileSystemRights.FullControl);
             //file_read_data
@@ -526,6 +526,9 @@ namespace Oval5
     [Serializable, XmlType]
     public class fileeffectiverights_itemType : ItemEntity
     {
+        /// <summary>The rights that Windows maps generic execute to on a file (FILE_GENERIC_EXECUTE).</summary>
+        public const FileSystemRights GenericExecute = FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize;
+
         public fileeffectiverights_itemType()
             : base()
         {

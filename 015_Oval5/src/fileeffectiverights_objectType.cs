@@ -243,7 +243,7 @@ namespace Oval5
             
             item.generic_read = new EntityItemBoolType((access & FileSystemRights.Read) == FileSystemRights.Read);
             item.generic_write = new EntityItemBoolType((access & FileSystemRights.Write) == FileSystemRights.Write);
-            item.generic_execute = new EntityItemBoolType((access & (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize)) == (FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize));
+            item.generic_execute = new EntityItemBoolType((access & fileeffectiverights_itemType.GenericExecute) == fileeffectiverights_itemType.GenericExecute);
             item.generic_all = new EntityItemBoolType((access & FileSystemRights.FullControl) == FileSystemRights.FullControl);
 
             item.file_read_data = new EntityItemBoolType((access & FileSystemRights.ReadData) != 0);
