@@ -43,7 +43,7 @@ namespace PackageDiagnostics
 
                 if (oType == RegistryValueKind.String) 
                 {
-                    sb.Append("\"" + headers[a].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=");
+                    sb.Append("\"" + EscapeName(headers[a]) + "\"=");
                     string sVal = (string)key.GetValue(headers[a]);
 
                     // Backslashes are doubled because .reg string values use backslash as the
@@ -58,7 +58,7 @@ namespace PackageDiagnostics
                 {
                     int nVal = (int)key.GetValue(headers[a]);
 
-                    sb.Append("\"" + headers[a].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=");
+                    sb.Append("\"" + EscapeName(headers[a]) + "\"=");
                     // Formats the int's bit pattern as eight hex digits, so a negative DWORD such
                     // as -1 comes out as ffffffff.
                     string sVal = String.Format("{0:x8}", nVal);
@@ -88,6 +88,15 @@ namespace PackageDiagnostics
             }
         }
 
+
+        /// <summary>
+        /// A value name as a .reg file quotes it: backslashes and double quotes escaped with a
+        /// backslash.
+        /// </summary>
+        static private string EscapeName(string sName)
+        {
+            return sName.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        }
 
         /// <summary>
         /// Builds a hex(7) line from UTF-16LE bytes. Each string ends in 00,00 and the list ends in
@@ -145,7 +154,7 @@ namespace PackageDiagnostics
 
             string sTemp = "";
 
-            sOut = "\"" + sName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=hex(7):";
+            sOut = "\"" + EscapeName(sName) + "\"=hex(7):";
 
             while (a3 < bytes.Length)
             {
@@ -195,7 +204,7 @@ namespace PackageDiagnostics
             int nIndex = 0;
             string sTemp = "";
 
-            sOut = "\"" + sValue.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"=hex:";
+            sOut = "\"" + EscapeName(sValue) + "\"=hex:";
 
             // An empty value becomes "name"=hex: with no bytes after it.
             if (arr.Length == 0)
