@@ -265,11 +265,7 @@ namespace Oval5
                 criteriaResult.extend_definition.Add(resExtDef);
 
                 DefinitionReturn childDr = oval_definitions.Process_Definition(targ, child.definition_ref);
-                OvalEnum.ResultEnumeration childResult = childDr.result;
-                if (child.negate && childResult == OvalEnum.ResultEnumeration.TRUE_RESULT)
-                    childResult = OvalEnum.ResultEnumeration.FALSE_RESULT;
-                else if (child.negate && childResult == OvalEnum.ResultEnumeration.FALSE_RESULT)
-                    childResult = OvalEnum.ResultEnumeration.TRUE_RESULT;
+                OvalEnum.ResultEnumeration childResult = child.negate ? CriterionType.negateResult(childDr.result) : childDr.result;
                 resExtDef._result = childResult;
 
                 for (int j = 0; j < childDr.MessageString.Count; j++)

@@ -88,7 +88,7 @@ namespace Oval5
          * Helper function to return the negation of the given result.
          * Results other than TRUE and FALSE are returned unchanged.
          */
-        private static OvalEnum.ResultEnumeration negateResult(OvalEnum.ResultEnumeration result)
+        internal static OvalEnum.ResultEnumeration negateResult(OvalEnum.ResultEnumeration result)
         {
             if (result == OvalEnum.ResultEnumeration.TRUE_RESULT)
                 return OvalEnum.ResultEnumeration.FALSE_RESULT;
