@@ -50,14 +50,6 @@ namespace xccdf
                     XCCDF_Cache.xccdfbms.TryGetValue(_fileName, out cachedBenchmark);
                     Log.writeline(4, 3, "Loaded XCCDF File from Cache");
                     _benchmark = cachedBenchmark.GetCopy();
-                    foreach (profileType p in _benchmark.Profile)
-                    {
-                        if (p.id.Equals(t.profileName) || p.title[0].text.Equals(t.profileName))
-                        {
-                            Log.writeline(4, 3, "Applying Profile " + p.id);
-                            p.Process(t);
-                        }
-                    }
                 }
                 else if (_benchmark != null)
                 {
@@ -72,8 +64,12 @@ namespace xccdf
 
                         }
                     }
-
-                    // Process Profile
+                    //alows removing items from benchmark without it hanging around between loads
+                    _benchmark = _benchmark.GetCopy();
+                }
+                if (_benchmark != null)
+                {
+                    // Process Profile: each load applies this target's profile, also on a cache hit
                     foreach (profileType p in _benchmark.Profile)
                     {
                         if (p.extends != null)
@@ -86,11 +82,6 @@ namespace xccdf
                             p.Process(t);
                         }
                     }
-                    //alows removing items from benchmark without it hanging around between loads
-                    _benchmark = _benchmark.GetCopy();
-                }
-                if (_benchmark != null)
-                {
                     return true;
                 }
             }
