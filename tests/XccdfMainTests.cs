@@ -156,5 +156,22 @@ namespace Security.Tests
 			XmlDocument doc = Load(Path.Combine(job, "127.0.0.1-xccdf-out.xml"), out ns);
 			Assert.Matches(@"^\d+\.\d{4}$", doc.SelectSingleNode("//cdf:TestResult/cdf:score", ns).InnerText);
 		}
+
+		[Fact]
+		public void AProfileRefineRuleChangesOnlyWhatItGives()
+		{
+			// severity alone: each rule keeps its weight of 1 and its role
+			string job = Scan((file, text) => text.Replace("<select idref=\"rule-no-root-login\" selected=\"true\"/>",
+				"<select idref=\"rule-no-root-login\" selected=\"true\"/><refine-rule idref=\"rule-root-uid\" severity=\"low\"/><refine-rule idref=\"rule-no-root-login\" severity=\"low\"/>"), "127.0.0.1");
+
+			XmlNamespaceManager ns;
+			XmlDocument doc = Load(Path.Combine(job, "127.0.0.1-xccdf-out.xml"), out ns);
+			XmlElement rule = (XmlElement)doc.SelectSingleNode("//cdf:Rule[@id='rule-root-uid']", ns);
+			Assert.Equal("low", rule.GetAttribute("severity"));
+			Assert.Equal("1.0", rule.GetAttribute("weight"));
+			Assert.False(rule.HasAttribute("role"));
+			Assert.Equal(RuleResult(job, "rule-no-root-login") == "pass" ? 100M : 50M,
+				decimal.Parse(doc.SelectSingleNode("//cdf:TestResult/cdf:score", ns).InnerText, CultureInfo.InvariantCulture));
+		}
 	}
 }

@@ -191,6 +191,9 @@ namespace xccdf.types
             }
         }
 
+        [XmlIgnore]
+        public bool weightSpecified;
+
         [System.Xml.Serialization.XmlAttribute("selector", DataType = "string")]
         public string selector
         {

@@ -175,15 +175,15 @@ namespace xccdf
                     if (foundItem is ruleType)
                     {
                         ruleType foundRule = foundItem as ruleType;
-                        foundRule.weight = refineRule.weight;
-                        foundRule.role = refineRule.role;
-                        foundRule.severity = refineRule.severity;
+                        if (refineRule.weightSpecified) foundRule.weight = refineRule.weight;
+                        if (refineRule.role != null) foundRule.role = refineRule.role;
+                        if (refineRule.severity != null) foundRule.severity = refineRule.severity;
                         Log.writeline(4, 4, "\t\tProfile: Refined " + foundRule.id);
                     }
                     else if (foundItem is groupType)
                     {
                         groupType foundGroup = foundItem as groupType;
-                        foundGroup.weight = refineRule.weight;
+                        if (refineRule.weightSpecified) foundGroup.weight = refineRule.weight;
                         Log.writeline(4, 4, "\t\tProfile: Refined " + foundGroup.id);
                     }
                     else

@@ -170,8 +170,8 @@ namespace xccdf
         }
 
         /// <summary>
-        /// Copies weight, role and severity from each refine-rule onto the cached rule with the
-        /// same id; idrefs with no cached item are logged and skipped.
+        /// Copies the weight, role and severity that each refine-rule gives onto the cached rule with
+        /// the same id; idrefs with no cached item are logged and skipped.
         /// </summary>
         private void ProcessProfileRefineRules()
         {
@@ -192,15 +192,15 @@ namespace xccdf
                         ruleType r = i as ruleType;
                         // Role and severity go through the string properties, so they are parsed
                         // into the enums again case-insensitively.
-                        r.weight = rr.weight;
-                        r.role = rr.role;
-                        r.severity = rr.severity;
+                        if (rr.weightSpecified) r.weight = rr.weight;
+                        if (rr.role != null) r.role = rr.role;
+                        if (rr.severity != null) r.severity = rr.severity;
                         Log.writeline(4, 4, "\t\tProfile: Refined " + r.id);
                     }
                     else if (i is groupType)
                     {
                         groupType g = i as groupType;
-                        g.weight = rr.weight;
+                        if (rr.weightSpecified) g.weight = rr.weight;
                         Log.writeline(4, 4, "\t\tProfile: Refined " + g.id);
                     }
                     else
