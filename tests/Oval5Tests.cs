@@ -199,7 +199,7 @@ namespace Security.Tests
 					"<ind:family_test id='oval:t:tst:match' version='1' check='all'><ind:object object_ref='oval:t:obj:fam'/><ind:state state_ref='oval:t:ste:u'/></ind:family_test>" +
 					"<ind:family_test id='oval:t:tst:nomatch' version='1' check='all'><ind:object object_ref='oval:t:obj:fam'/><ind:state state_ref='oval:t:ste:w'/></ind:family_test>",
 					"",
-					"<ind:family_state id='oval:t:ste:u' version='1'><ind:family operation='pattern match'>^u.i</ind:family></ind:family_state>" +
+					"<ind:family_state id='oval:t:ste:u' version='1'><ind:family operation='pattern match'>^u[[:lower:]]i</ind:family></ind:family_state>" +
 					"<ind:family_state id='oval:t:ste:w' version='1'><ind:family operation='pattern match'>^win</ind:family></ind:family_state>"));
 
 			XDocument results = Evaluate(NewTarget(false), folder, defs);

@@ -60,6 +60,7 @@ namespace Oval5.Common
         public static string TransformPosixRegex(string posixRegex)
         {
             bool escaped = false;
+            bool inBracket = false;
             string result = "";
             int index = 0;
 
@@ -70,6 +71,7 @@ namespace Oval5.Common
             while (index < posixRegex.Length)
             {
                 char current = posixRegex[index];
+                bool literal = escaped;
                 if (current == '\\')
                 {
                     escaped = !escaped;
@@ -85,13 +87,13 @@ namespace Oval5.Common
                     switch (token)
                     {
                         case "[:alnum:]":
-                            replacement = "[A-Za-z0-9]";
+                            replacement = "A-Za-z0-9";
                             break;
                         case "[:alpha:]":
-                            replacement = "[A-Za-z]";
+                            replacement = "A-Za-z";
                             break;
                         case "[:blank:]":
-                            replacement = "[\\s\\t]";
+                            replacement = "\\s\\t";
                             break;
                         case "[:cntrl:]":
                         case "[:graph:]":
@@ -101,21 +103,21 @@ namespace Oval5.Common
                             pelsaTro.Common.Log.Logger.TraceEvent(TraceEventType.Warning, 0, "Unexpected POSIX class: " + token);
                             break;
                         case "[:digit:]":
-                            replacement = "[0-9]";
+                            replacement = "0-9";
                             break;
                         case "[:lower:]":
-                            replacement = "[a-z]";
+                            replacement = "a-z";
                             break;
                         case "[:space:]":
                             replacement = "\\s";
                             break;
                         case "[:upper:]":
-                            replacement = "[A-Z]";
+                            replacement = "A-Z";
                             break;
                         default:
                             if (index + 10 < posixRegex.Length && posixRegex.Substring(index, 10) == "[:xdigit:]")
                             {
-                                result += "[A-Fa-f0-9]";
+                                result += inBracket ? "A-Fa-f0-9" : "[A-Fa-f0-9]";
                                 index += 10;
                                 continue;
                             }
@@ -124,12 +126,17 @@ namespace Oval5.Common
 
                     if (replacement != null)
                     {
-                        result += replacement;
+                        // Inside a bracket expression only the ranges go in; a class alone gets its own brackets
+                        result += inBracket ? replacement : "[" + replacement + "]";
                         index += 9;
                         continue;
                     }
                 }
 
+                if (!literal && current == '[')
+                    inBracket = true;
+                else if (!literal && current == ']')
+                    inBracket = false;
                 result += current;
                 index++;
             }
