@@ -278,5 +278,23 @@ namespace Security.Tests
 				finally { sleep.Kill(); }
 			}
 		}
+
+		[Fact]
+		public void ASetKeepsOnlyTheItemsThatMatchNoneOfItsFilters()
+		{
+			string folder = Product.NewFolder("oval");
+			File.WriteAllText(Path.Combine(folder, "app.conf"), "a=1\nb=2\nc=3\n");
+			string defs = Document(
+				Definition("oval:t:def:set", "<criteria>" + Criterion("set") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<ind:textfilecontent54_test id='oval:t:tst:set' version='1' check='all' check_existence='at_least_one_exists'><ind:object object_ref='oval:t:obj:set'/><ind:state state_ref='oval:t:ste:3'/></ind:textfilecontent54_test>",
+					"<ind:textfilecontent54_object id='oval:t:obj:all' version='1'><ind:filepath>" + folder + "/app.conf</ind:filepath><ind:pattern operation='pattern match'>^\\w=(\\d)$</ind:pattern><ind:instance datatype='int' operation='greater than or equal'>1</ind:instance></ind:textfilecontent54_object>" +
+					"<ind:textfilecontent54_object id='oval:t:obj:set' version='1'><set><object_reference>oval:t:obj:all</object_reference><filter>oval:t:ste:1</filter><filter>oval:t:ste:2</filter></set></ind:textfilecontent54_object>",
+					"<ind:textfilecontent54_state id='oval:t:ste:1' version='1'><ind:subexpression>1</ind:subexpression></ind:textfilecontent54_state>" +
+					"<ind:textfilecontent54_state id='oval:t:ste:2' version='1'><ind:subexpression>2</ind:subexpression></ind:textfilecontent54_state>" +
+					"<ind:textfilecontent54_state id='oval:t:ste:3' version='1'><ind:subexpression>3</ind:subexpression></ind:textfilecontent54_state>"));
+
+			Assert.Equal("true", Result(Evaluate(NewTarget(true), folder, defs), "oval:t:def:set"));
+		}
 	}
 }

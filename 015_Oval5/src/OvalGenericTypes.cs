@@ -136,10 +136,10 @@ namespace Oval5
 			foreach (string filterObjId in filterIdentifiers)
 				filterStates.Add(Oval5DefDoc.GetOvalState(t, filterObjId));
 
-			foreach (oval_stateType filterState in filterStates)
-				foreach (KeyValuePair<string, ItemEntity> kvp in collectedSet)
-					if (filterState.Compare(t, kvp.Value) == ResultEnumeration.FALSE_RESULT && !setWithFiltersApplied.ContainsKey(kvp.Key))
-						setWithFiltersApplied.Add(kvp.Key, kvp.Value);
+			// an item stays only when it matches none of the filters
+			foreach (KeyValuePair<string, ItemEntity> kvp in collectedSet)
+				if (filterStates.TrueForAll(filterState => filterState.Compare(t, kvp.Value) == ResultEnumeration.FALSE_RESULT))
+					setWithFiltersApplied.Add(kvp.Key, kvp.Value);
 
 			return setWithFiltersApplied;
 		}
