@@ -296,5 +296,21 @@ namespace Security.Tests
 
 			Assert.Equal("true", Result(Evaluate(NewTarget(true), folder, defs), "oval:t:def:set"));
 		}
+
+		[Fact]
+		public void ADefinitionRunAgainThroughAnotherKeepsItsWholeResultTree()
+		{
+			string folder = Product.NewFolder("oval");
+			string defs = Document(
+				Definition("oval:t:def:base", "<criteria operator='OR'>" + Criterion("t") + Criterion("f") + "</criteria>") +
+				Definition("oval:t:def:ext", "<criteria><extend_definition definition_ref='oval:t:def:base'/></criteria>"),
+				string.Format(FamilyTests, "", "", ""));
+
+			XDocument results = Evaluate(NewTarget(false), folder, defs);
+
+			XElement criteria = results.Descendants(Res + "definition").Single(d => (string)d.Attribute("definition_id") == "oval:t:def:base").Element(Res + "criteria");
+			Assert.Equal("true", (string)criteria.Attribute("result"));
+			Assert.Equal(new[] { "oval:t:tst:t", "oval:t:tst:f" }, criteria.Elements(Res + "criterion").Select(c => (string)c.Attribute("test_ref")));
+		}
 	}
 }

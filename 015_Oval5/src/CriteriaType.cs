@@ -101,6 +101,8 @@ namespace Oval5
         int result_notapplic;
 
         RES_CriterionType subCriterionResult;
+        /** The result node filled when this criteria was first processed */
+        RES_CriteriaType processedResult;
 
         #region process
 
@@ -114,14 +116,19 @@ namespace Oval5
          */
         public DefinitionReturn Process(Target targ, RES_CriteriaType resCriteria)
         {
-            // just incase we've given this criterion a copy that already exists
+            // processed before (a definition run again, e.g. through extend_definition): the new
+            // result node gets the children and result of the first one
             if (dr != null)
             {
-                resCriteria.criterion.Add(subCriterionResult);
+                resCriteria.criteria.AddRange(processedResult.criteria);
+                resCriteria.criterion.AddRange(processedResult.criterion);
+                resCriteria.extend_definition.AddRange(processedResult.extend_definition);
+                resCriteria._result = dr.result;
                 return dr;
             }
 
             dr = new DefinitionReturn();
+            processedResult = resCriteria;
 
             //We may have raw OVAL CriterionType data or we may have
             //extend_definition components to dereference (reference by value
