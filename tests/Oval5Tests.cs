@@ -312,5 +312,23 @@ namespace Security.Tests
 			Assert.Equal("true", (string)criteria.Attribute("result"));
 			Assert.Equal(new[] { "oval:t:tst:t", "oval:t:tst:f" }, criteria.Elements(Res + "criterion").Select(c => (string)c.Attribute("test_ref")));
 		}
+
+		[Fact]
+		public void CollectedItemsAreWrittenInTheSystemCharacteristicsNamespace()
+		{
+			string folder = Product.NewFolder("oval");
+			string defs = Document(
+				Definition("oval:t:def:root", "<criteria>" + Criterion("root") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<unix:password_test id='oval:t:tst:root' version='1' check='all' check_existence='at_least_one_exists'><unix:object object_ref='oval:t:obj:root'/></unix:password_test>",
+					"<unix:password_object id='oval:t:obj:root' version='1'><unix:username>root</unix:username></unix:password_object>",
+					""));
+
+			XDocument results = Evaluate(NewTarget(true), folder, defs);
+
+			Assert.Equal("true", Result(results, "oval:t:def:root"));
+			Assert.Equal("http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#unix",
+				results.Descendants().Single(e => e.Name.LocalName == "password_item").Name.NamespaceName);
+		}
 	}
 }
