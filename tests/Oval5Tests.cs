@@ -330,5 +330,23 @@ namespace Security.Tests
 			Assert.Equal("http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#unix",
 				results.Descendants().Single(e => e.Name.LocalName == "password_item").Name.NamespaceName);
 		}
+
+		[Fact]
+		public void AFileHashOfTypeSha224IsTheSha224Digest()
+		{
+			string folder = Product.NewFolder("oval");
+			File.WriteAllText(Path.Combine(folder, "abc.txt"), "abc");
+			string defs = Document(
+				Definition("oval:t:def:hash", "<criteria>" + Criterion("hash") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<ind:filehash58_test id='oval:t:tst:hash' version='1' check='all'><ind:object object_ref='oval:t:obj:hash'/><ind:state state_ref='oval:t:ste:hash'/></ind:filehash58_test>",
+					"<ind:filehash58_object id='oval:t:obj:hash' version='1'><ind:filepath>" + folder + "/abc.txt</ind:filepath><ind:hash_type>SHA-224</ind:hash_type></ind:filehash58_object>",
+					// the FIPS 180-2 example digest of "abc"
+					"<ind:filehash58_state id='oval:t:ste:hash' version='1'><ind:hash_type>SHA-224</ind:hash_type><ind:hash>23097d223405d8228642a477bda255b32aadbce4bda0b3f7e36c9da7</ind:hash></ind:filehash58_state>"));
+
+			UnixTarget t = NewTarget(false);
+			t.local = true;
+			Assert.Equal("true", Result(Evaluate(t, folder, defs), "oval:t:def:hash"));
+		}
 	}
 }

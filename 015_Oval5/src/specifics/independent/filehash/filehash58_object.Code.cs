@@ -239,7 +239,7 @@ namespace Oval5.specifics.independent.filehash
                     algorithm = new SHA1CryptoServiceProvider();
                     break;
                 case "SHA-224":
-                    algorithm = new SHA256Managed();
+                    algorithm = new Sha224();
                     break;
                 case "SHA-256":
                     algorithm = new SHA256Managed();
@@ -255,6 +255,25 @@ namespace Oval5.specifics.independent.filehash
             }
 
             return algorithm;
+        }
+
+        /// <summary>
+        /// SHA-224, which the framework lacks, computed by BouncyCastle's digest.
+        /// </summary>
+        private class Sha224 : HashAlgorithm
+        {
+            private readonly Org.BouncyCastle.Crypto.Digests.Sha224Digest digest = new Org.BouncyCastle.Crypto.Digests.Sha224Digest();
+
+            public override void Initialize() { digest.Reset(); }
+
+            protected override void HashCore(byte[] array, int ibStart, int cbSize) { digest.BlockUpdate(array, ibStart, cbSize); }
+
+            protected override byte[] HashFinal()
+            {
+                byte[] hash = new byte[digest.GetDigestSize()];
+                digest.DoFinal(hash, 0);
+                return hash;
+            }
         }
 
 
