@@ -348,5 +348,24 @@ namespace Security.Tests
 			t.local = true;
 			Assert.Equal("true", Result(Evaluate(t, folder, defs), "oval:t:def:hash"));
 		}
+
+		[Fact]
+		public void StatesCompareEveryEntityTheyGive()
+		{
+			UnixTarget t = NewTarget(false);
+
+			fileeffectiverights_stateType fileRights = new fileeffectiverights_stateType { trustee_sid = new EntityStateStringType { text = "S-1-5-32-544" } };
+			Assert.Equal(OvalEnum.ResultEnumeration.FALSE_RESULT, fileRights.Compare(t, new fileeffectiverights_itemType { trustee_sid = new Oval5.Items.EntityItemStringType("S-1-5-18") }));
+
+			regkeyeffectiverights53_state keyRights = new regkeyeffectiverights53_state { key_wow64_64key = new EntityStateBoolType { text = "true" } };
+			Assert.Equal(OvalEnum.ResultEnumeration.FALSE_RESULT, keyRights.Compare(t, new regkeyeffectiverights_item { key_wow64_64key = new Oval5.Items.EntityItemBoolType(false) }));
+
+			Oval5.specifics.esx.version_state esx = new Oval5.specifics.esx.version_state { release = new EntityStateVersionType { text = "10.0", myoperation = "less than" } };
+			Assert.Equal(OvalEnum.ResultEnumeration.TRUE_RESULT, esx.Compare(t, new Oval5.specifics.esx.version_item { release = new Oval5.Items.EntityItemVersionType("9.0") }));
+
+			registry_stateType registry = new registry_stateType { name = new EntityStateStringType { text = "Other" }, value = new EntityStateStringType { text = "1" } };
+			registry.Compare(t, new registry_objectType { hive = "HKEY_LOCAL_MACHINE", key = "Software\\Test", name = "Setting", _value_string = "1" }, null);
+			Assert.Equal(OvalEnum.ResultEnumeration.FALSE_RESULT, Assert.Single(registry.ResultEnumerations));
+		}
 	}
 }

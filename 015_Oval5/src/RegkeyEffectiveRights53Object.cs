@@ -287,6 +287,9 @@ namespace Oval5
             item.generic_all = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.FullControl) == RegistryRights.FullControl);
             item.access_system_security = new Oval5.Items.EntityItemBoolType(false);
             item.key_create_link =new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateLink) != 0);
+            item.key_wow64_64key = new Oval5.Items.EntityItemBoolType(((int)rights & 0x0100) != 0);
+            item.key_wow64_32key = new Oval5.Items.EntityItemBoolType(((int)rights & 0x0200) != 0);
+            item.key_wow64_res = new Oval5.Items.EntityItemBoolType(((int)rights & 0x0300) != 0);
             item.key_create_sub_key = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateSubKey) != 0);
             item.key_enumerate_sub_keys = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.EnumerateSubKeys) != 0);
             item.key_notify = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.Notify) != 0);
@@ -608,6 +611,9 @@ namespace Oval5
             item.generic_all = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.FullControl) == RegistryRights.FullControl);
             item.access_system_security = new Oval5.Items.EntityItemBoolType(false);
             item.key_create_link = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateLink) != 0);
+            item.key_wow64_64key = new Oval5.Items.EntityItemBoolType(((int)rights & 0x0100) != 0);
+            item.key_wow64_32key = new Oval5.Items.EntityItemBoolType(((int)rights & 0x0200) != 0);
+            item.key_wow64_res = new Oval5.Items.EntityItemBoolType(((int)rights & 0x0300) != 0);
             item.key_create_sub_key = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.CreateSubKey) != 0);
             item.key_enumerate_sub_keys = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.EnumerateSubKeys) != 0);
             item.key_notify = new Oval5.Items.EntityItemBoolType((rights & RegistryRights.Notify) != 0);

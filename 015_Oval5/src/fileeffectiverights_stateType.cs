@@ -53,6 +53,30 @@ namespace Oval5
             {
                 fileeffectiverights_itemType ftitem = (fileeffectiverights_itemType)item;
 
+                if (path != null)
+                {
+                    retRES = oval_testType.StringValueCompare(ftitem.path.Value, path.text, path._operation);
+                    if (retRES != OvalEnum.ResultEnumeration.TRUE_RESULT)
+                    {
+                        return retRES;
+                    }
+                }
+                if (filename != null)
+                {
+                    retRES = oval_testType.StringValueCompare(ftitem.filename.Value, filename.text, filename._operation);
+                    if (retRES != OvalEnum.ResultEnumeration.TRUE_RESULT)
+                    {
+                        return retRES;
+                    }
+                }
+                if (trustee_sid != null)
+                {
+                    retRES = oval_testType.StringValueCompare(ftitem.trustee_sid.Value, trustee_sid.text, trustee_sid._operation);
+                    if (retRES != OvalEnum.ResultEnumeration.TRUE_RESULT)
+                    {
+                        return retRES;
+                    }
+                }
                 if (standard_delete != null)
                 {
                     retRES = oval_testType.BooleanValueCompare(ftitem.standard_delete.BoolValue, standard_delete.Value, standard_delete._operation);

@@ -20,7 +20,8 @@ namespace Oval5
 
 
         /*************  Methods  **********************/
-        // This method compares the values collected by the registry object with the state.
+        // This method compares the values collected by the registry object with the state; the first
+        // entity that does not match gives the result.
         public override void Compare(Target t, oval_objectType obj, DefinitionReturn dr)
         {
             registry_objectType collected_object = (registry_objectType)obj;
@@ -29,17 +30,22 @@ namespace Oval5
             {
                 itemres= oval_testType.StringValueCompare(collected_object.hive, this.hive.text, this.hive._operation);
             }
-            if (this.key != null)
+            if (this.key != null && itemres != OvalEnum.ResultEnumeration.FALSE_RESULT)
             {
                 itemres = oval_testType.StringValueCompare(collected_object.key, this.key.text, this.key._operation);
             }
 
-            if (this.type != null)
+            if (this.name != null && itemres != OvalEnum.ResultEnumeration.FALSE_RESULT)
+            {
+                itemres = oval_testType.StringValueCompare(collected_object.name, this.name.text, this.name._operation);
+            }
+
+            if (this.type != null && itemres != OvalEnum.ResultEnumeration.FALSE_RESULT)
             {
                 itemres = oval_testType.StringValueCompare(collected_object.type, this.type.text, this.type._operation);
             }
 
-            if (this.value != null)
+            if (this.value != null && itemres != OvalEnum.ResultEnumeration.FALSE_RESULT)
             {
                 switch (value._datatype)
                 {

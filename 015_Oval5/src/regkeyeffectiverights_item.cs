@@ -36,5 +36,8 @@ namespace Oval5
         public EntityItemBoolType key_enumerate_sub_keys { get; set; }
         public EntityItemBoolType key_notify { get; set; }
         public EntityItemBoolType key_create_link { get; set; }
+        public EntityItemBoolType key_wow64_64key { get; set; }
+        public EntityItemBoolType key_wow64_32key { get; set; }
+        public EntityItemBoolType key_wow64_res { get; set; }
     }
 }

@@ -109,6 +109,24 @@ namespace Oval5 {
                     if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
                 }
 
+                if (key_wow64_64key != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_wow64_64key.BoolValue, key_wow64_64key.Value, key_wow64_64key._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_wow64_32key != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_wow64_32key.BoolValue, key_wow64_32key.Value, key_wow64_32key._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_wow64_res != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_wow64_res.BoolValue, key_wow64_res.Value, key_wow64_res._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
                 if (standard_delete != null)
                 {
                     result = oval_testType.BooleanValueCompare(state.standard_delete.BoolValue, standard_delete.Value, standard_delete._operation);
@@ -517,9 +535,21 @@ namespace Oval5 {
                     if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
                 }
 
-                if (key_create_link != null)
+                if (key_wow64_64key != null)
                 {
-                    result = oval_testType.BooleanValueCompare(state.key_create_link.BoolValue, key_create_link.Value, key_create_link._operation);
+                    result = oval_testType.BooleanValueCompare(state.key_wow64_64key.BoolValue, key_wow64_64key.Value, key_wow64_64key._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_wow64_32key != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_wow64_32key.BoolValue, key_wow64_32key.Value, key_wow64_32key._operation);
+                    if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
+                }
+
+                if (key_wow64_res != null)
+                {
+                    result = oval_testType.BooleanValueCompare(state.key_wow64_res.BoolValue, key_wow64_res.Value, key_wow64_res._operation);
                     if (result != OvalEnum.ResultEnumeration.TRUE_RESULT) return result;
                 }
             }

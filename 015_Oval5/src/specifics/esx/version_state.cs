@@ -54,7 +54,7 @@ namespace Oval5.specifics.esx
 
                 if (this.release != null)
                 {
-                    result = oval_testType.StringValueCompare(i.release.Value, this.release.text, this.release._operation);
+                    result = oval_testType.VersionValueCompare(i.release.Value, this.release.text, this.release._operation);
                     if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         return result;
                 }
