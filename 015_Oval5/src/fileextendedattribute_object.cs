@@ -233,12 +233,12 @@ namespace Oval5
             string output = null;
             //We need to post-process the output (to add the leading "<key>="), 
             //so we can't rely on plug-in.
-            if (ut.Flavor == UnixTarget.UnixFlavor.SOLARIS)
+            if (ut.Flavor == UnixTarget.UnixFlavor.LINUX)
             {
                 cmd = "getfattr -n " + ShellQuote(attribute_name.text) + " " + ShellQuote(fullFilePath) +
                            " 2>/dev/null | grep " + ShellQuote("^" + attribute_name.text + "=") + " | sed s/\\\"//g";
             }
-            else if (ut.Flavor == UnixTarget.UnixFlavor.LINUX)
+            else if (ut.Flavor == UnixTarget.UnixFlavor.SOLARIS)
             {
                 cmd = "perl -e 'use File::ExtAttr \":all\"; use IO::File; my $attr = getfattr($ARGV[0], $ARGV[1]); " +
                     "if (defined($attr)) { print $ARGV[1], \"=\", $attr, \"\\n\"; }' " +
