@@ -24,6 +24,8 @@ namespace Oval5 {
         override protected OvalEnum.Flag DoCollect(global::Common.Target.Target t, DefinitionReturn dr) {
             OvalEnum.Flag flag = OvalEnum.Flag.NOT_COLLECTED_FLAG;
             List<service_item> items = getServiceItems(t);
+            if (items == null)
+                return OvalEnum.Flag.ERROR_FLAG;
 
             if (items.Count > 0) {
                 if (service_name == null) {
@@ -158,6 +160,7 @@ namespace Oval5 {
             }
             catch (Exception ex) {
                 Log.writeline(Log.Core, TraceLevel.Info, ex.Message);
+                return null;
             }
         return items;
         }
