@@ -50,8 +50,16 @@ namespace Oval5
                         item.pid = new EntityItemIntType(process.Id);
                         item.ppid = new EntityItemIntType(getParentProcessId(process));
                         item.priority = new EntityItemStringType(process.BasePriority.ToString());
-                        item.image_path = new EntityItemStringType((System.IO.Path.GetFileName(process.MainModule.FileName)));
-                        item.current_dir.Value = Path.GetDirectoryName(process.MainModule.FileName);
+                        // The System and Idle processes, protected ones and those of a remote
+                        // host give no main module; they are listed without image path and folder.
+                        try
+                        {
+                            item.image_path = new EntityItemStringType((System.IO.Path.GetFileName(process.MainModule.FileName)));
+                            item.current_dir.Value = Path.GetDirectoryName(process.MainModule.FileName);
+                        }
+                        catch (Exception)
+                        {
+                        }
                         ProcessItems.Add(item);
                     }
                 }
