@@ -56,7 +56,7 @@ namespace Oval5
 
         public static List<string> GetFiles(string directory, string pattern)
         {
-            List<string> retVal = new List<string>();//extracts file names using regex pattern matching
+            List<string> retVal = new List<string>();//extracts full file paths using regex pattern matching
 
             try
             {
@@ -71,7 +71,7 @@ namespace Oval5
 
                 foreach (FileInfo fi in foldName.GetFiles(optimizeSearchPattern))
                 {
-                    retVal.Add(fi.Name);
+                    retVal.Add(fi.FullName);
                 }
             }
             catch (IOException)
@@ -162,7 +162,7 @@ namespace Oval5
                     var files = GetFiles(searchDir, cachedFilename);
                     if (files != null && files.Count > 0)
                     {
-                        fPath = searchDir + "\\" + files[0];
+                        fPath = files[0];
                     }
                 }
 
