@@ -394,7 +394,7 @@ namespace Oval5
                 return (false);
             }
 
-            DateTime date = new DateTime(year, month, day, hour, min, sec, DateTimeKind.Local);
+            DateTime date = new DateTime(year, month, day, hour, min, sec, DateTimeKind.Utc);
             DateTime utcDate = date.ToUniversalTime();
             DateTime unixDate = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             value = Convert.ToInt32((utcDate - unixDate).TotalSeconds);
@@ -404,7 +404,7 @@ namespace Oval5
 
         private packagecheck_data GetExpectedValues(UnixTarget ut)
         {
-			string command = "pkgchk -l -p " + ShellQuote(filepath.text) + " " + ShellQuote(pkginst.text);
+			string command = "TZ=UTC pkgchk -l -p " + ShellQuote(filepath.text) + " " + ShellQuote(pkginst.text);
 			string reply = null;
 			uint retval = 0;
 			packagecheck_data ret = new packagecheck_data();
