@@ -95,7 +95,7 @@ namespace Oval5.specifics.unix.routingtable
                 foreach (KeyValuePair<String, ItemEntity> entry in cachedItems)
                 {
                     routingtable_item item = (routingtable_item)entry.Value;
-                    if (String.Compare(this.destination.text, item.destination.Value, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                    if (oval_testType.StringValueCompare(item.destination.Value, this.destination.text, this.destination._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
                     {
                         if (!this.collectedItems.ContainsKey(item.Id.ToString()))
                         {
