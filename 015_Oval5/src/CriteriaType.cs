@@ -100,7 +100,6 @@ namespace Oval5
         /** This stands for a NOT APPLICABLE result in the xml */
         int result_notapplic;
 
-        RES_CriterionType subCriterionResult;
         /** The result node filled when this criteria was first processed */
         RES_CriteriaType processedResult;
 
@@ -214,7 +213,7 @@ namespace Oval5
             //sub loops around the criterion of this CriteriaType
             foreach (CriterionType child in criterion)
             {
-                subCriterionResult = new RES_CriterionType(child);
+                RES_CriterionType subCriterionResult = new RES_CriterionType(child);
                 criteriaResult.criterion.Add( subCriterionResult );
             
                 // OK, this loop for criterion
