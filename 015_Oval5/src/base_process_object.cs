@@ -79,15 +79,19 @@ namespace Oval5
             return ProcessItems;
         }
         /// <summary>
-        /// Create a PerformanceCounter and return the Id of the Parent Process
+        /// Create a PerformanceCounter on the process's own machine and return the Id of the Parent Process.
+        /// Same-named processes are the instances name, name#1, name#2...; this process's own is the
+        /// one whose ID Process is its id. The parent may have exited since.
         /// </summary>
         /// <param name="process"></param>
         /// <returns></returns>
         private int getParentProcessId(System.Diagnostics.Process process)
         {
-            PerformanceCounter performanceCounter = new PerformanceCounter("Process", "Creating Process Id", process.ProcessName);
-            System.Diagnostics.Process parentProcess = System.Diagnostics.Process.GetProcessById((int)performanceCounter.RawValue);          
-            return parentProcess.Id;   
+            string instance = process.ProcessName;
+            for (int n = 1; new PerformanceCounter("Process", "ID Process", instance, process.MachineName).RawValue != process.Id; n++)
+                instance = process.ProcessName + "#" + n;
+            PerformanceCounter performanceCounter = new PerformanceCounter("Process", "Creating Process Id", instance, process.MachineName);
+            return (int)performanceCounter.RawValue;
         }
         /// <summary>
         /// Used in cases where Process.GetProcess() methods are not supported.
@@ -165,6 +169,7 @@ namespace Oval5
             catch (Exception e)
             {
                 string message = e.Message;
+                throw;
             }
 
             return ProcessItems;
