@@ -350,6 +350,22 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void AnEnvironmentVariableNameIsMatchedWithItsOperation()
+		{
+			string folder = Product.NewFolder("oval");
+			string defs = Document(
+				Definition("oval:t:def:home", "<criteria>" + Criterion("home") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<ind:environmentvariable_test id='oval:t:tst:home' version='1' check='all' check_existence='at_least_one_exists'><ind:object object_ref='oval:t:obj:home'/></ind:environmentvariable_test>",
+					"<ind:environmentvariable_object id='oval:t:obj:home' version='1'><ind:name operation='pattern match'>^HOM</ind:name></ind:environmentvariable_object>",
+					""));
+
+			UnixTarget t = NewTarget(true);
+			t.EnvironmentVariableCollector = new Oval5.specifics.unix.common.EnvironmentVariableCollector();
+			Assert.Equal("true", Result(Evaluate(t, folder, defs), "oval:t:def:home"));
+		}
+
+		[Fact]
 		public void StatesCompareEveryEntityTheyGive()
 		{
 			UnixTarget t = NewTarget(false);

@@ -143,9 +143,10 @@ namespace Oval5
                          bool nameMatches = false;
                          bool pidMatches = false;
 
-                        // Names match ignoring case under the invariant culture, so "Path" equals
-                        // "PATH".
-                        if (this.name != null && String.Compare(item.name.Value, this.name.text, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                        // Equals names match ignoring case under the invariant culture, so "Path" equals
+                        // "PATH"; any other operation is the name's own.
+                        if (this.name != null && (this.name._operation == OvalEnum.Operation.EQUALS_OPERATION ? String.Compare(item.name.Value, this.name.text, true, System.Globalization.CultureInfo.InvariantCulture) == 0
+                            : oval_testType.StringValueCompare(item.name.Value, this.name.text, this.name._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT))
                         {
                             nameMatches = true;
                         }

@@ -65,9 +65,10 @@ namespace Oval5
 
                      foreach(environmentvariable_item item in items)
                      {
-                         // Case-insensitive invariant-culture match. Names differing only in case
-                         // all count as matches.
-                         if (String.Compare(item.name.Value, this.name.text, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                         // An equals name is a case-insensitive invariant-culture match, so names differing
+                         // only in case all count as matches; any other operation is the name's own.
+                         if (this.name._operation == OvalEnum.Operation.EQUALS_OPERATION ? String.Compare(item.name.Value, this.name.text, true, System.Globalization.CultureInfo.InvariantCulture) == 0
+                             : oval_testType.StringValueCompare(item.name.Value, this.name.text, this.name._operation) == OvalEnum.ResultEnumeration.TRUE_RESULT)
                          {
                              item.Id = t.GetNextItemId();
                              this.collectedItems.Add(item.Id.ToString(), item);
