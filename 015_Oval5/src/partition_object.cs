@@ -75,9 +75,9 @@ namespace Oval5
                     item = new partition_item(item_id, "", OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.NOT_COLLECTED_STATUS);
                     item.mount_point = new EntityItemStringType(strstat[5]);
                     item.device = new EntityItemStringType(strstat[0]);
-                    item.total_space = new EntityItemIntType(Convert.ToInt32(strstat[1]));
-                    item.space_used = new EntityItemIntType(Convert.ToInt32(strstat[2]));
-                    item.space_left = new EntityItemIntType(Convert.ToInt32(strstat[3]));                    
+                    item.total_space = new EntityItemIntType { Value = strstat[1] };
+                    item.space_used = new EntityItemIntType { Value = strstat[2] };
+                    item.space_left = new EntityItemIntType { Value = strstat[3] };                    
                     item.Status = OvalEnum.SCStatus.EXISTS_STATUS;
                     break;
                 }
