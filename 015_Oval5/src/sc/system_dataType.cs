@@ -80,7 +80,7 @@ namespace Oval5.sc
         [XmlElement(ElementName = "rpminfo_item", Type = typeof(rpminfo_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#linux")]
         [XmlElement(ElementName = "selinuxboolean_item", Type = typeof(selinuxboolean_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#linux")]
         [XmlElement(ElementName = "selinuxsecuritycontext_item", Type = typeof(selinuxsecuritycontext_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#linux")]
-        [XmlElement(ElementName = "slackwarepkginfoinfo_item", Type = typeof(slackwarepkginfo_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#linux")]
+        [XmlElement(ElementName = "slackwarepkginfo_item", Type = typeof(slackwarepkginfo_item), Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#linux")]
 
         [XmlElement("line_item", Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#catos", Type = typeof(Oval5.specifics.catos.line_item))]
         [XmlElement("module_item", Namespace = "http://oval.mitre.org/XMLSchema/oval-system-characteristics-5#catos", Type = typeof(Oval5.specifics.catos.module_item))]
