@@ -366,6 +366,23 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void AListeningServerThatNoneMatchesIsCollectedAsNotExisting()
+		{
+			string folder = Product.NewFolder("oval");
+			string defs = Document(
+				Definition("oval:t:def:port", "<criteria>" + Criterion("port") + "</criteria>"),
+				string.Format(FamilyTests,
+					"<linux:inetlisteningservers_test xmlns:linux='" + Def + "#linux' id='oval:t:tst:port' version='1' check='all' check_existence='none_exist'><linux:object object_ref='oval:t:obj:port'/></linux:inetlisteningservers_test>",
+					"<linux:inetlisteningservers_object xmlns:linux='" + Def + "#linux' id='oval:t:obj:port' version='1'><linux:protocol>tcp</linux:protocol><linux:local_address>127.0.0.1</linux:local_address><linux:local_port>1</linux:local_port></linux:inetlisteningservers_object>",
+					""));
+
+			XDocument results = Evaluate(NewTarget(true), folder, defs);
+
+			Assert.Equal("true", Result(results, "oval:t:def:port"));
+			Assert.Equal("does not exist", (string)results.Descendants().Single(e => e.Name.LocalName == "object" && (string)e.Attribute("id") == "oval:t:obj:port").Attribute("flag"));
+		}
+
+		[Fact]
 		public void StatesCompareEveryEntityTheyGive()
 		{
 			UnixTarget t = NewTarget(false);

@@ -153,8 +153,10 @@ namespace Oval5
                     break;
                 } //End of while
 
-                if (line == null)
-                    return flag;
+                if (line == null) {
+                    dr.result = OvalEnum.ResultEnumeration.TRUE_RESULT;
+                    return OvalEnum.Flag.DOES_NOT_EXIST_FLAG;
+                }
 
                 item_id = t.GetNextItemId();
                 item = new inetlisteningserver_item(item_id, "", OvalEnum.Datatype.STRING_TYPE, true, OvalEnum.SCStatus.NOT_COLLECTED_STATUS);
