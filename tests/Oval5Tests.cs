@@ -399,6 +399,12 @@ namespace Security.Tests
 			registry_stateType registry = new registry_stateType { name = new EntityStateStringType { text = "Other" }, value = new EntityStateStringType { text = "1" } };
 			registry.Compare(t, new registry_objectType { hive = "HKEY_LOCAL_MACHINE", key = "Software\\Test", name = "Setting", _value_string = "1" }, null);
 			Assert.Equal(OvalEnum.ResultEnumeration.FALSE_RESULT, Assert.Single(registry.ResultEnumerations));
+
+			// a binary value compares all its bytes, whatever the case of the state's hex digits
+			registry_stateType binary = new registry_stateType { value = new EntityStateStringType { datatype = "binary", text = "010a" } };
+			binary.Compare(t, new registry_objectType { _value_binary = new byte[] { 1, 10 }, _value_string = "010A" }, null);
+			Assert.Equal(OvalEnum.ResultEnumeration.TRUE_RESULT, Assert.Single(binary.ResultEnumerations));
+
 		}
 	}
 }

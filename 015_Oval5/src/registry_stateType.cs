@@ -92,7 +92,7 @@ namespace Oval5
                     case OvalEnum.Datatype.BINARY_TYPE:
                         if (!String.IsNullOrEmpty(value.var_ref))
                             value.ExpandVar(t, _currentTestId);
-                        itemres = oval_testType.BooleanValueCompare(collected_object._value_binary[0] == 1, value.text == "01", this.value._operation);
+                        itemres = oval_testType.StringValueCompare(collected_object._value_string, value.text.ToUpperInvariant(), this.value._operation);
                         break;
                     case OvalEnum.Datatype.VERSION_TYPE:
                         if (!String.IsNullOrEmpty(value.var_ref))
