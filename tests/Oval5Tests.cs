@@ -405,6 +405,8 @@ namespace Security.Tests
 			binary.Compare(t, new registry_objectType { _value_binary = new byte[] { 1, 10 }, _value_string = "010A" }, null);
 			Assert.Equal(OvalEnum.ResultEnumeration.TRUE_RESULT, Assert.Single(binary.ResultEnumerations));
 
+			Oval5.specifics.catos.version_state catos = new Oval5.specifics.catos.version_state { catos_major_release = new EntityStateVersionType { text = "8.9", myoperation = "greater than" } };
+			Assert.Equal(OvalEnum.ResultEnumeration.TRUE_RESULT, catos.Compare(t, new Oval5.specifics.catos.version_item { catos_major_release = new Oval5.Items.EntityItemVersionType("8.10") }));
 		}
 	}
 }

@@ -67,6 +67,9 @@ namespace Oval5.specifics.catos
                 if (this.catos_major_release != null)
                 {
                     result = oval_testType.StringValueCompare(i.catos_major_release.Value, this.catos_major_release.text, this.catos_major_release._operation);
+                    // A string compare knows no ordering: less than and greater than compare as versions.
+                    if (result == OvalEnum.ResultEnumeration.UNKNOWN_RESULT)
+                        result = oval_testType.VersionValueCompare(i.catos_major_release.Value, this.catos_major_release.text, this.catos_major_release._operation);
                     if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
                         return result;
                 }

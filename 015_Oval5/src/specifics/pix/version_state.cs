@@ -41,6 +41,9 @@ namespace Oval5.specifics.pix
 				if (this.pix_major_release != null)
 				{
 					result = oval_testType.StringValueCompare(pix.pix_major_release.Value, this.pix_major_release.text, this.pix_major_release._operation);
+					// A string compare knows no ordering: less than and greater than compare as versions.
+					if (result == OvalEnum.ResultEnumeration.UNKNOWN_RESULT)
+						result = oval_testType.VersionValueCompare(pix.pix_major_release.Value, this.pix_major_release.text, this.pix_major_release._operation);
 					if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
 					{
 						return result;
@@ -50,6 +53,9 @@ namespace Oval5.specifics.pix
 				if (this.pix_minor_release != null)
 				{
 					result = oval_testType.StringValueCompare(pix.pix_minor_release.Value, this.pix_minor_release.text, this.pix_minor_release._operation);
+					// A string compare knows no ordering: less than and greater than compare as versions.
+					if (result == OvalEnum.ResultEnumeration.UNKNOWN_RESULT)
+						result = oval_testType.VersionValueCompare(pix.pix_minor_release.Value, this.pix_minor_release.text, this.pix_minor_release._operation);
 					if (result != OvalEnum.ResultEnumeration.TRUE_RESULT)
 					{
 						return result;
