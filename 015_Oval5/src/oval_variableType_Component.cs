@@ -33,7 +33,7 @@ namespace Oval5
             {
                 DefinitionReturn dr = new DefinitionReturn();
                 obj.Collect(t, dr);
-                if (dr.result == pelsaTro.Common.eResults.TRUE && obj._value_string!=null)
+                if (dr.result == OvalEnum.ResultEnumeration.TRUE_RESULT && obj._value_string!=null)
                 {
                     return obj._value_string;
                 }
